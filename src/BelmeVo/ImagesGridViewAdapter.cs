@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using Android.Content;
+using Android.Widget;
+using Android.Views;
+using Android.Graphics;
+using Brirorex.Mobile.Framework;
+using Java.Lang;
+
+namespace BelmeVo
+{
+	public class ImagesGridViewAdapter : ArrayAdapter<RssItemRecord>
+	{
+		public delegate View GetViewForRowDelegate(int position, View convertView, ViewGroup parent);
+		private List<RssItemRecord> _items;
+		private Context _context;
+		public GetViewForRowDelegate OnGetViewForRow;
+
+		public List<RssItemRecord> Items
+		{
+			get { return _items; }
+			set { _items = value; }
+		}
+		/// <summary>
+		/// The base adapter gets only the resource id; GetView reads rows from _items.
+		/// </summary>
+		public ImagesGridViewAdapter(Context context, int textValueResourceId,
+			List<RssItemRecord> itemsIn) : base(context, textValueResourceId)
+		{
+			_items = itemsIn;
+			_context = context;
+		}
+
+		public override View GetView(int position, View convertView, ViewGroup parent)
+		{
+			// When set, this delegate builds every cell and the thumbnail code below is skipped.
+			if (OnGetViewForRow != null)
+			{
+				return OnGetViewForRow(position, convertView, parent);
+			}
+
+			try
+			{
+				ImageView imageView;
+				if (convertView == null)
+				{  // if it's not recycled, initialize some attributes
+					imageView = new ImageView(_context);
+					// GridView.LayoutParams takes pixels, so cells are 85 by 85 pixels whatever
+					// the screen density.
+					imageView.LayoutParameters = new GridView.LayoutParams(85, 85);
+					imageView.SetScaleType(ImageView.ScaleType.CenterCrop);
+				}
+				else
+				{
+					imageView = (ImageView)convertView;
+				}
+
+				RssItemRecord item = _items[position];
+				if (item != null)
+				{
+					string thumbnailUrl = string.Empty;
+					if (item.MediaRecord != null && item.MediaRecord.GetDefaultThumbnail() != null)
+					{
+						thumbnailUrl = item.MediaRecord.GetDefaultThumbnail().Url;
+					}
+
+					// Items without a media record or default thumbnail get no image set.
+					if (!string.IsNullOrEmpty(thumbnailUrl))
+					{
+						string filePath = DownloadedFilesCache.GetOrDownloadFile2(thumbnailUrl);
+						Bitmap bmp = BitmapFactory.DecodeFile(filePath);
+						imageView.SetImageBitmap(bmp);
+					}
+						
+				}
+				return imageView;
+
+			}
+			catch (System.Exception e)
+			{
+				Logger.LogException(e);
+				// On any exception the recycled view, which may be null, is returned unchanged.
+				return convertView;
+			}
+		}
+	}
+}

@@ -1,0 +1,107 @@
+using System;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Graphics;
+using Android.Net;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Brirorex.Mobile.Framework;
+
+namespace BelmeVo
+{
+	[Activity(Label = "@string/USEmbassyMediaKit", LaunchMode=LaunchMode.SingleTask)]			
+	public class YoutubeListActivity : GenFeedArticlesListActivity
+	{
+		protected override void OnCreate(Bundle bundle)
+		{
+		    base.OnCreate(bundle);
+
+		    _listAdapter.OnGetViewForRow = GetFieldForRow;
+		}
+
+		protected override int GetRowLayoutId()
+		{
+			return (Resource.Layout.FeedArticleListRow_YouTubeArticlesRow);
+		}
+
+        /// <summary>
+        /// Row view factory used by the list adapter; reuses convertView when given, otherwise
+        /// inflates the row layout.
+        /// </summary>
+        public View GetFieldForRow(int position, View convertView, ViewGroup parent)
+		{
+			try
+			{
+				View view = convertView;
+				if (view == null)
+				{
+					view = LayoutInflater.Inflate(GetRowLayoutId(), null);
+				}
+
+
+				RssItemRecord itemRecord = _listAdapter.Items[position];
+
+				if (itemRecord != null)
+				{
+					TextView auxTextView = view.FindViewById<TextView>(Resource.Id.rowTitleTextView);
+					if (auxTextView != null)
+					{
+						auxTextView.Text = itemRecord.TitleFiltered;
+					}  
+
+					auxTextView = view.FindViewById<TextView>(Resource.Id.rowDateTextView);
+					if (auxTextView != null)
+					{
+						auxTextView.Text = itemRecord.PubDateTimeFormatted;
+					}  
+
+
+					ImageView auxUrlImageView = view.FindViewById<ImageView>(Resource.Id.rowFeedImageView);
+					if (auxUrlImageView != null)
+					{                        
+						// Thumbnail is fetched through the file cache and decoded synchronously
+						// while the row is built.
+						var auxRecordImageUrl = itemRecord.MediaRecord.GetDefaultThumbnail();
+						// Rows without a default thumbnail keep whatever image a reused view
+						// already showed.
+						if (auxRecordImageUrl != null)
+						{
+							var auxAppFilename = DownloadedFilesCache.GetOrDownloadFile2(auxRecordImageUrl.Url);
+							var auxBitmap = BitmapFactory.DecodeFile(auxAppFilename);
+							auxUrlImageView.SetImageBitmap(auxBitmap);
+						}
+					}
+				}
+				 
+
+				return view;
+			}
+			catch(Exception ex)
+			{
+				Logger.LogException(ex);
+				// On failure the recycled view (possibly null) is returned instead of a filled
+				// row.
+				return convertView;
+			}
+		}
+
+	    protected override void HandleFeedArticleClicked(
+			RssItemRecord itemRecord,
+			AdapterView.ItemClickEventArgs args)
+		{
+			if (itemRecord != null)
+			{
+				// The item's player address is handed to the system as a view intent, so the video
+				// opens outside this activity.
+				var uri = Android.Net.Uri.Parse(itemRecord.MediaRecord.Player);
+
+				var intent = new Intent(Intent.ActionView, uri);
+				this.StartActivity(intent);
+			}
+
+		}
+
+	}
+}

@@ -1,0 +1,67 @@
+using System;
+
+using System.Xml;
+
+namespace Brirorex.Mobile.Framework
+{
+    public static class UtilitiesXml
+    {
+        public static String GetAttributeSafe(XmlNode xmlNode, string nameOfAttribute)
+        {
+            try
+            {
+                // A missing attribute or a null node throws here, and that becomes an empty
+                // string.
+                return xmlNode.Attributes[nameOfAttribute].Value;
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+        }
+        public static Boolean HasAttribute(XmlNode xmlNode, string nameOfAttribute)
+        {
+            try
+            {
+                return (xmlNode.Attributes.GetNamedItem(nameOfAttribute) != null);
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+
+        /// <summary>
+        /// Returns the text between the first &lt;![CDATA[ and the last ]]&gt;. For example,
+        /// "a&lt;![CDATA[x]]&gt;b" gives "x".
+        /// </summary>
+        public static string RemoveCData(string rawValueIn)
+        {
+            string startTag = "<![CDATA[";
+            int startIndex = rawValueIn.IndexOf(startTag);
+
+            if (startIndex < 0)
+            {
+                return rawValueIn;
+            }
+
+            int startIndex2 = startIndex + startTag.Length;
+
+            string rawValue2 = rawValueIn.Substring(startIndex2);
+
+            int endIndex = rawValue2.LastIndexOf("]]>");
+            if (endIndex < 0)
+            {
+                // If there is no closing marker, everything after the opening marker is returned.
+                return rawValue2;
+            }
+
+            int desiredLength = endIndex;
+
+            string rawValue3 = rawValue2.Substring(0, desiredLength);
+
+            return rawValue3;
+        }
+    }
+}

@@ -1,0 +1,4 @@
+using System.Xml.XPath;
+
+namespace HtmlAgilityPack
+{}
