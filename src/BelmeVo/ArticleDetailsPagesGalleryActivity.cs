@@ -32,6 +32,10 @@ namespace BelmeVo
 	[Activity(Label = "@string/USEmbassyMediaKit", LaunchMode = LaunchMode.SingleInstance)]
 	public class ArticleDetailsPagesGalleryActivity : MediaFragmentActivity
 	{
+		// Send and WebPage carry the numbers MediaFragmentActivity.OnMenuItemSelected dispatches
+		// (SHARE_ITEM_ID, OPEN_ITEM_ID); the others have no handler and take numbers no case takes.
+		protected enum eMenuIds { Send = SHARE_ITEM_ID, WebPage = OPEN_ITEM_ID, Favorite = 21, Tts = 22, Comment = 23, Back = 24 }
+
 		private string _feedPageId = string.Empty;
 		/// <summary>
 		/// Comes from the intent and is used only when no saved selection was restored.

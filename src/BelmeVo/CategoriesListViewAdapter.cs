@@ -11,7 +11,7 @@ namespace BelmeVo
     /// <summary>
     /// Rows come from the string list in Items, not from the base adapter's own items.
     /// </summary>
-    internal class CategoriesListViewAdapter : ArrayAdapter<EmbassyPageRecord>
+    internal class CategoriesListViewAdapter : ArrayAdapter<string>
     {
         private List<string> _items;
         public List<string> Items

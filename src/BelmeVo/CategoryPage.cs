@@ -68,7 +68,7 @@ namespace BelmeVo
                 listView.ItemClick += new EventHandler<Android.Widget.AdapterView.ItemClickEventArgs>(listView_ItemClick);
 
                 UsageTracking.AddUsage("ViewedCategoryPage", _categoryName);
-                progress = FindViewById<ProgressBar>(QuavoDex.Resource.Id.progress_bar);
+                progress = FindViewById<ProgressBar>(BelmeVo.Resource.Id.progress_bar);
 
                 progress.Visibility = ViewStates.Visible;
 

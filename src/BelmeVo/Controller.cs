@@ -129,13 +129,19 @@ namespace BelmeVo
         #region Helper Methods
 
         /// <summary>
-        /// Empty, so the setup branches that call this do nothing visible.
+        /// The "StartedByController" extra makes the setup screen hand its result back to Controller.
         /// </summary>
         private static void ShowSelectEmbassyPage(Activity curentActivity)
         {
+            Intent intent = new Intent(curentActivity, typeof(SelectEmbassyActivity));
+            intent.PutExtra("StartedByController", true);
+            curentActivity.StartActivity(intent);
         }
         private static void ShowSelectLanguagePage(Activity curentActivity)
         {
+            Intent intent = new Intent(curentActivity, typeof(SelectLanguageActivity));
+            intent.PutExtra("StartedByController", true);
+            curentActivity.StartActivity(intent);
         }
 
         private static void ShowTopLevelPage(Activity curentActivity)

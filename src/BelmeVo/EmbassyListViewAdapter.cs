@@ -46,7 +46,7 @@ namespace BelmeVo
 				if (view == null) // otherwise create a new one
 				{
 					LayoutInflater vi = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
-
+					view = vi.Inflate(Resource.Layout.embassies_list_item, null);
 				}
 
 				// A null entry leaves the row as it is.

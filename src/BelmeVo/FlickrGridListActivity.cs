@@ -121,7 +121,7 @@ namespace BelmeVo
         {
             this.RunOnUiThread(() =>
             {
-                string message = this.GetString(QuavoDex.Resource.String.loading) + "...";
+                string message = this.GetString(BelmeVo.Resource.String.loading) + "...";
                 _progressDlg = ProgressDialog.Show((Context)this, "", message, true);
             });
         }
@@ -327,7 +327,7 @@ namespace BelmeVo
         {
             this.RunOnUiThread(() =>
             {
-                string message = this.GetString(QuavoDex.Resource.String.loading) + "...";
+                string message = this.GetString(BelmeVo.Resource.String.loading) + "...";
                 _progressDlg = ProgressDialog.Show((Context)this, "", message, true);
             });
         }

@@ -45,7 +45,7 @@ namespace BelmeVo
         private List<PhotoSetData> photoset = new List<PhotoSetData>();
 
         // Accessor for the photosets
-        FlickrPhotoSetAccessor fa = new FlickrPhotoSetAccessor(QuavoDex.AppConstants.FlickrAPIKey, QuavoDex.AppConstants.MainesFlickrID);
+        FlickrPhotoSetAccessor fa = new FlickrPhotoSetAccessor(AppConstants.FlickrAPIKey, AppConstants.MainesFlickrID);
 
         // Flickr grid
         FlickrGridViewAdapter photoAdapter;

@@ -43,12 +43,7 @@ namespace BelmeVo
 			get
 			{
 				Logger.WriteLineDebugging("Calling Count: " + items.Count);
-				// Reports one extra cell while fewer items are loaded than total, e.g. 10 of 25
-				// gives 11.
-				if (items.Count < total)
-					return items.Count + 1;
-				else
-					return items.Count;
+				return items.Count;
 			}
 		}
 
@@ -117,7 +112,7 @@ namespace BelmeVo
 					if (items[i].primaryUrl == "" ||
 						items[i].primaryUrl == null)
 					{
-						string url = "http://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=YOUR_FLICKR_API_KEY&photo_id=" + items[i].primary + "&format=json&nojsoncallback=1";
+						string url = "http://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=" + AppConstants.FlickrAPIKey + "&photo_id=" + items[i].primary + "&format=json&nojsoncallback=1";
 
 						string writtenBack = (new WebClient()).DownloadString(url);
 						Logger.WriteLineDebugging("Call for primary url made " + (i + 1));

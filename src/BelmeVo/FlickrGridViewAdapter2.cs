@@ -33,9 +33,7 @@ namespace BelmeVo
         {
             context = c;
             items = data;
-            // total is taken from the same list Count compares against, so the extra Load More
-            // cell in Count only appears if photoIDs later shrinks below this value.
-            total = items.photoIDs.Count;
+            total = totalNumberOfItems;
             Brirorex.Mobile.Framework.Logger.WriteLineDebugging("Starting the thread");
 
             // The thread starts from the constructor, so downloads begin as soon as the adapter
@@ -88,16 +86,16 @@ namespace BelmeVo
             {
 
                 TextView text = grid.FindViewById<TextView>(Resource.Id.PhotoViewer_Text);
-                text.Text = items.photoTitles[position];
+                text.Text = (string)items.photoTitles[position];
 
                 ImageView image = grid.FindViewById<ImageView>(Resource.Id.flickr_row_image);
                 // Looked up by photo ID, so a photo whose file path was already mapped under
                 // another ID keeps showing the placeholder icon.
-                if (photoDict.ContainsKey(items.photoIDs[position]))
+                if (photoDict.ContainsKey((string)items.photoIDs[position]))
                 {
                     // Decodes the full file on the UI thread on every bind. No bitmap is cached
                     // between calls.
-                    Bitmap bitmap = BitmapFactory.DecodeFile(photoDict[items.photoIDs[position]]);
+                    Bitmap bitmap = BitmapFactory.DecodeFile(photoDict[(string)items.photoIDs[position]]);
                     image.SetImageBitmap(bitmap);
                 }
                 else
@@ -140,7 +138,7 @@ namespace BelmeVo
                     Brirorex.Mobile.Framework.Logger.WriteLineDebugging("Downloading Image " + (i + 1) + " of " + items.photoIconUrls.Count);
                     // The call is inside the try, so a failed download is logged and the loop
                     // moves on to the next image.
-                    path = Brirorex.Mobile.Framework.DownloadedFilesCache.GetOrDownloadFile2(items.photoIconUrls[i]);
+                    path = Brirorex.Mobile.Framework.DownloadedFilesCache.GetOrDownloadFile2((string)items.photoIconUrls[i]);
 
                     // if we have already grabbed it, skip to the next one
                     if (photoDict.ContainsValue(path))
@@ -148,7 +146,7 @@ namespace BelmeVo
                         continue;
                     }
 
-                    photoDict.Add(items.photoIDs[i], path);
+                    photoDict.Add((string)items.photoIDs[i], path);
 
                     // only notify the data set changed once every 5
                     if (i % 5 == 0)

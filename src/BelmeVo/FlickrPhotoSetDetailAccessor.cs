@@ -84,13 +84,13 @@ namespace BelmeVo
 		}
 
         /// <summary>
-        /// Appends the page to the passed record in place and re-caches it; all four lists grow
+        /// Appends the page to the passed record in place and re-caches it; all five lists grow
         /// together so indexes stay aligned.
         /// </summary>
         public PhotoSetData DownloadNextPage(PhotoSetData record, int NumOfPhotos, int PageNum)
         {
             Logger.WriteLineDebugging("Number of photos in record: " + record.photoIDs.Count);
-            PhotoSetData photoSet = fws.getPhotos(record, NumOfPhotos, PageNum);
+            PhotoSetData photoSet = fws.getPhotos(record.Copy(record), NumOfPhotos, PageNum);
             Logger.WriteLineDebugging("Afterdownload record: " + record.photoIDs.Count);
             Logger.WriteLineDebugging("Number of Photos downloaded: " + photoSet.photoIDs.Count);
 
@@ -98,6 +98,7 @@ namespace BelmeVo
             record.photoTitles.AddRange(photoSet.photoTitles);
             record.photoUrls.AddRange(photoSet.photoUrls);
             record.photoIconUrls.AddRange(photoSet.photoIconUrls);
+            record.photoDescriptions.AddRange(photoSet.photoDescriptions);
 
             _cache.Add(userId + record.Id, record);
 

@@ -111,7 +111,7 @@ namespace BelmeVo
                 string apiKey = AppConstants.FlickrAPIKey;
                 string userId = AppConstants.JalnenorFlickrID;
                 PhotoSetDetail = new FlickrPhotoSetDetailAccessor(apiKey, userId);
-                record = PhotoSetDetail.GetPhotoSetDetails(photosetID, 0);
+                record = PhotoSetDetail.GetPhotoSetDetails(photosetID, AppConstants.NumOfPhotos);
 
                 NumberOfPhotosInCache = PhotoSetDetail.NumberOfPhotosInCache(photosetID);
 
@@ -139,9 +139,9 @@ namespace BelmeVo
             Logger.WriteLineDebugging("showing cached data");
             progress.Dismiss();
 
-            // The adapter is sized to the loaded photo IDs. The click handler treats any position
-            // at or past that count as "load more".
-            photoAdapter = new FlickrGridViewAdapter2(this, record, record.photoIDs.Count);
+            // The adapter is given the set's total, so it adds a "load more" cell while fewer are
+            // loaded. The click handler treats any position at or past the loaded count as "load more".
+            photoAdapter = new FlickrGridViewAdapter2(this, record, record.totalNumberOfPhotos);
             gridview.Adapter = photoAdapter;
 
             gridview.ItemClick += gridview_ItemClick;

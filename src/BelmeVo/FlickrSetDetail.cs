@@ -57,7 +57,7 @@ namespace BelmeVo
 				records.Clear();
 				// Assumes each cached set ID has its own entry; a missing entry makes record null
 				// and the logging line throws.
-				for (int i = 0; i < cachedPhotoSets.total; i++)
+				for (int i = 0; i < cachedPhotoSets.photoSetIDs.Count; i++)
 				{
 					var record = oldCache.GetValueEvenIfExpired(AppConstants.MainesFlickrID + (string)cachedPhotoSets.photoSetIDs[i]);
 					Logger.WriteLineDebugging(record.ToString());

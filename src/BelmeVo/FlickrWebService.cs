@@ -129,6 +129,7 @@ namespace BelmeVo
 			JsonObject photoset = jsonObject["photoset"] as JsonObject;
 
 			totalPhotos = (int)photoset["total"];
+			records.totalNumberOfPhotos = totalPhotos;
 			JsonArray photo = photoset["photo"] as JsonArray;
 
 			// Each call replaces these lists, so loading another page drops the previous page's
@@ -177,7 +178,7 @@ namespace BelmeVo
 			int CurPos = loaction;
 
 			try{
-				string PrimaryUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=YOUR_FLICKR_API_KEY&photo_id=" + items[CurPos].primary + "&format=json&nojsoncallback=1");
+				string PrimaryUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=" + api_key + "&photo_id=" + items[CurPos].primary + "&format=json&nojsoncallback=1");
 				Logger.WriteLineDebugging ("Making call for Primary Url in PhotoSet " + items[CurPos].title);
 				string PrimaryResponse = new WebClient().DownloadString(PrimaryUrl);
 				Logger.WriteLineDebugging ("Call for primary url made " + items[CurPos].title);
@@ -220,11 +221,12 @@ namespace BelmeVo
 			// Drives one getSizes request and one file download per photo ID, run one after
 			// another.
 			int Count = records.photoIDs.Count;
+			records.photoUrls = new ArrayList ();
 			//This part gets the actual images
 			for (int i=0; i < Count; i++) {
 				Logger.WriteLineDebugging ("Making call to download picture " + records.photoTitles[i]);
 				//Could do this for each image when loading the images ... but decided to be brave this time
-				string GetMediumPhotoUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=YOUR_FLICKR_API_KEY&photo_id=" + (string)records.photoIDs[i] + "&format=json&nojsoncallback=1");
+				string GetMediumPhotoUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=" + api_key + "&photo_id=" + (string)records.photoIDs[i] + "&format=json&nojsoncallback=1");
 				string PhotoResponse = new WebClient().DownloadString(GetMediumPhotoUrl);
 
 				Logger.WriteLineDebugging("Call made");
@@ -237,8 +239,6 @@ namespace BelmeVo
 				for (int j=0; j < sizei.Count; j++) {
 					JsonObject size_details = sizei [j] as JsonObject;
 					if ((string)size_details ["label"] == "Medium") {
-						// Appends to photoUrls instead of replacing it, so these entries follow
-						// any already in the list.
 						records.photoUrls.Add ((string)size_details ["source"]);
 						break;
 					}
@@ -299,7 +299,7 @@ namespace BelmeVo
 			if (!record.ContainsUrl ((string)record.photoIDs [position])) {
 				Logger.WriteLineDebugging ("Making call to download picture " + record.photoTitles [position]);
 				//Could do this for each image when loading the images ... but decided to be brave this time
-				string GetMediumPhotoUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=YOUR_FLICKR_API_KEY&photo_id=" + (string)record.photoIDs [position] + "&format=json&nojsoncallback=1");
+				string GetMediumPhotoUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=" + api_key + "&photo_id=" + (string)record.photoIDs [position] + "&format=json&nojsoncallback=1");
 				string PhotoResponse = new WebClient ().DownloadString (GetMediumPhotoUrl);
 				Logger.WriteLineDebugging ("Call made");
 

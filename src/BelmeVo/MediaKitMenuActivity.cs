@@ -212,8 +212,6 @@ namespace BelmeVo
                 QuavoDex.UsageTracking.AddUsage("ViewedMenuPage");
 
                 MkPagesDialog resultDlg = new MkPagesDialog(this);
-                // Points at the instance OpenPageInCategory, whose body is empty, so picking a
-                // page here does nothing.
                 resultDlg.OpenPageCallback = OpenPageInCategory;
                 return resultDlg;
             }
@@ -267,6 +265,10 @@ namespace BelmeVo
         //----------------------------------------------------------------------------------
         public void OpenPageInCategory(EmbassyPageRecord page)
         {
+            if (page != null)
+            {
+                OpenPageInCategory2(page, this);
+            }
         }
 
          //----------------------------------------------------------------------------------

@@ -6,6 +6,7 @@ using Android.Support.V4.App;
 using Android.Views;
 using Android.Widget;
 using QuavoDex;
+using Brirorex.Mobile.Framework;
 
 namespace BelmeVo
 {

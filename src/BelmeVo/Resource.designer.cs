@@ -626,6 +626,78 @@ namespace BelmeVo {
 			
 			public const int welcome_button_pressed = 2130837589;
 			
+			public const int about = 2130837590;
+			
+			public const int AboutIconSmall = 2130837591;
+			
+			public const int address = 2130837592;
+			
+			public const int amb_bio = 2130837593;
+			
+			public const int announcements = 2130837594;
+			
+			public const int awards = 2130837595;
+			
+			public const int back = 2130837596;
+			
+			public const int btn_plus_fav = 2130837597;
+			
+			public const int consulate_list = 2130837598;
+			
+			public const int conversations = 2130837599;
+			
+			public const int empty_photo_thumb_11265 = 2130837600;
+			
+			public const int events = 2130837601;
+			
+			public const int facebook = 2130837602;
+			
+			public const int featured = 2130837603;
+			
+			public const int folder = 2130837604;
+			
+			public const int home = 2130837605;
+			
+			public const int HomeIconSmall = 2130837606;
+			
+			public const int ic_btn_minus_fav = 2130837607;
+			
+			public const int ic_menu_back = 2130837608;
+			
+			public const int ic_menu_comment = 2130837609;
+			
+			public const int ic_menu_compass = 2130837610;
+			
+			public const int ic_menu_favorite = 2130837611;
+			
+			public const int ic_menu_forward = 2130837612;
+			
+			public const int ic_menu_tts = 2130837613;
+			
+			public const int menu = 2130837614;
+			
+			public const int news_embassy = 2130837615;
+			
+			public const int news_regional = 2130837616;
+			
+			public const int news_washington = 2130837617;
+			
+			public const int PagesIconSmall = 2130837618;
+			
+			public const int photos = 2130837619;
+			
+			public const int photothumb_bg = 2130837620;
+			
+			public const int Placeholder = 2130837621;
+			
+			public const int press_release = 2130837622;
+			
+			public const int StarOn = 2130837623;
+			
+			public const int twitter = 2130837624;
+			
+			public const int videos = 2130837625;
+			
 			private Drawable() {
 			}
 		}
@@ -808,6 +880,152 @@ namespace BelmeVo {
 			
 			public const int widget540 = 2131165206;
 			
+			public const int articlePubDate = 2131165272;
+			
+			public const int articleTitle = 2131165273;
+			
+			public const int btnFavAdd = 2131165274;
+			
+			public const int buttonVelrivanDonateLink = 2131165275;
+			
+			public const int buttonVelrivanJoinLink = 2131165276;
+			
+			public const int cellTwitterImageView1 = 2131165277;
+			
+			public const int cellTwitterTxvPubDate = 2131165278;
+			
+			public const int cellTwitterTxvTitle = 2131165279;
+			
+			public const int dvWebView1 = 2131165280;
+			
+			public const int embassy_page_icon = 2131165281;
+			
+			public const int embassy_pages_row_title = 2131165282;
+			
+			public const int EmbassyFlagLogo = 2131165283;
+			
+			public const int embassyListView = 2131165284;
+			
+			public const int EmbassyTextView = 2131165285;
+			
+			public const int feed_list = 2131165286;
+			
+			public const int flickr_row_image = 2131165287;
+			
+			public const int flickrSetDetailAltText = 2131165288;
+			
+			public const int flickrSetDetailTitle = 2131165289;
+			
+			public const int fullTouchImage = 2131165290;
+			
+			public const int fullTouchUrl = 2131165291;
+			
+			public const int GenFeedGrid_GridView = 2131165292;
+			
+			public const int gridview1 = 2131165293;
+			
+			public const int imageEmbassyFlag = 2131165294;
+			
+			public const int imageInboxAttachement = 2131165295;
+			
+			public const int imageSetLargeImageView = 2131165296;
+			
+			public const int imageView1 = 2131165297;
+			
+			public const int imagWithCountryFlagImage = 2131165298;
+			
+			public const int ItemFeedImageHeart = 2131165299;
+			
+			public const int ItemFeedTextboxTitle = 2131165300;
+			
+			public const int languageListView = 2131165301;
+			
+			public const int list_title = 2131165302;
+			
+			public const int listitem_iconview = 2131165303;
+			
+			public const int listProgress = 2131165304;
+			
+			public const int listView1 = 2131165305;
+			
+			public const int logoImage = 2131165306;
+			
+			public const int MediaKitPage_Title = 2131165307;
+			
+			public const int pageContentWebView = 2131165308;
+			
+			public const int pageNumberLabel = 2131165309;
+			
+			public const int pages_in_category_header = 2131165310;
+			
+			public const int pagesDialogListView = 2131165311;
+			
+			public const int pagesInCategoryIcon = 2131165312;
+			
+			public const int pagesInCategoryLabel = 2131165313;
+			
+			public const int pagesInCategoryListView = 2131165314;
+			
+			public const int photoDetailPager = 2131165315;
+			
+			public const int PhotoViewer_Text = 2131165316;
+			
+			public const int picturesGrid = 2131165317;
+			
+			public const int pictureUnavailable = 2131165318;
+			
+			public const int postdate_textview = 2131165319;
+			
+			public const int progress_bar = 2131165320;
+			
+			public const int PubDate = 2131165321;
+			
+			public const int rowDateTextView = 2131165322;
+			
+			public const int rowFeedImageView = 2131165323;
+			
+			public const int rowTitleTextView = 2131165324;
+			
+			public const int rssFeedArticlePubDate = 2131165325;
+			
+			public const int rssFeedArticleTitle = 2131165326;
+			
+			public const int rssFeedImageLayout = 2131165327;
+			
+			public const int selectEmbassyTitle = 2131165328;
+			
+			public const int selectLanguageTitle = 2131165329;
+			
+			public const int ShowPhotoButton = 2131165330;
+			
+			public const int TextView = 2131165331;
+			
+			public const int textView_Headline = 2131165332;
+			
+			public const int Title = 2131165333;
+			
+			public const int title = 2131165334;
+			
+			public const int title_textview = 2131165335;
+			
+			public const int TopBar_HLFlagImageView = 2131165336;
+			
+			public const int TopBar_TitleTextView = 2131165337;
+			
+			public const int viewpager = 2131165338;
+			
+			public const int WebAuthorVersion = 2131165339;
+			
+			public const int XContentWebView = 2131165340;
+			
+			public const int YourTextView = 2131165341;
+			
+			public const int youtubeDate = 2131165342;
+			
+			public const int youtubeThumbnail = 2131165343;
+			
+			public const int youtubeTitle = 2131165344;
+			
 			private Id() {
 			}
 		}
@@ -897,6 +1115,86 @@ namespace BelmeVo {
 			public const int youtube_row_item = 2130903076;
 			
 			public const int about_page = 2130903040;
+			
+			public const int AboutPage = 2130903077;
+			
+			public const int CategoriesListRow = 2130903078;
+			
+			public const int CellTwitter = 2130903079;
+			
+			public const int embassies_list_item = 2130903080;
+			
+			public const int embassy_pages_row = 2130903081;
+			
+			public const int FeedArticleListRow_YouTubeArticlesRow = 2130903082;
+			
+			public const int flickr_row_view = 2130903083;
+			
+			public const int flickrdetailcontent = 2130903084;
+			
+			public const int flickrgridurl = 2130903085;
+			
+			public const int FlickrMediaKitPage = 2130903086;
+			
+			public const int FlickrMediaKitPage_Grid_Item = 2130903087;
+			
+			public const int FlickrSetDetail = 2130903088;
+			
+			public const int gen_feed_article_list = 2130903089;
+			
+			public const int gen_feed_article_list_item = 2130903090;
+			
+			public const int GenFeedArticleDetailsPageView = 2130903091;
+			
+			public const int GenFeedArticlePage = 2130903092;
+			
+			public const int GenFeedArticleRow2 = 2130903093;
+			
+			public const int GenFeeItemRow = 2130903094;
+			
+			public const int genRssFeedList3 = 2130903095;
+			
+			public const int genRssFeedList4 = 2130903096;
+			
+			public const int HeadlineCategoryRow = 2130903097;
+			
+			public const int images_grid_listview = 2130903098;
+			
+			public const int list_cell_feed_article2 = 2130903099;
+			
+			public const int ListRowTwitter = 2130903100;
+			
+			public const int pages_in_category = 2130903101;
+			
+			public const int pages_in_category_list = 2130903102;
+			
+			public const int PagesInCategoryPage = 2130903103;
+			
+			public const int PagesInCategoryPageEntry = 2130903104;
+			
+			public const int PhotoGrid = 2130903105;
+			
+			public const int photoSetLayout = 2130903106;
+			
+			public const int PhotoSetsGrid = 2130903107;
+			
+			public const int SelectEmbassy = 2130903108;
+			
+			public const int SelectLanguage = 2130903109;
+			
+			public const int SettingsPageActivity = 2130903110;
+			
+			public const int TopWebContentPageActivity = 2130903111;
+			
+			public const int TopWebPageContentPage = 2130903112;
+			
+			public const int ViewPagerGalleryActivity = 2130903113;
+			
+			public const int ViewPagerTopLevelActivity = 2130903114;
+			
+			public const int WelcomePageLayout = 2130903115;
+			
+			public const int youtubeCell = 2130903116;
 			
 			private Layout() {
 			}
@@ -1075,6 +1373,72 @@ namespace BelmeVo {
 			public const int YouMustBeConnectedToSetUpTheApp = 2131034186;
 			
 			public const int YouTextMessageWasSent = 2131034174;
+			
+			public const int About_Version = 2131034198;
+			
+			public const int DOWNLOAD_OF_ALL_EMBASSY_PAGES_WAS_COMPLETED = 2131034199;
+			
+			public const int DOWNLOAD_WAS_CANCELLED = 2131034200;
+			
+			public const int DOWNLOADING_ALL_EMBASSY_PAGES = 2131034201;
+			
+			public const int INFO = 2131034202;
+			
+			public const int ItemMnu_CommentMenuText = 2131034203;
+			
+			public const int ItemMnu_FavoriteArticleMenuText = 2131034204;
+			
+			public const int ItemMnu_OpenInWebpMenuText = 2131034205;
+			
+			public const int ItemMnu_ShareArticleMenuText = 2131034206;
+			
+			public const int ItemMnu_Tts = 2131034207;
+			
+			public const int LOADING = 2131034208;
+			
+			public const int loading = 2131034209;
+			
+			public const int Main_BackMenuText = 2131034210;
+			
+			public const int menu_embassy_home = 2131034211;
+			
+			public const int menu_go_back = 2131034212;
+			
+			public const int menu_go_forward = 2131034213;
+			
+			public const int menu_refresh = 2131034214;
+			
+			public const int MenuText_About = 2131034215;
+			
+			public const int MenuText_AboutThisApp = 2131034216;
+			
+			public const int MenuText_Home = 2131034217;
+			
+			public const int MenuText_IndividualPages = 2131034218;
+			
+			public const int MenuText_Pages = 2131034219;
+			
+			public const int MenuText_Settings = 2131034220;
+			
+			public const int NetworkIsNotAvailableMessage = 2131034221;
+			
+			public const int open_rss_item_link = 2131034222;
+			
+			public const int Please_Wait = 2131034223;
+			
+			public const int PleaseWaitForDataToLoad = 2131034224;
+			
+			public const int PleaseWaitWhileWeDownloadTheData = 2131034225;
+			
+			public const int progress_dialog_loading_list = 2131034226;
+			
+			public const int Share_Email = 2131034227;
+			
+			public const int share_this_page = 2131034228;
+			
+			public const int Donate = 2131034229;
+			
+			public const int Join = 2131034230;
 			
 			private String() {
 			}

@@ -125,10 +125,28 @@ namespace BelmeVo
 		
 		private void HandleBtnSelectCountryClick (object sender, EventArgs e)
 		{
+			if (!ZenleRen.Reachability.IsDefaultNetworkAvailable())
+			{
+				MediaKit.MessageBox.ShowAlert(GetString(Resource.String.YouMustBeConnectedToChangeCountry), this);
+				return;
+			}
+			StartActivityForResult(new Intent(this, typeof(SelectEmbassyActivity)), Request_SelectEmbassy);
 		}		
 
 		private void HandleBtnSelectLanguageClick (object sender, EventArgs e)
 		{
+			// Like Controller, an English-only embassy has no language to pick.
+			if (AppSelections.SelectedEmbassy.IsEnglishOnly())
+			{
+				MediaKit.MessageBox.ShowAlert(GetString(Resource.String.ThisCountryOnlySupportsEnglish), this);
+				return;
+			}
+			if (!ZenleRen.Reachability.IsDefaultNetworkAvailable())
+			{
+				MediaKit.MessageBox.ShowAlert(GetString(Resource.String.YouMustBeConnectedToChangeLanguage), this);
+				return;
+			}
+			StartActivityForResult(new Intent(this, typeof(SelectLanguageActivity)), Request_SelectLanguage);
 		}
 		
 		private void CloseWithOk()

@@ -6,7 +6,6 @@ using Android.Widget;
 using Brirorex.Mobile.Framework;
 
 using QuavoDex;
-using DroidTools;
 
 namespace BelmeVo
 {

@@ -91,7 +91,7 @@ namespace BelmeVo
 
             // This returns false only when a task for the same URL is already attached to this
             // ImageView, and then nothing is set here.
-            if (cancelPotentialWork(_item.photoUrls[_position], imv))
+            if (cancelPotentialWork((string)_item.photoUrls[_position], imv))
             {
                 // A null URL shows the placeholder and starts no task.
                 if(_item.photoUrls[_position] == null)
@@ -100,10 +100,10 @@ namespace BelmeVo
                 }
                 else
                 {                
-                    Bitmap bitmap = (Bitmap)Brirorex.Mobile.Framework.SettingsAccessor.flickrPhotoDetailCache.Get(_item.photoUrls[_position]);
+                    Bitmap bitmap = (Bitmap)Brirorex.Mobile.Framework.SettingsAccessor.flickrPhotoDetailCache.Get((string)_item.photoUrls[_position]);
                     if (bitmap == null)
                     {
-                        var task = new BitMapWorkerTask(imv, _item.photoUrls[_position]);
+                        var task = new BitMapWorkerTask(imv, (string)_item.photoUrls[_position]);
                         var asyncDrawable = new AsyncDrawable(p1.Context.Resources, defaultBitmap, task);
                         
                         // The AsyncDrawable is set before the task starts, so getBitmapWorkerTask
@@ -128,7 +128,7 @@ namespace BelmeVo
 			// Title...
 			Brirorex.Mobile.Framework.Logger.WriteLineDebugging("Adding title");
 			TextView tv1 = new TextView(ll.Context);
-			tv1.Text = _item.photoTitles[_position];
+			tv1.Text = (string)_item.photoTitles[_position];
 			tv1.SetTextColor(Color.Black);
 			tv1.SetPadding(10, 10, 10, 10);
 			tv1.SetTextSize(Android.Util.ComplexUnitType.Dip, 20);
@@ -138,7 +138,7 @@ namespace BelmeVo
 			Brirorex.Mobile.Framework.Logger.WriteLineDebugging("Adding description");
 			ScrollView sv = new ScrollView(ll.Context);
 			TextView tv2 = new TextView(ll.Context);
-			tv2.Text = _item.photoDescriptions[_position];
+			tv2.Text = (string)_item.photoDescriptions[_position];
 			tv2.SetTextColor(Color.Black);
 			tv2.SetPadding(10, 10, 10, 10);
 			tv2.SetTextSize(Android.Util.ComplexUnitType.Dip, 12);
@@ -290,7 +290,7 @@ namespace BelmeVo
 		{			
 			Intent i = new Intent((Android.Content.Context)(vg.Context), typeof(FlickrPhotoFullTouch));
 					// The full-screen activity receives only the URL, under "PhotoUrl".
-					i.PutExtra("PhotoUrl", _item.photoUrls[_position]);
+					i.PutExtra("PhotoUrl", (string)_item.photoUrls[_position]);
 			    this.StartActivity(i);
 		}
 		

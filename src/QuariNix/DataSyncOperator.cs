@@ -10,6 +10,7 @@ using System.ComponentModel;
 using ZenleRen;
 
 using QuavoDex;
+using BelmeVo;
 
 
 namespace QuariNix
@@ -150,8 +151,12 @@ namespace QuariNix
 
 		private static void StartProgress()
 		{
+			numDownloaded = 0;
 			if (_progressDlg != null)
+			{
 				_progressDlg.Max = DataSyncManager.ImagesToDownload.Count;
+				_progressDlg.Progress = 0;
+			}
 		}
 
 		/// <summary>
@@ -186,6 +191,8 @@ namespace QuariNix
 			try
 			{
 				// Cleared first so that a progress update still queued finds no dialog to touch.
+				if (_progressDlg != null)
+					_progressDlg.Dismiss();
 				_progressDlg = null;
 				if (_downloadDataCancelled)
 				{

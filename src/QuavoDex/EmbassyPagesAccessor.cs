@@ -11,6 +11,9 @@ namespace QuavoDex
     /// </summary>
     public static class EmbassyPagesAccessor
     {
+        /// <summary>
+        /// Public because FavoritePagesAccessor keeps its list in this same cache.
+        /// </summary>
         public static PersistentCache2 _cache = new PersistentCache2();
 
         /// <summary>

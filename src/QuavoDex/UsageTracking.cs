@@ -101,7 +101,7 @@ namespace QuavoDex
             AddUsage(description, null);
         }
 
-        public static void AddUsageBeforeWebServiceRequest(Guid requestId, string webServiceMethodName, string[] webServiceCallParameters)
+        public static void AddUsageBeforeWebServiceRequest(Guid requestId, string webServiceMethodName, params string[] webServiceCallParameters)
         {
             try
             {
@@ -141,7 +141,7 @@ namespace QuavoDex
             }
         }
 
-        public static void AddUsage(string description, string[] parameters)
+        public static void AddUsage(string description, params string[] parameters)
         {
             try
             {
@@ -213,7 +213,7 @@ namespace QuavoDex
 
                 // A CloseApp action forces a flush so the last records reach the file even when
                 // fewer than MAX_USAGE_NUMBER are buffered.
-                if (bufferSize >= MAX_USAGE_NUMBER || usageRecord.Action == UsageTrackingActions.CloseApp)
+                if (bufferSize >= MAX_USAGE_NUMBER || usageRecord.Action.Split(';')[0] == UsageTrackingActions.CloseApp)
                     Write2File();
             }
             catch (Exception ex)

@@ -147,4 +147,8 @@ namespace BelmeVo.UsageTrackingWebService {
             }
         }
     }
+    
+    /// <remarks/>
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
+    public delegate void saveTrackingCompletedEventHandler(object sender, System.ComponentModel.AsyncCompletedEventArgs e);
 }

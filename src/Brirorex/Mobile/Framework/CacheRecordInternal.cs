@@ -1,7 +1,6 @@
 using System;
 using Android.Content;
 using Android.Database.Sqlite;
-using Brirorex.Mobile.Framework.DatabaseEngineInterface;
 using Android.App;
 using Android.Database;
 

@@ -42,7 +42,7 @@ namespace Brirorex.Mobile.Framework
                         return;
 
                     // Android
-                    Android.Util.Log.Verbose(QuavoDex.AppConstants.AndroidLogTag, line);
+                    Android.Util.Log.Verbose(AppConstants.AndroidLogTag, line);
                 }
                 catch (Exception)
                 {
@@ -78,7 +78,7 @@ namespace Brirorex.Mobile.Framework
                     return;
 
                 // Android
-                Android.Util.Log.Debug(QuavoDex.AppConstants.AndroidLogTag, line);
+                Android.Util.Log.Debug(AppConstants.AndroidLogTag, line);
             }
             catch (Exception)
             {
@@ -120,7 +120,7 @@ namespace Brirorex.Mobile.Framework
 					return;
 
 				// Android
-				Android.Util.Log.Debug(QuavoDex.AppConstants.AndroidLogTag, line);
+				Android.Util.Log.Debug(AppConstants.AndroidLogTag, line);
 			}
 			catch (Exception)
 			{

@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+
+namespace MediaKit.Tests
+{
+	/// <summary>
+	/// Runs the README's start command (replacement servers and the device) with typed touches and
+	/// returns what the device printed.
+	/// </summary>
+	public static class Phone
+	{
+		public static string RepoRoot
+		{
+			get
+			{
+				string dir = AppDomain.CurrentDomain.BaseDirectory;
+				while (!File.Exists(Path.Combine(dir, "stubs", "start")))
+					dir = Path.GetDirectoryName(dir);
+				return dir;
+			}
+		}
+
+		public static string NewRunFolder()
+		{
+			string dir = Path.Combine(Path.GetTempPath(), "mediakit-run-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(dir);
+			return dir;
+		}
+
+		/// <summary>Each line is one typed touch; the run ends at the end of input.</summary>
+		public static string RunIn(string runFolder, params string[] lines)
+		{
+			string input = Path.Combine(runFolder, "touches.txt");
+			File.WriteAllText(input, string.Join("\n", lines) + "\n");
+			var info = new ProcessStartInfo("bash", "-c 'exec bash stubs/start --no-build < \"$0\"' \"" + input + "\"")
+			{
+				WorkingDirectory = RepoRoot,
+				UseShellExecute = false,
+				RedirectStandardOutput = true,
+				RedirectStandardError = true,
+			};
+			info.EnvironmentVariables["RUN_DIR"] = runFolder;
+			using (var process = Process.Start(info))
+			{
+				process.ErrorDataReceived += (s, e) => { };
+				process.BeginErrorReadLine();
+				string output = process.StandardOutput.ReadToEnd();
+				process.WaitForExit();
+				return output;
+			}
+		}
+
+		public static string Run(params string[] lines)
+		{
+			return RunIn(NewRunFolder(), lines);
+		}
+
+		/// <summary>The screen printed after the typed line (the part after "> line").</summary>
+		public static string ScreenAfter(string output, string typed)
+		{
+			int at = output.LastIndexOf("> " + typed + "\n", StringComparison.Ordinal);
+			if (at < 0)
+				throw new Exception("no screen after '" + typed + "' in:\n" + output);
+			string rest = output.Substring(at);
+			int end = rest.IndexOf("\n> ", 2, StringComparison.Ordinal);
+			return end < 0 ? rest : rest.Substring(0, end);
+		}
+	}
+}
