@@ -246,6 +246,7 @@ namespace BelmeVo
 				if (_articles == null || _articles.Count == 0)
 				{
 					Logger.WriteLineDebugging("GenFeedArticlesListPage2 - LoadListView(obj) - Failed to download articles for feed = " + _feedDef.Title);
+					((Activity) Context).RunOnUiThread(PopuplateListViewFail);
 				}
 				else
 				{

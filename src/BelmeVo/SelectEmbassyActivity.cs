@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 
 using Android.App;
-using Android.Content;
 using Android.OS;
-using Android.Views;
 using Android.Widget;
 
 using QuavoDex;
@@ -13,56 +11,35 @@ using Brirorex.Mobile.Framework;
 namespace BelmeVo
 {
 	/// <summary>
-	/// Setup step 1: the embassy (country) list. Started by Controller (with the
-	/// "StartedByController" extra) it hands its result to Controller; started by Settings it
-	/// returns its result with SetResult.
+	/// Setup step 1: the embassy (country) list.
 	/// </summary>
 	[Activity(Label = "@string/USEmbassyMediaKit")]
-	public class SelectEmbassyActivity : Activity
+	public class SelectEmbassyActivity : SetupStepActivity
 	{
-		private EmbassyListViewAdapter _listAdapter;
 		private List<Embassy> _embassies;
-		private bool _startedByController = false;
 
 		protected override void OnCreate(Bundle bundle)
 		{
 			base.OnCreate(bundle);
-
-			// Required for using SettingsAccessor class
-			SettingsAccessor.CurrentActivity = this;
-
-			RequestWindowFeature(WindowFeatures.NoTitle);
 			SetContentView(Resource.Layout.SelectEmbassy);
 
 			try
 			{
-				_startedByController = Intent.GetBooleanExtra("StartedByController", false);
-
 				if (_startedByController)
 				{
-					TextView titleView = FindViewById<TextView>(Resource.Id.selectEmbassyTitle);
-					if (titleView != null)
-					{
-						titleView.Text = GetString(Resource.String.Step_1_of_2) + ": " + GetString(Resource.String.SelectEmbassy);
-					}
-				}
-
-				ListView listView = FindViewById<ListView>(Resource.Id.embassyListView);
-				if (listView == null)
-				{
-					Logger.WriteLine("ERROR - The ListView was not found in SelectEmbassyActivity.OnCreate()");
-					return;
+					FindViewById<TextView>(Resource.Id.selectEmbassyTitle).Text = GetString(Resource.String.Step_1_of_2) + ": " + GetString(Resource.String.SelectEmbassy);
 				}
 
 				_embassies = EmbassiesTable.GetEmbassies();
-				_listAdapter = new EmbassyListViewAdapter(this, Resource.Layout.embassies_list_item, _embassies, this);
+				EmbassyListViewAdapter listAdapter = new EmbassyListViewAdapter(this, Resource.Layout.embassies_list_item, _embassies, this);
 				foreach (Embassy embassy in _embassies)
 				{
-					_listAdapter.Add(embassy);
+					listAdapter.Add(embassy);
 				}
 
-				listView.Adapter = _listAdapter;
-				listView.ItemClick += new System.EventHandler<Android.Widget.AdapterView.ItemClickEventArgs>(listView_ItemClick);
+				ListView listView = FindViewById<ListView>(Resource.Id.embassyListView);
+				listView.Adapter = listAdapter;
+				listView.ItemClick += listView_ItemClick;
 			}
 			catch (Exception ex)
 			{
@@ -72,42 +49,15 @@ namespace BelmeVo
 
 		private void listView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
-			try
-			{
-				AppSelections.SelectedEmbassyId = _embassies[e.Position].ID;
-				SelectedEmbassyPages.OnNewEmbassySelected();
+			AppSelections.SelectedEmbassyId = _embassies[e.Position].ID;
+			SelectedEmbassyPages.OnNewEmbassySelected();
 
-				CloseWithResult(Result.Ok);
-			}
-			catch (Exception ex)
-			{
-				Logger.LogException(ex);
-			}
+			CloseWithResult(Result.Ok);
 		}
 
-		public override void OnBackPressed()
+		protected override void OnFinishedForController(Result resultCode)
 		{
-			if (_startedByController)
-			{
-				CloseWithResult(Result.Canceled);
-			}
-			else
-			{
-				base.OnBackPressed();
-			}
-		}
-
-		private void CloseWithResult(Result resultCode)
-		{
-			if (_startedByController)
-			{
-				Controller.OnSelectEmbassyFinished(this, resultCode);
-			}
-			else
-			{
-				SetResult(resultCode);
-			}
-			Finish();
+			Controller.OnSelectEmbassyFinished(this, resultCode);
 		}
 	}
 }

@@ -30,6 +30,12 @@ namespace BelmeVo
             return new TestFragment(mItems[p0]);
         }
 
+        // Pages are made again on each NotifyDataSetChanged, so a rebuilt pager shows current items.
+        public override int GetItemPosition(Java.Lang.Object p0)
+        {
+            return PositionNone;
+        }
+
         public void ClearItems()
         {
             mItems.Clear();

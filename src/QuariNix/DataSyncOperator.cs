@@ -104,9 +104,6 @@ namespace QuariNix
 					Brirorex.Mobile.Framework.DownloadedFilesCache.GetOrDownloadFile(oneEmbassy.FacebookLogoUrl);
 				}
 
-				// Incrementing progress bar while downloading content
-				_activity.RunOnUiThread(UpdateProgress);
-
 				// Download all the content of the pages and get the images needed.
 				foreach (EmbassyPageRecord oneRec in SelectedEmbassyPages.Pages)
 				{

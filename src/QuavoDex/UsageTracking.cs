@@ -226,12 +226,7 @@ namespace QuavoDex
         {
             try
             {
-                lock (_bufferLock)
-                {
-                    if (usageBuffer != null)
-                        usageBuffer.Clear();
-                }
-                // The buffer and file locks are taken one after the other, never nested.
+                // Only the file was sent; records still in the buffer stay for the next upload.
                 lock (_fileLock)
                 {
                     File.Delete(FilePath);
@@ -317,9 +312,7 @@ namespace QuavoDex
                     bool result = SaveUsageTracking();
                     if (result)
                     {
-                        // Runs only after every batch was sent. ClearUsage also empties the
-                        // in-memory buffer, so records added while the upload ran and not yet
-                        // written to the file are discarded with it.
+                        // Runs only after every batch was sent.
                         ClearUsage();
                         Settings.LastTrackDate = currentDate.ToString();
                     }

@@ -1,7 +1,8 @@
 // Stands in for the phone: starts the app's launcher activity on the Android stand-in, takes typed touches and prints each screen as text.
 //
 // Input, one command a line (anything else prints "error: unknown command: <line>"):
-//   tap ID        Click the first shown view with that id name (in the newest open dialog first, then the activity)
+//   tap ID        Click the first shown view with that id name (in the newest open dialog first, then the activity);
+//                 where no id has that name, the first shown view of that class name (as printed) that has a Click handler
 //   item ID N     ItemClick on row N (from 0) of the shown list or grid with that id name
 //   page ID N     Set the CurrentItem of the shown pager with that id name to N (from 0)
 //   menu          Show the options menu (OnCreateOptionsMenu on a fresh menu)
@@ -112,7 +113,7 @@ namespace Device
                 case "tap":
                     if (words.Length != 2) break;
                     {
-                        var view = Find<View>(words[1]);
+                        var view = AppResources.IdByName(words[1]) == 0 ? FindClickable(words[1]) : Find<View>(words[1]);
                         if (view != null) view.PerformClick();
                     }
                     return null;
@@ -234,6 +235,17 @@ namespace Device
                 return null;
             }
             return view as T;
+        }
+
+        static readonly FieldInfo clickField = typeof(View).GetField("Click", BindingFlags.Instance | BindingFlags.NonPublic);
+
+        // The first shown view of that class name with a Click handler, in the newest open dialog first (for views made in code, with no id).
+        static View FindClickable(string className)
+        {
+            var view = ActivityHost.Windows().Reverse().SelectMany(Shown)
+                .FirstOrDefault(v => v.GetType().Name == className && clickField.GetValue(v) != null);
+            if (view == null) Error("no id named " + className + " and no shown " + className + " with a Click handler");
+            return view;
         }
 
         static void Print(string command, string menu = null)

@@ -167,14 +167,16 @@ def flickr(query):
 
 
 def save_tracking(body):
-    """The saveTracking operation: one line per UsageRecord, with the call's other arguments, to tracking.log."""
+    """The saveTracking operation: one line per UsageRecord, with the call's other arguments and its record count, to tracking.log."""
     call = ET.fromstring(body).find("{%s}Body/%ssaveTracking" % (SOAP, TEMPURI))
     if call is None:
         fault = "<soap:Fault><faultcode>soap:Client</faultcode><faultstring>Unknown operation</faultstring></soap:Fault>"
         return 500, "text/xml; charset=utf-8", (SOAP_ANSWER % fault).encode("utf-8")
+    records = list(call.iter(TEMPURI + "UsageRecord"))
     others = ["%s=%s" % (name, call.findtext(TEMPURI + name, "")) for name in ("appName", "platform", "appVersion", "deviceID", "embassyID")]
+    others.append("records=%d" % len(records))  # how many records this call carried
     lines = ["\t".join(["action=" + record.findtext(TEMPURI + "action", ""), "timeStamp=" + record.findtext(TEMPURI + "timeStamp", "")] + others) + "\n"
-             for record in call.iter(TEMPURI + "UsageRecord")]
+             for record in records]
     with lock, open(os.path.join(RUN_DIR, "tracking.log"), "a", encoding="utf-8") as f:
         f.writelines(lines)
     return 200, "text/xml; charset=utf-8", (SOAP_ANSWER % '<saveTrackingResponse xmlns="http://tempuri.org/" />').encode("utf-8")

@@ -31,6 +31,24 @@ namespace MediaKit.Tests
 		/// <summary>Each line is one typed touch; the run ends at the end of input.</summary>
 		public static string RunIn(string runFolder, params string[] lines)
 		{
+			return RunIn(runFolder, false, lines);
+		}
+
+		/// <summary>As RunIn; offline: the device reports no network (DEVICE_OFFLINE=1).</summary>
+		public static string RunIn(string runFolder, bool offline, params string[] lines)
+		{
+			return RunServedFrom(null, runFolder, offline, lines);
+		}
+
+		/// <summary>As RunIn; serverData: the replacement server's data folder (SERVER_DATA), null for stubs/server/data.</summary>
+		public static string RunServedFrom(string serverData, string runFolder, bool offline, params string[] lines)
+		{
+			return RunWith(serverData, runFolder, offline, null, lines);
+		}
+
+		/// <summary>As RunServedFrom; idleTimeout: the device's cap in seconds on its wait for idle after each step (DEVICE_IDLE_TIMEOUT), null for its default.</summary>
+		public static string RunWith(string serverData, string runFolder, bool offline, string idleTimeout, params string[] lines)
+		{
 			string input = Path.Combine(runFolder, "touches.txt");
 			File.WriteAllText(input, string.Join("\n", lines) + "\n");
 			var info = new ProcessStartInfo("bash", "-c 'exec bash stubs/start --no-build < \"$0\"' \"" + input + "\"")
@@ -41,6 +59,12 @@ namespace MediaKit.Tests
 				RedirectStandardError = true,
 			};
 			info.EnvironmentVariables["RUN_DIR"] = runFolder;
+			if (offline)
+				info.EnvironmentVariables["DEVICE_OFFLINE"] = "1";
+			if (serverData != null)
+				info.EnvironmentVariables["SERVER_DATA"] = serverData;
+			if (idleTimeout != null)
+				info.EnvironmentVariables["DEVICE_IDLE_TIMEOUT"] = idleTimeout;
 			using (var process = Process.Start(info))
 			{
 				process.ErrorDataReceived += (s, e) => { };

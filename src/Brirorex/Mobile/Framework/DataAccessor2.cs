@@ -708,6 +708,7 @@ namespace Brirorex.Mobile.Framework
 										if (linkRecords == null)
 											linkRecords = new List<AtomLinkRecord>();
 										linkRecords.Add(linkRec);
+										if (linkRec.Rel == "alternate") url = linkRec.Href;
 									}
 									break;
 								case "published":
@@ -744,9 +745,9 @@ namespace Brirorex.Mobile.Framework
 
 						if (!string.IsNullOrEmpty(title))
 						{
-							// An Atom entry needs only a title. Url and Author stay empty. Link
-							// targets are in Links, which is null when the entry has no link, and
-							// author details are in AuthorRec.
+							// An Atom entry needs only a title. Url is its alternate link, and
+							// Author stays empty. Link targets are in Links, which is null when the
+							// entry has no link, and author details are in AuthorRec.
 							output.Add(new RssItemRecord() {
 								Id = id,
 								Title = title,
@@ -851,14 +852,18 @@ namespace Brirorex.Mobile.Framework
 						int ReadBufferSize = 1024;
 						objStream = response.GetResponseStream();
 						byte[] bytesText = new byte[ReadBufferSize];
+						// One decoder kept across reads holds a multi-byte UTF-8 character that
+						// straddles two reads.
+						Decoder decoder = Encoding.UTF8.GetDecoder();
+						char[] charsText = new char[Encoding.UTF8.GetMaxCharCount(ReadBufferSize)];
 						// The value starts at 1 only so the loop is entered. Read returns 0 at the
 						// end of the stream.
 						int bytesRead = 1;
 						while (bytesRead > 0)
 						{
 							bytesRead = objStream.Read(bytesText, 0, bytesText.Length);
-							string textPartial = Encoding.UTF8.GetString(bytesText, 0, bytesRead);
-							strBuilder.Append(textPartial);
+							int charsRead = decoder.GetChars(bytesText, 0, bytesRead, charsText, 0);
+							strBuilder.Append(charsText, 0, charsRead);
 							bytesCount += bytesRead;
 						}
 					}
