@@ -96,6 +96,7 @@ namespace QuariNix
 		{
 			try
 			{
+				DataSyncManager.BeforeDownloadEmbassyContent();
 				// The images for the embassy page header.
 				QuavoDex.Embassy oneEmbassy = QuavoDex.AppSelections.SelectedEmbassy;
 				if (oneEmbassy != null)
@@ -174,6 +175,7 @@ namespace QuariNix
 			{
 				// Kept in a field because the UI-thread callback takes no arguments.
 				_downloadDataCancelled = e.Cancelled;
+				DataSyncManager.AfterDownloadComplete();
 
 				// The alerts touch views, so they are posted to the UI thread.
 				_activity.RunOnUiThread(DownloadContentComplete);
