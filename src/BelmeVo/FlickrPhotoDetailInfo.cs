@@ -10,7 +10,8 @@ namespace BelmeVo
 {
 	/// <summary>
 	/// Shows the photos of one set one by one (image, title, description), starting at the photo
-	/// tapped in FlickrPhotoSetPage. The set is read from the cache that page filled.
+	/// tapped in FlickrPhotoSetPage. The set is read from the cache that page filled, its
+	/// missing urls and descriptions fetched.
 	/// </summary>
 	[Activity(Label = "@string/USEmbassyMediaKit")]
 	public class FlickrPhotoDetailInfo : MediaFragmentActivity
@@ -29,8 +30,8 @@ namespace BelmeVo
 			int cacheSize = 4096 * 1024;
 			SettingsAccessor.flickrPhotoDetailCache = new LruCache(cacheSize);
 
-			FlickrPhotoSetDetailAccessor photoSetDetail = new FlickrPhotoSetDetailAccessor(AppConstants.FlickrAPIKey, AppConstants.JalnenorFlickrID);
-			PhotoSetData record = photoSetDetail.GetPhotoSetDetails(photosetID, AppConstants.NumOfPhotos);
+			FlickrPhotoDetailInfoAccessor photoDetailInfo = new FlickrPhotoDetailInfoAccessor(AppConstants.FlickrAPIKey, AppConstants.JalnenorFlickrID);
+			PhotoSetData record = photoDetailInfo.GetPhotoDetailInfo(photosetID, AppConstants.NumOfPhotos);
 
 			ViewPager vp = FindViewById<ViewPager>(Resource.Id.photoDetailPager);
 			vp.Adapter = new PhotoDetailInfoAdapter(this.SupportFragmentManager, record.photoIDs.Count, record);
