@@ -98,27 +98,10 @@ namespace Android.Support.V4.App
         internal override Android.Views.View ViewOf(Java.Lang.Object @object) { return ((Fragment)@object).View; }
     }
 
-    public abstract class FragmentStatePagerAdapter : PagerAdapter
+    // Keeps its pages as FragmentPagerAdapter does: the stand-in saves no fragment state.
+    public abstract class FragmentStatePagerAdapter : FragmentPagerAdapter
     {
-        readonly FragmentManager fm;
-
-        public FragmentStatePagerAdapter(FragmentManager fm) { this.fm = fm; }
-
-        public abstract Fragment GetItem(int position);
-
-        public override Java.Lang.Object InstantiateItem(ViewGroup container, int position)
-        {
-            var f = GetItem(position);
-            f.Attach(fm.Activity, container);
-            return f;
-        }
-
-        public override void DestroyItem(ViewGroup container, int position, Java.Lang.Object @object)
-        {
-            ((Fragment)@object).TearDown();
-        }
-
-        internal override Android.Views.View ViewOf(Java.Lang.Object @object) { return ((Fragment)@object).View; }
+        public FragmentStatePagerAdapter(FragmentManager fm) : base(fm) { }
     }
 }
 

@@ -2,6 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 
+// Runs share the machine's two cores: one at a time keeps the device's timing steady.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace MediaKit.Tests
 {
 	/// <summary>
