@@ -11,7 +11,7 @@ namespace BelmeVo
     /// downloaded on a pool thread between the show and hide progress events; PopulateTableInView
     /// is called when Articles is ready.
     /// </summary>
-    public class RssFeedArticlesListViewController
+    public class RssFeedArticlesListViewController : RssFeedArticlesListViewController2
     {
         public delegate void HideProgessDialogDelegate();
         public delegate void ShowProgessDialogDelegate();
@@ -21,45 +21,15 @@ namespace BelmeVo
         public ShowProgessDialogDelegate ShowProgessDialogEvent;
         public NoParamsFunction PopulateTableInView;
 
-        private FeedDefinition _feed;
-        private RssFeedDefinition _rssFeedDef;
         private List<RssItemRecord> _articles;
 
-        private int _minutesBetweenFeedDownloads = Settings.MinutesBetweenFeedDownloads;
-        public RssFeedArticlesListViewController(FeedDefinition feedDefIn)
+        public RssFeedArticlesListViewController(FeedDefinition feedDefIn) : base(feedDefIn)
         {
-            _feed = feedDefIn;
-        }
-
-        public FeedDefinition Feed
-        {
-            get { return _feed; }
         }
 
         public List<RssItemRecord> Articles
         {
             get { return _articles; }
-        }
-
-        private RssFeedDefinition RssFeedDef
-        {
-            get
-            {
-                if (_rssFeedDef == null)
-                {
-                    if (_feed != null)
-                    {
-                        _rssFeedDef = new RssFeedDefinition(_feed.Title, _feed.Url);
-                        _rssFeedDef.UsesInternalXmlFile = _feed.UsesInternalXmlFile;
-                    }
-                    else
-                    {
-                        Logger.WriteLine("ERROR: RssFeedArticlesListViewController.RssFeedDef;  The _feed object is NULL.");
-                    }
-                }
-
-                return _rssFeedDef;
-            }
         }
 
         /// <summary>
@@ -68,7 +38,7 @@ namespace BelmeVo
         /// </summary>
         public void RetrieveRecords()
         {
-            _articles = DataAccessor2.GetCachedRssFeedArticles(this.RssFeedDef);
+            _articles = GetDataFromCache();
             TimeSpan diff = DateTime.Now.Subtract(DataAccessor2.GetLastUpdated(RssFeedDef.Key));
             if (_articles != null && _articles.Count > 0 && diff.TotalMinutes < MinutesBetweenFeedDownloads)
             {
@@ -85,7 +55,7 @@ namespace BelmeVo
         {
             try
             {
-                List<RssItemRecord> downloaded = DataAccessor2.DownloadRssFeedGenericForceUpdate(this.RssFeedDef);
+                List<RssItemRecord> downloaded = GetDataFromServerNew();
                 if (downloaded != null && downloaded.Count > 0)
                 {
                     _articles = downloaded;
@@ -97,12 +67,6 @@ namespace BelmeVo
             }
             HideProgessDialogEvent();
             PopulateTableInView();
-        }
-
-        public int MinutesBetweenFeedDownloads
-        {
-            get { return _minutesBetweenFeedDownloads; }
-            set { _minutesBetweenFeedDownloads = value; }
         }
     }
 }

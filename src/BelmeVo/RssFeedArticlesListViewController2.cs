@@ -29,7 +29,7 @@ namespace BelmeVo
             get { return _feed; }
         }
 
-        private RssFeedDefinition RssFeedDef
+        protected RssFeedDefinition RssFeedDef
         {
             get
             {
