@@ -48,12 +48,15 @@ namespace QuariNix
                                         new ImageToDownloadRec() { SourceUrl = thumbnail.Url });
                                 }
                             }
+                            // A feed cached by an earlier download holds its local copy: rewrite
+                            // from the feed's own HTML, so that its images are queued again.
+                            item.RichDescriptionLocal = null;
                             if (!string.IsNullOrEmpty(item.RichDescription))
                             {
                                 String newDesc = DataSyncManager.ProcessImagesForRssItemDescriptionHtml(item.RichDescription);
 
                                 // RichDescriptionLocal is set only when a rewrite actually changed
-                                // the HTML. Otherwise it keeps its previous value.
+                                // the HTML.
                                 if (newDesc != item.RichDescription)
                                 {
                                     item.RichDescriptionLocal = newDesc;

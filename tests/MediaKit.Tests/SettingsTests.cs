@@ -61,18 +61,26 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
-		public void CancellingTheProgressDialogStopsTheDownload()
+		public void CancellingTheProgressDialogStopsTheDownloadAndASecondOneCachesEveryImage()
 		{
 			// The device's wait for idle is cut short, so the screen is printed while the download runs.
-			string output = Phone.RunWith(null, Phone.NewRunFolder(), false, "0.3", "menu 2", "menu 3", "tap btn_download_all", "back", "menu", "menu", "menu", "menu", "menu");
+			string run = Phone.NewRunFolder();
+			string output = Phone.RunWith(null, run, false, "0.3", "menu 2", "menu 3", "tap btn_download_all", "back", "menu", "menu", "menu", "menu", "menu",
+				"tap btn_download_all", "menu", "menu", "menu", "menu", "menu");
 
-			string running = Phone.ScreenAfter(output, "tap btn_download_all");
+			int back = output.IndexOf("> back"), again = output.LastIndexOf("> tap btn_download_all");
+			string running = Phone.ScreenAfter(output.Substring(0, back), "tap btn_download_all");
 			Assert.Contains("message: Downloading all embassy pages...", running);
 			Assert.True(System.Text.RegularExpressions.Regex.IsMatch(running, @"progress: \d+/\d+\n"), running);
 
-			string after = output.Substring(output.IndexOf("> back"));
+			string after = output.Substring(back, again - back);
 			Assert.Contains("message: The download was cancelled.", after);
 			Assert.DoesNotContain("was completed", after);
+
+			// The second download rewrites the cached feed from its own HTML, so its images are fetched too.
+			string cache = Path.Combine(run, "BelmeVo", "DownloadsCache");
+			foreach (string image in new[] { "news_embassy_example/images/visa_png", "news_embassy_example/images/trade_jpg", "blog_embassy_example/images/market_jpg", "www_embassy_example/images/seal_png" })
+				Assert.True(File.Exists(Path.Combine(cache, image)), image);
 		}
 
 		[Fact]
