@@ -25,6 +25,17 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void FacebookListShowsItsPostsTitlesAndDates()
+		{
+			string page = Phone.ScreenAfter(Phone.Run("page viewpager 3", "item feed_list 1"), "item feed_list 1");
+
+			Assert.Contains("FacebookListPage -", page);
+			Assert.Contains("ListView listView1: 3 rows", page);
+			Assert.Contains("0: Town hall with students this Thursday at 4 p.m. | January 17, 2024", page);
+			Assert.Contains("2: Merci à tous who joined our French-language book fair! | January 8, 2024", page);
+		}
+
+		[Fact]
 		public void ArticleSharesAndOpensAndVideoRowOpensItsPlayer()
 		{
 			string output = Phone.Run("page viewpager 3", "item feed_list 0", "item listView1 1", "menu 4", "menu 5",
