@@ -1439,7 +1439,9 @@ namespace BelmeVo {
 			public const int Donate = 2131034229;
 			
 			public const int Join = 2131034230;
+			
 			public const int ShowPhotos = 2131034231;
+			
 			public const int PhotosNotAvailable = 2131034232;
 			
 			private String() {
