@@ -39,9 +39,9 @@ namespace BelmeVo
 				return OnGetViewForRow(position, convertView, parent);
 			}
 
+			ImageView imageView = null;
 			try
 			{
-				ImageView imageView;
 				if (convertView == null)
 				{  // if it's not recycled, initialize some attributes
 					imageView = new ImageView(_context);
@@ -79,8 +79,8 @@ namespace BelmeVo
 			catch (System.Exception e)
 			{
 				Logger.LogException(e);
-				// On any exception the recycled view, which may be null, is returned unchanged.
-				return convertView;
+				// On any exception the cell built so far is returned, else the recycled view.
+				return imageView ?? convertView;
 			}
 		}
 	}

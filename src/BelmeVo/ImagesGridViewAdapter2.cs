@@ -53,9 +53,9 @@ namespace BelmeVo
 
         public override Android.Views.View GetView(int position, Android.Views.View convertView, Android.Views.ViewGroup parent)
         {
+            ImageView imageView = null;
             try
             {
-                ImageView imageView;
                 // Recycled views are reused without their size, scale or padding being set again.
                 if (convertView == null)
                 {
@@ -94,8 +94,8 @@ namespace BelmeVo
             catch (Exception exc)
             {
                 Logger.LogException(exc);
-                // On failure the recycled view is returned, which is null for a new cell.
-                return convertView;
+                // On failure the cell built so far is returned, else the recycled view.
+                return imageView ?? convertView;
             }
         }
 

@@ -59,9 +59,9 @@ namespace BelmeVo
 				return this.OnGetViewForRow (position, convertView, parent);
 			}			
 
+			ImageView imageView = null;
 			try
 			{
-				ImageView imageView;
 				if (convertView == null)
 				{  // if it's not recycled, initialize some attributes
 					imageView = new ImageView (_context);
@@ -102,9 +102,9 @@ namespace BelmeVo
 			{
 				Logger.LogException (ex);
 
-				// On failure the recycled view, possibly null, is handed back so the grid still
-				// gets something.
-				return convertView;
+				// On failure the cell built so far, else the recycled view, is handed back so the
+				// grid still gets something.
+				return imageView ?? convertView;
 			}
 		}
 	}
