@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
+using Android.App;
 using Android.Content;
 using Android.Widget;
 using Android.Views;
@@ -64,12 +66,22 @@ namespace BelmeVo
 						thumbnailUrl = item.MediaRecord.GetDefaultThumbnail().Url;
 					}
 
+					imageView.Tag = thumbnailUrl;
 					// Items without a media record or default thumbnail get no image set.
 					if (!string.IsNullOrEmpty(thumbnailUrl))
 					{
-						string filePath = DownloadedFilesCache.GetOrDownloadFile2(thumbnailUrl);
-						Bitmap bmp = BitmapFactory.DecodeFile(filePath);
-						imageView.SetImageBitmap(bmp);
+						// Fetched on a pool thread; the bitmap is set on the UI thread only if the
+						// cell has not been recycled for another url meanwhile.
+						ThreadPool.QueueUserWorkItem(state =>
+						{
+							string filePath = DownloadedFilesCache.GetOrDownloadFile2(thumbnailUrl);
+							Bitmap bmp = BitmapFactory.DecodeFile(filePath);
+							((Activity)_context).RunOnUiThread(() =>
+							{
+								if ((string)imageView.Tag == thumbnailUrl)
+									imageView.SetImageBitmap(bmp);
+							});
+						});
 					}
 						
 				}

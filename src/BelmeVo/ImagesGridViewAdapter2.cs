@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Threading;
 
 using Android.Content;
 using Android.Graphics;
@@ -80,13 +81,21 @@ namespace BelmeVo
                         sourceUrl = item.MediaRecord.GetDefaultThumbnail().Url;
                     }
 
+                    imageView.Tag = sourceUrl;
                     if (!string.IsNullOrEmpty(sourceUrl))
                     {
-                        // Fetches synchronously during binding, so the first display of an
-                        // uncached image blocks the UI thread.
-                        string localImagePath = DownloadedFilesCache.GetOrDownloadFile2(sourceUrl);
-                        Bitmap bitmap = BitmapFactory.DecodeFile(localImagePath);
-                        imageView.SetImageBitmap(bitmap);
+                        // Fetched on a pool thread; the bitmap is set on the UI thread only if the
+                        // cell has not been recycled for another url meanwhile.
+                        ThreadPool.QueueUserWorkItem(state =>
+                        {
+                            string localImagePath = DownloadedFilesCache.GetOrDownloadFile2(sourceUrl);
+                            Bitmap bitmap = BitmapFactory.DecodeFile(localImagePath);
+                            _callingActivity.RunOnUiThread(() =>
+                            {
+                                if ((string)imageView.Tag == sourceUrl)
+                                    imageView.SetImageBitmap(bitmap);
+                            });
+                        });
                     }
                 }
                 return imageView;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 
 using Android.App;
 using Android.Content;
@@ -83,16 +84,24 @@ namespace BelmeVo
 					{
 						imageUrl = r.MediaRecord.GetDefaultThumbnail ().Url;
 					}
+					imageView.Tag = imageUrl;
 					// An item with no thumbnail keeps whatever bitmap the recycled view last
 					// showed.
 					if (!string.IsNullOrEmpty (imageUrl))
 					{
-						// Fetches or downloads the thumbnail on the calling thread, which is the
-						// UI thread during layout.
-						string fullFilePath = DownloadedFilesCache.GetOrDownloadFile2 (imageUrl);
-						Bitmap bitmap = BitmapFactory.DecodeFile (fullFilePath);
+						// Fetches or downloads the thumbnail on a pool thread; the bitmap is set on
+						// the UI thread only if the cell has not been recycled for another url.
+						ThreadPool.QueueUserWorkItem (state =>
+						{
+							string fullFilePath = DownloadedFilesCache.GetOrDownloadFile2 (imageUrl);
+							Bitmap bitmap = BitmapFactory.DecodeFile (fullFilePath);
 
-						imageView.SetImageBitmap (bitmap);
+							((Activity)_context).RunOnUiThread (() =>
+							{
+								if ((string)imageView.Tag == imageUrl)
+									imageView.SetImageBitmap (bitmap);
+							});
+						});
 					}
 				}
 
