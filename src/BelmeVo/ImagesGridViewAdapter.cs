@@ -24,13 +24,25 @@ namespace BelmeVo
 			set { _items = value; }
 		}
 		/// <summary>
-		/// The base adapter gets only the resource id; GetView reads rows from _items.
+		/// The base adapter gets only the resource id; Count and GetView read rows from _items.
 		/// </summary>
 		public ImagesGridViewAdapter(Context context, int textValueResourceId,
 			List<RssItemRecord> itemsIn) : base(context, textValueResourceId)
 		{
 			_items = itemsIn;
 			_context = context;
+		}
+
+		public override int Count
+		{
+			get
+			{
+				if (_items != null)
+				{
+					return _items.Count;
+				}
+				return 0;
+			}
 		}
 
 		public override View GetView(int position, View convertView, ViewGroup parent)
