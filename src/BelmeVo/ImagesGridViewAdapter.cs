@@ -79,7 +79,8 @@ namespace BelmeVo
 					}
 
 					imageView.Tag = thumbnailUrl;
-					// Items without a media record or default thumbnail get no image set.
+					// Items without a media record or default thumbnail get the image cleared, as the
+					// cell may be recycled from another item.
 					if (!string.IsNullOrEmpty(thumbnailUrl))
 					{
 						// Fetched on a pool thread; the bitmap is set on the UI thread only if the
@@ -94,6 +95,10 @@ namespace BelmeVo
 									imageView.SetImageBitmap(bmp);
 							});
 						});
+					}
+					else
+					{
+						imageView.SetImageBitmap(null);
 					}
 						
 				}

@@ -97,6 +97,11 @@ namespace BelmeVo
                             });
                         });
                     }
+                    else
+                    {
+                        // A recycled cell must not keep the previous item's image.
+                        imageView.SetImageBitmap(null);
+                    }
                 }
                 return imageView;
             }

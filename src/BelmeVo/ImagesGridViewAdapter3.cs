@@ -85,8 +85,8 @@ namespace BelmeVo
 						imageUrl = r.MediaRecord.GetDefaultThumbnail ().Url;
 					}
 					imageView.Tag = imageUrl;
-					// An item with no thumbnail keeps whatever bitmap the recycled view last
-					// showed.
+					// An item with no thumbnail gets the bitmap the recycled view last showed
+					// cleared.
 					if (!string.IsNullOrEmpty (imageUrl))
 					{
 						// Fetches or downloads the thumbnail on a pool thread; the bitmap is set on
@@ -102,6 +102,10 @@ namespace BelmeVo
 									imageView.SetImageBitmap (bitmap);
 							});
 						});
+					}
+					else
+					{
+						imageView.SetImageBitmap (null);
 					}
 				}
 
