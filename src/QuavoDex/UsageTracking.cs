@@ -264,9 +264,8 @@ namespace QuavoDex
                         // throws and the catch below logs it.
                         foreach (UsageRecordLocal usage in bufferTemp)
                         {
-                            // One record per line as "action@timestamp"; SaveUsageTracking splits
-                            // on '@', so an action or parameter containing '@' shifts the
-                            // timestamp field.
+                            // One record per line as "action@timestamp"; SaveUsageTracking takes
+                            // the timestamp from after the last '@'.
                             fileWriter.Write(usage.Action + "@" + usage.Timestamp + '\n');
                         }
                     }
@@ -356,13 +355,15 @@ namespace QuavoDex
                     List<UsageRecord> usageRecords = new List<UsageRecord>();
                     foreach (var action in actions)
                     {
-                        // values[1] is missing when a line has no '@', which throws and makes the
-                        // whole upload return false.
-                        String[] values = action.Split('@');
+                        // The timestamp follows the last '@', since the action may hold '@'; a
+                        // line with no '@' is not a record and is passed over.
+                        int at = action.LastIndexOf('@');
+                        if (at < 0)
+                            continue;
                         UsageRecord record = new UsageRecord();
-                        record.action = values[0];
+                        record.action = action.Substring(0, at);
 
-                        DateTime timeStamp = Utilities.ConvertSafeDate(values[1]);
+                        DateTime timeStamp = Utilities.ConvertSafeDate(action.Substring(at + 1));
                         record.timeStamp = timeStamp;
 
                         usageRecords.Add(record);

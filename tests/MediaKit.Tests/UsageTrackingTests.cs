@@ -68,6 +68,20 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void UploadSendsAnActionHoldingAnAtWholeAndPassesALineWithoutOne()
+		{
+			string run = Phone.NewRunFolder();
+			// The second action's title was written over two lines, so its first line has no '@'.
+			WriteUsageLog(run, "ArticleWebPageOpened;6000;en-us;1;http://www.flickr.example/photos/12345678@N00/", "ArticleSharedByEmail;6000;en-us;First line\nsecond line");
+			LastTrackedAgo(run, 11);
+			Phone.RunIn(run);
+
+			string sent = File.ReadAllText(TrackingLog(run));
+			Assert.Matches(@"action=ArticleWebPageOpened;6000;en-us;1;http://www.flickr.example/photos/12345678@N00/\ttimeStamp=" + DateTime.Now.Year + "-", sent);
+			Assert.DoesNotContain("First line", File.ReadAllText(UsageLog(run)));
+		}
+
+		[Fact]
 		public void UploadWaitsTenMinutesAndForTheNetwork()
 		{
 			string run = Phone.NewRunFolder();
