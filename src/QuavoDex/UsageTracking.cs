@@ -264,9 +264,9 @@ namespace QuavoDex
                         // throws and the catch below logs it.
                         foreach (UsageRecordLocal usage in bufferTemp)
                         {
-                            // One record per line as "action@timestamp"; SaveUsageTracking takes
-                            // the timestamp from after the last '@'.
-                            fileWriter.Write(usage.Action + "@" + usage.Timestamp + '\n');
+                            // One record per line as "action@timestamp"; a line break in the
+                            // action becomes a space, so it cannot split the record.
+                            fileWriter.Write(usage.Action.Replace('\r', ' ').Replace('\n', ' ') + "@" + usage.Timestamp + '\n');
                         }
                     }
                 }
