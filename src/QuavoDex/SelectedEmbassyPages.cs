@@ -141,14 +141,16 @@ namespace QuavoDex
             {
                 if (_categoryNames == null)
                 {
-                    _categoryNames = new List<string>();
+                    // Kept only once it is filled, so a failed load is tried again on the next read.
+                    List<string> categoryNames = new List<string>();
                     foreach (EmbassyPageRecord pageDef in SelectedEmbassyPages.Pages)
                     {
-                        if (!_categoryNames.Contains(pageDef.Category))
+                        if (!categoryNames.Contains(pageDef.Category))
                         {
-                            _categoryNames.Add(pageDef.Category);
+                            categoryNames.Add(pageDef.Category);
                         }
                     }
+                    _categoryNames = categoryNames;
                 }
 
                 _categoryNames.Sort();
