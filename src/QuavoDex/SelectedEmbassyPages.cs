@@ -111,22 +111,22 @@ namespace QuavoDex
                 bool lockTaken = false;
                 object _this = null;
 		        try {
-                    // The lock makes sure only one thread loads _pages when it is null; once the
-                    // lock is released, the value is returned without holding it.
+                    // The lock makes sure only one thread loads _pages when it is null; the value
+                    // is read for the return while the lock is still held.
                     System.Threading.Monitor.Enter (_this = _lockGetEmbassyPages, ref lockTaken);
 
                     if (_pages == null)
                     {
                         _pages = EmbassyPagesAccessor.GetEmbassyPages(AppSelections.SelectedEmbassyId, AppSelections.SelectedLanguageCode);
                     }
+
+                    return _pages;
                 }
 				finally {
 					if (lockTaken) {
 						System.Threading.Monitor.Exit(_this);
 					}
 				}
-                
-                return _pages;
             }
         }
 
