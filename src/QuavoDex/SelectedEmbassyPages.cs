@@ -92,8 +92,12 @@ namespace QuavoDex
         
             if (newPages != null)
             {
-                // Written without taking _lockGetEmbassyPages.
-                _pages = newPages;
+                // Written under _lockGetEmbassyPages, so a load of cached pages running on
+                // another thread cannot overwrite the fresh ones.
+                lock (_lockGetEmbassyPages)
+                {
+                    _pages = newPages;
+                }
                 return true;
             }
         
