@@ -21,6 +21,7 @@ namespace QuavoDex
 				// News has no feed type of its own and is read as generic RSS.
 				case EmbassyPageRecord.eFeedType.News:  return FeedDefinition.eFeedType.GenericRss;
 				case EmbassyPageRecord.eFeedType.Twitter: return FeedDefinition.eFeedType.Twitter;
+				case EmbassyPageRecord.eFeedType.Youtube: return FeedDefinition.eFeedType.Youtube;
 				case EmbassyPageRecord.eFeedType.Unknown: return FeedDefinition.eFeedType.Unknown;
 				// Any value not listed becomes Unknown rather than throwing.
 				default: return FeedDefinition.eFeedType.Unknown;

@@ -66,6 +66,12 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void AVideoPageIsReadAsAYoutubeFeed()
+		{
+			Assert.Equal(FeedDefinition.eFeedType.Youtube, QuavoDex.EmbassyPageToFeedPageConversion.GetFeedType(QuavoDex.EmbassyPageRecord.eFeedType.Youtube));
+		}
+
+		[Fact]
 		public void TitleFilteredStripsTagsAndEntities()
 		{
 			var item = new RssItemRecord { Title = "  <b>Trade</b> &amp; Tourism&nbsp;&quot;Fair&quot; <i>2024</i> " };
