@@ -101,7 +101,7 @@ namespace QuavoDex
 			{
 				string fileNameLocalizedDataFile = "LanguageNames.xml";
 
-				using (XmlTextReader reader = new XmlTextReader(fileNameLocalizedDataFile))
+				using (XmlTextReader reader = new XmlTextReader(Application.Context.Assets.Open(fileNameLocalizedDataFile)))
 				{
 					// No external resources such as DTDs or entities are resolved while reading.
 					reader.XmlResolver = null;

@@ -34,6 +34,8 @@ namespace Android.App
     public class Application : ContextWrapper
     {
         internal static readonly Application Instance = new Application();
+
+        public static Context Context { get { return Instance; } }
     }
 
     public class Activity : ContextWrapper
