@@ -144,6 +144,9 @@ namespace QuariNix
 			catch (Exception ex)
 			{
 				Brirorex.Mobile.Framework.Logger.LogException(ex);
+				// A failed run ends as a cancelled one, so completion does not report that all
+				// pages were downloaded.
+				e.Cancel = true;
 			}
 		}
 
