@@ -308,12 +308,17 @@ namespace QuavoDex
                 // LastTrackDate is left unchanged, so the next call retries straight away.
                 if (difference.TotalMinutes >= 10 && ZenleRen.Reachability.IsDefaultNetworkAvailable())
                 {
-                    bool result = SaveUsageTracking();
-                    if (result)
+                    // The file lock is held from the read to the delete, so records written
+                    // meanwhile wait and are not deleted unsent.
+                    lock (_fileLock)
                     {
-                        // Runs only after every batch was sent.
-                        ClearUsage();
-                        Settings.LastTrackDate = currentDate.ToString();
+                        bool result = SaveUsageTracking();
+                        if (result)
+                        {
+                            // Runs only after every batch was sent.
+                            ClearUsage();
+                            Settings.LastTrackDate = currentDate.ToString();
+                        }
                     }
                 }
             }
@@ -347,8 +352,8 @@ namespace QuavoDex
                     
                     lock (_fileLock)
                     {
-                        // Only the read is locked; records appended after this read are still
-                        // deleted later by ClearUsage.
+                        // The caller holds this lock until ClearUsage, so no record is
+                        // appended between this read and the delete.
                         actions = System.IO.File.ReadAllLines(FilePath);
                     }
 
