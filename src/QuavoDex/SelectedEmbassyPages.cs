@@ -92,8 +92,12 @@ namespace QuavoDex
         
             if (newPages != null)
             {
-                // Written without taking _lockGetEmbassyPages.
-                _pages = newPages;
+                // Written under _lockGetEmbassyPages, so a load of cached pages running on
+                // another thread cannot overwrite the fresh ones.
+                lock (_lockGetEmbassyPages)
+                {
+                    _pages = newPages;
+                }
                 return true;
             }
         
@@ -111,22 +115,22 @@ namespace QuavoDex
                 bool lockTaken = false;
                 object _this = null;
 		        try {
-                    // The lock makes sure only one thread loads _pages when it is null; once the
-                    // lock is released, the value is returned without holding it.
+                    // The lock makes sure only one thread loads _pages when it is null; the value
+                    // is read for the return while the lock is still held.
                     System.Threading.Monitor.Enter (_this = _lockGetEmbassyPages, ref lockTaken);
 
                     if (_pages == null)
                     {
                         _pages = EmbassyPagesAccessor.GetEmbassyPages(AppSelections.SelectedEmbassyId, AppSelections.SelectedLanguageCode);
                     }
+
+                    return _pages;
                 }
 				finally {
 					if (lockTaken) {
 						System.Threading.Monitor.Exit(_this);
 					}
 				}
-                
-                return _pages;
             }
         }
 
@@ -141,14 +145,16 @@ namespace QuavoDex
             {
                 if (_categoryNames == null)
                 {
-                    _categoryNames = new List<string>();
+                    // Kept only once it is filled, so a failed load is tried again on the next read.
+                    List<string> categoryNames = new List<string>();
                     foreach (EmbassyPageRecord pageDef in SelectedEmbassyPages.Pages)
                     {
-                        if (!_categoryNames.Contains(pageDef.Category))
+                        if (!categoryNames.Contains(pageDef.Category))
                         {
-                            _categoryNames.Add(pageDef.Category);
+                            categoryNames.Add(pageDef.Category);
                         }
                     }
+                    _categoryNames = categoryNames;
                 }
 
                 _categoryNames.Sort();

@@ -264,10 +264,9 @@ namespace QuavoDex
                         // throws and the catch below logs it.
                         foreach (UsageRecordLocal usage in bufferTemp)
                         {
-                            // One record per line as "action@timestamp"; SaveUsageTracking splits
-                            // on '@', so an action or parameter containing '@' shifts the
-                            // timestamp field.
-                            fileWriter.Write(usage.Action + "@" + usage.Timestamp + '\n');
+                            // One record per line as "action@timestamp"; a line break in the
+                            // action becomes a space, so it cannot split the record.
+                            fileWriter.Write(usage.Action.Replace('\r', ' ').Replace('\n', ' ') + "@" + usage.Timestamp + '\n');
                         }
                     }
                 }
@@ -309,12 +308,17 @@ namespace QuavoDex
                 // LastTrackDate is left unchanged, so the next call retries straight away.
                 if (difference.TotalMinutes >= 10 && ZenleRen.Reachability.IsDefaultNetworkAvailable())
                 {
-                    bool result = SaveUsageTracking();
-                    if (result)
+                    // The file lock is held from the read to the delete, so records written
+                    // meanwhile wait and are not deleted unsent.
+                    lock (_fileLock)
                     {
-                        // Runs only after every batch was sent.
-                        ClearUsage();
-                        Settings.LastTrackDate = currentDate.ToString();
+                        bool result = SaveUsageTracking();
+                        if (result)
+                        {
+                            // Runs only after every batch was sent.
+                            ClearUsage();
+                            Settings.LastTrackDate = currentDate.ToString();
+                        }
                     }
                 }
             }
@@ -348,21 +352,23 @@ namespace QuavoDex
                     
                     lock (_fileLock)
                     {
-                        // Only the read is locked; records appended after this read are still
-                        // deleted later by ClearUsage.
+                        // The caller holds this lock until ClearUsage, so no record is
+                        // appended between this read and the delete.
                         actions = System.IO.File.ReadAllLines(FilePath);
                     }
 
                     List<UsageRecord> usageRecords = new List<UsageRecord>();
                     foreach (var action in actions)
                     {
-                        // values[1] is missing when a line has no '@', which throws and makes the
-                        // whole upload return false.
-                        String[] values = action.Split('@');
+                        // The timestamp follows the last '@', since the action may hold '@'; a
+                        // line with no '@' is not a record and is passed over.
+                        int at = action.LastIndexOf('@');
+                        if (at < 0)
+                            continue;
                         UsageRecord record = new UsageRecord();
-                        record.action = values[0];
+                        record.action = action.Substring(0, at);
 
-                        DateTime timeStamp = Utilities.ConvertSafeDate(values[1]);
+                        DateTime timeStamp = Utilities.ConvertSafeDate(action.Substring(at + 1));
                         record.timeStamp = timeStamp;
 
                         usageRecords.Add(record);
