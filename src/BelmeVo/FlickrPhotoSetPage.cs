@@ -120,6 +120,8 @@ namespace BelmeVo
             catch (Exception ex)
             {
                 Logger.WriteLineDebugging("PhotoSetDetailGrid.downloadData - did not download data: " + ex);
+                // The static record may still hold an earlier set; nothing is shown instead of it.
+                record = null;
             }
             finally
             {
@@ -138,6 +140,11 @@ namespace BelmeVo
         {
             Logger.WriteLineDebugging("showing cached data");
             progress.Dismiss();
+            // A set that did not download leaves the grid empty.
+            if (record == null)
+            {
+                return;
+            }
 
             // The adapter is given the set's total, so it adds a "load more" cell while fewer are
             // loaded. The click handler treats any position at or past the loaded count as "load more".
@@ -187,12 +194,23 @@ namespace BelmeVo
             int tempPageNumberCount = (NumberOfPhotosInCache / (AppConstants.NumOfPhotos)) + 1;
             Logger.WriteLineDebugging("Load More Clicked, Total Number of picturs = " + TotalPhotosInSet + ", Loading Page: " + tempPageNumberCount);
 
-            PhotoSetData page = PhotoSetDetail.DownloadNextPage(record,AppConstants.NumOfPhotos, tempPageNumberCount);
-            record = page;
-            NumberOfPhotosInCache = PhotoSetDetail.NumberOfPhotosInCache(photosetID);
-            Logger.WriteLineDebugging("Number of Photos in Cache: " + NumberOfPhotosInCache);
-            // The grid and the dialog can only be changed on the UI thread.
-            RunOnUiThread(downloadComplete);
+            try
+            {
+                PhotoSetData page = PhotoSetDetail.DownloadNextPage(record,AppConstants.NumOfPhotos, tempPageNumberCount);
+                record = page;
+                NumberOfPhotosInCache = PhotoSetDetail.NumberOfPhotosInCache(photosetID);
+                Logger.WriteLineDebugging("Number of Photos in Cache: " + NumberOfPhotosInCache);
+            }
+            catch (Exception ex)
+            {
+                Logger.WriteLineDebugging("PhotoSetDetailGrid.downloadNextPage - did not download the next page: " + ex);
+            }
+            finally
+            {
+                // The grid and the dialog can only be changed on the UI thread. This runs even when
+                // the download fails, so the dialog is always dismissed.
+                RunOnUiThread(downloadComplete);
+            }
         }
 
         /// <summary>

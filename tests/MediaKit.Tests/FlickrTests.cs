@@ -87,10 +87,10 @@ namespace MediaKit.Tests
 			Assert.Contains("TextView fullTouchUrl: http://farm.staticflickr.example/72157600000000001/5000010011.jpg", full);
 		}
 
-		[Fact]
-		public void FailedDownloadOffersRetryAndYesRetries()
+		/// <summary>A copy of the server's data without its photo sets, so every Flickr call fails.</summary>
+		static string DataWithoutSets()
 		{
-			string data = Phone.NewRunFolder(), run = Phone.NewRunFolder();
+			string data = Phone.NewRunFolder();
 			foreach (string file in Directory.GetFiles(Path.Combine(Phone.RepoRoot, "stubs", "server", "data"), "*", SearchOption.AllDirectories))
 			{
 				string copy = data + file.Substring(Path.Combine(Phone.RepoRoot, "stubs", "server", "data").Length);
@@ -98,8 +98,14 @@ namespace MediaKit.Tests
 				File.Copy(file, copy);
 			}
 			File.Delete(Path.Combine(data, "flickr", "sets.json"));
+			return data;
+		}
 
-			string output = Phone.RunServedFrom(data, run, false, "page viewpager 3", "item feed_list 3", "dialog 0");
+		[Fact]
+		public void FailedDownloadOffersRetryAndYesRetries()
+		{
+			string run = Phone.NewRunFolder();
+			string output = Phone.RunServedFrom(DataWithoutSets(), run, false, "page viewpager 3", "item feed_list 3", "dialog 0");
 
 			string failed = Phone.ScreenAfter(output, "item feed_list 3");
 			Assert.Contains("dialog: Download Failed", failed);
@@ -108,6 +114,28 @@ namespace MediaKit.Tests
 			// Yes asks the server again (a second tunnel to api.flickr.com), which fails again.
 			Assert.Contains("dialog: Download Failed", Phone.ScreenAfter(output, "dialog 0"));
 			Assert.Equal(2, Regex.Matches(File.ReadAllText(Path.Combine(run, "server.log")), "CONNECT api.flickr.com:443").Count);
+		}
+
+		[Fact]
+		public void CachedSetsWhileEveryFlickrCallFails()
+		{
+			string run = Phone.NewRunFolder();
+			Phone.RunIn(run, "page viewpager 3", "item feed_list 3", "item picturesGrid 0", "tap ShowPhotoButton");
+
+			// The same phone again: the sets and the first set's first page are cached, the server fails.
+			string output = Phone.RunServedFrom(DataWithoutSets(), run, false, "page viewpager 3", "item feed_list 3", "item picturesGrid 0",
+				"tap ShowPhotoButton", "item gridview1 10", "back", "page pager 1", "tap ShowPhotoButton");
+
+			string more = Phone.ScreenAfter(output, "item gridview1 10");
+			Assert.Contains("GridView gridview1: 11 rows", more);
+			Assert.Contains("10: Load More", more);
+			Assert.DoesNotContain("dialog:", more);
+
+			// The second set's photos were never cached: its page stays empty, showing nothing of the first set.
+			string uncached = Phone.ScreenAfter(output, "tap ShowPhotoButton");
+			Assert.Contains("TextView title: Cultural Exchange 2024", uncached);
+			Assert.Contains("GridView gridview1: 0 rows", uncached);
+			Assert.DoesNotContain("! crash", uncached);
 		}
 
 		[Fact]
