@@ -40,8 +40,12 @@ namespace BelmeVo
             	return photoSet;
             }
     		
-            // photoSet may be null here when there is no cached entry, and GetRecordsFromFlickr
-            // reads records.Id.
+            // A set with no cached entry, or cached without its photos, first gets its first page
+            // of photos, which the lookups below start from.
+            if (null == photoSet || null == photoSet.photoIDs)
+            {
+                photoSet = new FlickrWebService(api_key).getPhotos(photoSet ?? new PhotoSetData { Id = photoSetID }, NumOfPhotos, 1);
+            }
             return GetRecordsFromFlickr(photoSet, NumOfPhotos);
         }
       

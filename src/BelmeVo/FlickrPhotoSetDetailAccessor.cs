@@ -39,9 +39,8 @@ namespace BelmeVo
 			    return photoSets;
             }
 			
-			// The cached value may be null here, and GetRecordsFromFlickr then fails reading
-			// records.Id.
-			return GetRecordsFromFlickr(photoSets, NumOfPhotos);
+			// A set that is not cached yet is downloaded from its Id alone.
+			return GetRecordsFromFlickr(photoSets ?? new PhotoSetData { Id = PhotoSetID }, NumOfPhotos);
 		}
 		
 		/// <summary>

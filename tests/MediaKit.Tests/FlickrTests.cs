@@ -169,14 +169,20 @@ namespace MediaKit.Tests
 			string user = "test" + Guid.NewGuid().ToString("N");
 			try
 			{
+				// Sets that nothing has cached yet are downloaded from their Ids alone.
+				Type type = typeof(FlickrWebService).Assembly.GetType("BelmeVo.FlickrPhotoSetDetailAccessor");
+				object photos = Activator.CreateInstance(type, AppConstants.FlickrAPIKey, user);
+				Assert.Equal(4, ((PhotoSetData)type.GetMethod("GetPhotoSetDetails").Invoke(photos, new object[] { Set2, 10 })).photoIDs.Count);
+				Type info = typeof(FlickrWebService).Assembly.GetType("BelmeVo.FlickrPhotoDetailInfoAccessor");
+				object details = Activator.CreateInstance(info, AppConstants.FlickrAPIKey, user);
+				Assert.Equal(3, ((PhotoSetData)info.GetMethod("GetPhotoDetailInfo").Invoke(details, new object[] { Set3, 10 })).ShareUrl.Count);
+
 				var sets = new FlickrPhotoSetAccessor(AppConstants.FlickrAPIKey, user);
 				Assert.Equal(new[] { Set1, Set2 }, sets.GetPhotoSets(2).Select(s => s.Id));
 				Assert.Equal(new[] { Set3 }, sets.GetNextPage(2, 2).Select(s => s.Id));
 				Assert.Equal(new[] { Set1, Set2, Set3 }, sets.GetPhotoSets(2).Select(s => s.Id));
 				Assert.Equal(3, sets.TotalNumberOfPhotoSets());
 
-				Type type = typeof(FlickrWebService).Assembly.GetType("BelmeVo.FlickrPhotoSetDetailAccessor");
-				object photos = Activator.CreateInstance(type, AppConstants.FlickrAPIKey, user);
 				var record = (PhotoSetData)type.GetMethod("GetPhotoSetDetails").Invoke(photos, new object[] { Set1, 10 });
 				Assert.Equal(10, record.photoIDs.Count);
 				type.GetMethod("DownloadNextPage").Invoke(photos, new object[] { record, 10, 2 });
