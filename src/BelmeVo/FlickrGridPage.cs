@@ -152,12 +152,16 @@ namespace BelmeVo
         /// ------------------------------------------------------------------------------------------
         private void downloadData(Object state)
         {
+            // A new photoset list and its counts, kept by this load alone and handed to the fields on
+            // the UI thread, so the list the grid shows and the result of a load beside this one are
+            // never changed from here
+            List<PhotoSetData> sets = new List<PhotoSetData>();
+            bool loaded = false;
+            int total = 0, cached = 0;
             try
             {
                 bool isOnline = isNetworkAvailable();
                 Logger.WriteLineDebugging("Network availablity: " + isOnline);
-                // Clear the photoset list
-                photoset.Clear();
 
                 if (isOnline)
                 {
@@ -167,46 +171,53 @@ namespace BelmeVo
                     if (!fa.HavePhotoSetsExpired())
                     {
                         Logger.WriteLineDebugging("GetPhotoSets");
-                        photoset = fa.GetPhotoSets(ALL);
+                        sets = fa.GetPhotoSets(ALL);
                     }
                     else
                     {
                         Logger.WriteLineDebugging("getNewPhotoSetsFromFlickr");
-                        photoset = fa.getNewPhotoSetsFromFlickr();
+                        sets = fa.getNewPhotoSetsFromFlickr();
                     }
                 }
                 else if (fa.PhotoSetsPresentInCache() > 0)
                 {
                     Logger.WriteLineDebugging("Network Fail: Getting photosets from cache");
-                    photoset = fa.GetPhotoSets(ALL);
+                    sets = fa.GetPhotoSets(ALL);
                 }
                 else
                 {
                     // A null photoset sets downloadSuccessful to false, so renderUI shows the
                     // unavailable message instead of building an adapter.
-                    photoset = null;
+                    sets = null;
                 }
 
-                if (photoset != null)
+                if (sets != null)
                 {
-                    totalNumberOfPhotoSets = fa.TotalNumberOfPhotoSets();
-                    NumberOfCachedPhotoSets = fa.PhotoSetsPresentInCache();
-                    Logger.WriteLineDebugging("Total Number of PhotoSets = " + totalNumberOfPhotoSets);
-                    downloadSuccessful = true;
+                    total = fa.TotalNumberOfPhotoSets();
+                    cached = fa.PhotoSetsPresentInCache();
+                    Logger.WriteLineDebugging("Total Number of PhotoSets = " + total);
+                    loaded = true;
                 }
                 else
                 {
-                    downloadSuccessful = false;
+                    loaded = false;
                 }
             }
             catch (Exception e)
             {
                 Logger.WriteLineDebugging("FlickrGridPage: " + e.ToString());
-                downloadSuccessful = false;
+                loaded = false;
             }
             finally
             {
-                ((Activity)Context).RunOnUiThread(renderUI);
+                ((Activity)Context).RunOnUiThread(() =>
+                {
+                    photoset = sets;
+                    downloadSuccessful = loaded;
+                    totalNumberOfPhotoSets = total;
+                    NumberOfCachedPhotoSets = cached;
+                    renderUI();
+                });
             }
         }
 

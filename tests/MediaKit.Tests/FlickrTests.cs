@@ -117,6 +117,20 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void YesAsksAgainAfterALoadWithNoSets()
+		{
+			// An account with no photo sets: the first load shows none, the next (on coming back from About) fails.
+			string data = DataWithoutSets(), run = Phone.NewRunFolder();
+			File.WriteAllText(Path.Combine(data, "flickr", "sets.json"), "{\"sets\": []}");
+
+			string output = Phone.RunServedFrom(data, run, false, "page viewpager 3", "item feed_list 3", "menu 2", "back", "dialog 0");
+
+			Assert.Contains("dialog: Download Failed", Phone.ScreenAfter(output, "back"));
+			Assert.Contains("dialog: Download Failed", Phone.ScreenAfter(output, "dialog 0"));
+			Assert.Equal(3, Regex.Matches(File.ReadAllText(Path.Combine(run, "server.log")), "method=flickr.photosets.getList").Count);
+		}
+
+		[Fact]
 		public void CachedSetsWhileEveryFlickrCallFails()
 		{
 			string run = Phone.NewRunFolder();
