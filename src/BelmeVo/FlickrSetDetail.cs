@@ -80,7 +80,8 @@ namespace BelmeVo
 			}
 			else
 			{
-				// Without a cached set list nothing is shown and the progress dialog stays open.
+				// Without a cached set list nothing is shown; the progress dialog goes so Back can leave.
+				progress.Dismiss ();
 				Toast.MakeText (this, "cachedPhotosets is empty", ToastLength.Short).Show ();
 			}
         }
