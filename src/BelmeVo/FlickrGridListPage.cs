@@ -314,6 +314,8 @@ namespace BelmeVo
             catch (Exception exc)
             {
               Logger.LogException(exc);
+              // Posted on a failure too, so the progress dialog is dismissed.
+              ((Activity)Context).RunOnUiThread(PopuplateListView);
             }
         }
 
