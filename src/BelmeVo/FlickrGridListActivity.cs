@@ -138,6 +138,16 @@ namespace BelmeVo
             });
         }
 
+        /// <summary>
+        /// A progress dialog still shown when the activity goes is dismissed with it (on the UI
+        /// thread the hide runs at once), so its window does not leak.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            Handle_HideProgressDialogEvent();
+            base.OnDestroy();
+        }
+
         private void LoadListView()
         {
             try
@@ -342,6 +352,13 @@ namespace BelmeVo
                     _progressDlg = null;
                 }
             });
+        }
+
+        // As in FlickrGridListActivity: a progress dialog still shown goes with the activity.
+        protected override void OnDestroy()
+        {
+            Handle_HideProgressDialogEvent();
+            base.OnDestroy();
         }
 
         private void LoadListView()
