@@ -29,7 +29,7 @@ namespace BelmeVo
 
 		/// <summary>
 		/// Only the constructor that takes items sets _items and _position, and the title lookup
-		/// below depends on them.
+		/// below depends on them; a view inflated from XML has no items and keeps the layout's text.
 		/// </summary>
 		private void Initialize()
 		{
@@ -40,7 +40,8 @@ namespace BelmeVo
 			lInflater.Inflate(Resource.Layout.flickrdetailcontent, this);
 
 			TextView passiveText = FindViewById<TextView>(Resource.Id.TextView);
-			passiveText.Text = (string)_items.photoTitles[_position];
+			if (_items != null)
+				passiveText.Text = (string)_items.photoTitles[_position];
 		}
 	}
 }
