@@ -59,8 +59,8 @@ namespace BelmeVo
                 Logger.WriteLineDebugging("Creating new arraylist");
                 record.photoUrls = new ArrayList(record.photoIDs.Count);
             }
-            // The RemoveAt(0) at this position throws when the list is still empty.
-            if (position == 0)
+            // An empty list has no entry at 0 to replace, so the URL is added by the last branch.
+            if (position == 0 && record.photoUrls.Count > 0)
             {
                 Logger.WriteLineDebugging("Inserting image at position 0");
                 record.photoUrls.RemoveAt(0);
@@ -100,7 +100,8 @@ namespace BelmeVo
                 record.photoDescriptions = new ArrayList(record.photoIDs.Count);
             }
 
-            if (position == 0)
+            // As for URLs, an empty list gets the description from the last branch.
+            if (position == 0 && record.photoDescriptions.Count > 0)
             {
                 Logger.WriteLineDebugging("Inserting description at position 0");
                 record.photoDescriptions.RemoveAt(0);
