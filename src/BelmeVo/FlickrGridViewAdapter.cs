@@ -96,7 +96,7 @@ namespace BelmeVo
 
 		/// <summary>
 		/// Walks items in order on the worker thread, fetching each missing thumbnail URL, then the
-		/// bitmap, and refreshing the grid after every seventh download.
+		/// bitmap, and refreshing the grid after every seventh download and once at the end.
 		/// </summary>
 		private void downloadImagesInOrder()
 		{
@@ -173,6 +173,11 @@ namespace BelmeVo
 					// Advances even on failure so one bad item does not stall the loop.
 					i++;
 				}
+			}
+			// The thumbnails downloaded since the last refresh of seven are shown too.
+			if (keepGoing)
+			{
+				context.RunOnUiThread(NotifyDataSetChanged);
 			}
 		}
 
