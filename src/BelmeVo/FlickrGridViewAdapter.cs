@@ -85,10 +85,14 @@ namespace BelmeVo
 			// Clearing first keeps a recycled cell from briefly showing the previous set's
 			// picture.
 			imv.SetImageBitmap(null);
-			if(primaryPics.ContainsKey(items[position].Id))
+			// The worker thread adds to primaryPics, so it is read and written under its lock.
+			lock (primaryPics)
 			{
-				Logger.WriteLineDebugging("Image found and loading it on the placeholder for position " + (1 + position));
-				imv.SetImageBitmap(primaryPics[items[position].Id]);
+				if(primaryPics.ContainsKey(items[position].Id))
+				{
+					Logger.WriteLineDebugging("Image found and loading it on the placeholder for position " + (1 + position));
+					imv.SetImageBitmap(primaryPics[items[position].Id]);
+				}
 			}
 
 			return view;
@@ -147,8 +151,11 @@ namespace BelmeVo
 					}
 					string greg = DownloadedFilesCache.GetOrDownloadFile2(items[i].primaryUrl);
 					Bitmap purple = BitmapFactory.DecodeFile(greg);
-					if (!primaryPics.ContainsValue(purple))
-						primaryPics.Add(items[i].Id, purple);
+					lock (primaryPics)
+					{
+						if (!primaryPics.ContainsValue(purple))
+							primaryPics.Add(items[i].Id, purple);
+					}
 					// j counts 0 to 6, so NotifyDataSetChanged runs on the UI thread once per
 					// seven images.
 					if (j > 5)
