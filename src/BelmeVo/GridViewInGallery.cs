@@ -34,7 +34,7 @@ namespace BelmeVo
         }
 
         public GridViewInGallery(Context context, IAttributeSet attrs, int defStyle)
-            : base(context, attrs)
+            : base(context, attrs, defStyle)
         {
             InntializeGallery(context);
         }
