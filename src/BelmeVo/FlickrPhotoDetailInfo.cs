@@ -18,6 +18,11 @@ namespace BelmeVo
 	{
 		protected override void OnCreate(Bundle bundle)
 		{
+			//The pages keep their bitmaps in this cache; made before base.OnCreate, which creates
+			//the pages again when the process was killed
+			int cacheSize = 4096 * 1024;
+			SettingsAccessor.flickrPhotoDetailCache = new LruCache(cacheSize);
+
 			base.OnCreate(bundle);
 
 			SetContentView(Resource.Layout.FlickrPhotoDetailInfo);
@@ -25,10 +30,6 @@ namespace BelmeVo
 			//Get extras
 			int selectedPhoto = Intent.GetIntExtra("selectedPhoto", 0);
 			string photosetID = Intent.GetStringExtra("selectedPhotoList");
-
-			//The pages keep their bitmaps in this cache
-			int cacheSize = 4096 * 1024;
-			SettingsAccessor.flickrPhotoDetailCache = new LruCache(cacheSize);
 
 			FlickrPhotoDetailInfoAccessor photoDetailInfo = new FlickrPhotoDetailInfoAccessor(AppConstants.FlickrAPIKey, AppConstants.JalnenorFlickrID);
 			PhotoSetData record = photoDetailInfo.GetPhotoDetailInfo(photosetID, AppConstants.NumOfPhotos);

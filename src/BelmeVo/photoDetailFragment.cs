@@ -25,25 +25,26 @@ namespace BelmeVo
 		int _position;
 		ViewGroup vg;
 		/// <summary>
-		/// This field is static, so every instance of this fragment shares it and sees the item
-		/// from the latest newInstance call.
+		/// Each fragment keeps the item its newInstance call was given; one the system makes again
+		/// after the process was killed reads its set back from the cache in OnCreate.
 		/// </summary>
-		static PhotoSetData _item;
+		PhotoSetData _item;
 		
 		Bitmap defaultBitmap;
 		
 		/// <summary>
-		/// Only the position goes into Arguments; the item is kept in the static field, not the
+		/// The position and the set's Id go into Arguments; the item is kept in the field, not the
 		/// bundle.
 		/// </summary>
 		public static photoDetailFragment newInstance(int position, PhotoSetData item)
 		{
-			_item = item;
 			photoDetailFragment f = new photoDetailFragment();
+			f._item = item;
  
 			// Supply num input as an argument.
 			Bundle args = new Bundle();
 			args.PutInt("position", position);
+			args.PutString("photosetID", item.Id);
 			f.Arguments = args;
  
 			return f;
@@ -72,6 +73,11 @@ namespace BelmeVo
 				// must exist in the item's arrays.
 				_position = 1;				
 			}			
+			if (_item == null)
+			{
+				var photoDetailInfo = new FlickrPhotoDetailInfoAccessor(Brirorex.Mobile.Framework.AppConstants.FlickrAPIKey, Brirorex.Mobile.Framework.AppConstants.JalnenorFlickrID);
+				_item = photoDetailInfo.GetRecordsFromCache(Arguments.GetString("photosetID"), 0);
+			}
 		}
 		
 		public override Android.Views.View OnCreateView(Android.Views.LayoutInflater p0, Android.Views.ViewGroup p1, Android.OS.Bundle p2)

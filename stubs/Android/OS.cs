@@ -33,7 +33,7 @@ namespace Android.OS
         public int GetInt(string key, int defaultValue) { return Read(key, defaultValue); }
         public string GetString(string key) { return Read<string>(key, null); }
         public void PutInt(string key, int value) { values[key] = value; }
-        internal void PutString(string key, string value) { values[key] = value; }
+        public void PutString(string key, string value) { values[key] = value; }
         internal void PutBoolean(string key, bool value) { values[key] = value; }
     }
 
