@@ -17,7 +17,9 @@ namespace BelmeVo
     {
         int _position;
         /// <summary>
-        /// Static, so every instance shares the list passed to the most recent newInstance call.
+        /// Static, so every instance shares the list passed to the most recent newInstance call. It
+        /// is null in a process started again after being killed; the set is then read back from
+        /// the cache by the Id in Arguments.
         /// </summary>
         static List<PhotoSetData> _items;
         
@@ -29,6 +31,7 @@ namespace BelmeVo
             // Supply index input as an argument.
             Bundle args = new Bundle();
             args.PutInt("position", position);
+            args.PutString("photosetID", items[position].Id);
             f.Arguments = args;
 
             return f;
@@ -47,9 +50,11 @@ namespace BelmeVo
         public override View OnCreateView(LayoutInflater p0, ViewGroup p1, Bundle p2)
         {
             // _position must index into _items; the log line and the page read the same entry.
-            Logger.WriteLineDebugging("item title: " + _items[_position].title);
+            PhotoSetData item = _items != null ? _items[_position]
+                : (PhotoSetData)new PersistentCache2().GetValueEvenIfExpired(AppConstants.MainesFlickrID + Arguments.GetString("photosetID"));
+            Logger.WriteLineDebugging("item title: " + item.title);
 
-            return new FlickrSetDetailPage(this.Activity, _items[_position]);
+            return new FlickrSetDetailPage(this.Activity, item);
         }
     }
 }
