@@ -74,7 +74,8 @@ namespace BelmeVo
 		/// </summary>
 		public List<PhotoSetData> getNewPhotoSetsFromFlickr()
 		{
-			// download the single newest flickr for home page view
+			// download the first page of sets; 0 per page asks Flickr for its full page, as ALL does
+			// in FlickrGridPage, since an empty cache keeps this list whole
 			List<PhotoSetData> flickrDataList = DownloadPhotoSets(0, 1);
 			List<PhotoSetData> cachedPhotoSetsList = GetRecordsInCache();		
 			PhotoSetCache photoSetCacheRecord = (PhotoSetCache)_cache.GetValueEvenIfExpired(UserID);
