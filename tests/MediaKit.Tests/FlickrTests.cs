@@ -119,7 +119,7 @@ namespace MediaKit.Tests
 		[Fact]
 		public void YesAsksAgainAfterALoadWithNoSets()
 		{
-			// An account with no photo sets: the first load shows none, the next (on coming back from About) fails.
+			// An account with no photo sets: the first load shows none; the reload as About opens fails, seen on coming back.
 			string data = DataWithoutSets(), run = Phone.NewRunFolder();
 			File.WriteAllText(Path.Combine(data, "flickr", "sets.json"), "{\"sets\": []}");
 
