@@ -85,10 +85,14 @@ namespace BelmeVo
 			// Clearing first keeps a recycled cell from briefly showing the previous set's
 			// picture.
 			imv.SetImageBitmap(null);
-			if(primaryPics.ContainsKey(items[position].Id))
+			// The worker thread adds to primaryPics, so it is read and written under its lock.
+			lock (primaryPics)
 			{
-				Logger.WriteLineDebugging("Image found and loading it on the placeholder for position " + (1 + position));
-				imv.SetImageBitmap(primaryPics[items[position].Id]);
+				if(primaryPics.ContainsKey(items[position].Id))
+				{
+					Logger.WriteLineDebugging("Image found and loading it on the placeholder for position " + (1 + position));
+					imv.SetImageBitmap(primaryPics[items[position].Id]);
+				}
 			}
 
 			return view;
@@ -96,7 +100,7 @@ namespace BelmeVo
 
 		/// <summary>
 		/// Walks items in order on the worker thread, fetching each missing thumbnail URL, then the
-		/// bitmap, and refreshing the grid after every seventh download.
+		/// bitmap, and refreshing the grid after every seventh download and once at the end.
 		/// </summary>
 		private void downloadImagesInOrder()
 		{
@@ -147,8 +151,11 @@ namespace BelmeVo
 					}
 					string greg = DownloadedFilesCache.GetOrDownloadFile2(items[i].primaryUrl);
 					Bitmap purple = BitmapFactory.DecodeFile(greg);
-					if (!primaryPics.ContainsValue(purple))
-						primaryPics.Add(items[i].Id, purple);
+					lock (primaryPics)
+					{
+						if (!primaryPics.ContainsValue(purple))
+							primaryPics.Add(items[i].Id, purple);
+					}
 					// j counts 0 to 6, so NotifyDataSetChanged runs on the UI thread once per
 					// seven images.
 					if (j > 5)
@@ -173,6 +180,11 @@ namespace BelmeVo
 					// Advances even on failure so one bad item does not stall the loop.
 					i++;
 				}
+			}
+			// The thumbnails downloaded since the last refresh of seven are shown too.
+			if (keepGoing)
+			{
+				context.RunOnUiThread(NotifyDataSetChanged);
 			}
 		}
 
