@@ -72,28 +72,51 @@ namespace MediaKit.Tests
 			Assert.Equal("Trade & Tourism \"Fair\" 2024", item.TitleFiltered);
 		}
 
+		/// <summary>Answers each request at the url it returns with body; cut: the connection drops halfway through it.</summary>
+		static string Serve(HttpListener listener, byte[] body, bool cut)
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			listener.Prefixes.Add(url);
+			listener.Start();
+			Task.Run(() =>
+			{
+				while (listener.IsListening)
+				{
+					HttpListenerContext context = listener.GetContext();
+					context.Response.ContentLength64 = body.Length;
+					context.Response.OutputStream.Write(body, 0, cut ? body.Length / 2 : body.Length);
+					if (cut)
+						context.Response.Abort();
+					else
+						context.Response.Close();
+				}
+			});
+			return url;
+		}
+
 		[Fact]
 		public void DownloadDecodesCharactersThatStraddleTheOneKilobyteReads()
 		{
 			// 2- and 3-byte characters in turn, so the 1 KB read boundaries fall inside characters.
 			string text = string.Concat(Enumerable.Repeat("é€", 1200));
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop();
 			using (var listener = new HttpListener())
 			{
-				listener.Prefixes.Add(url);
-				listener.Start();
-				Task.Run(() =>
-				{
-					HttpListenerContext context = listener.GetContext();
-					byte[] body = Encoding.UTF8.GetBytes(text);
-					context.Response.ContentLength64 = body.Length;
-					context.Response.OutputStream.Write(body, 0, body.Length);
-					context.Response.Close();
-				});
+				string url = Serve(listener, Encoding.UTF8.GetBytes(text), false);
 				Assert.Equal(text, DataAccessor2.DownloadWebTextFile(url + "feed.xml"));
+			}
+		}
+
+		[Fact]
+		public void TextDownloadsCutShortGiveNoText()
+		{
+			using (var listener = new HttpListener())
+			{
+				string url = Serve(listener, Encoding.UTF8.GetBytes(new string('a', 8000)), true);
+				Assert.Equal("", DataAccessor2.DownloadWebTextFile(url + "feed.xml"));
+				Assert.Equal("", HttpDownloader.DownloadWebTextFile(url + "page.html"));
 			}
 		}
 	}

@@ -842,9 +842,9 @@ namespace Brirorex.Mobile.Framework
 						objRequest.Accept = "text/html, application/xhtml+xml, */*";
 					}
 
-					// GetResponse throws a WebException for error statuses such as 404. The
-					// exception is logged, and the method returns whatever text was gathered,
-					// usually an empty string.
+					// GetResponse throws a WebException for error statuses such as 404, and a
+					// broken or short body throws below. The exception is logged, and the method
+					// returns an empty string, never part of the text.
 					response = (HttpWebResponse)objRequest.GetResponse();
 
 					if (response != null)
@@ -866,12 +866,17 @@ namespace Brirorex.Mobile.Framework
 							strBuilder.Append(charsText, 0, charsRead);
 							bytesCount += bytesRead;
 						}
+						// A connection dropped before the announced length ends the stream without
+						// an error, so a shorter body is failed here.
+						if (response.ContentLength > bytesCount)
+							throw new IOException("The connection closed before the whole response was read.");
 					}
 				}
 			}
 			catch (Exception e)
 			{
 				Logger.LogException(e);
+				strBuilder.Clear();
 			}
 			finally
 			{

@@ -11,7 +11,7 @@ namespace Brirorex.Mobile.Framework
     public class HttpDownloader
     {
         //---------------------------------------------------------------------------------------------------------------------
-        // Returns the downloaded text, or what was read of it before an error.
+        // Returns the downloaded text, or an empty string after an error.
         public static string DownloadWebTextFile(string remoteFilename)
         {
             int nFileLen = 0;
@@ -49,11 +49,16 @@ namespace Brirorex.Mobile.Framework
                             sb.Append(chars, 0, charCount);
                             nFileLen += n;
                         }
+                        // A connection dropped before the announced length ends the stream
+                        // without an error, so a shorter body is failed here.
+                        if (response.ContentLength > nFileLen)
+                            throw new IOException("The connection closed before the whole response was read.");
                     }
                 }
             }
             catch ( Exception ex) {
                 Logger.LogException(ex);
+                sb.Clear();
             }
             finally
             {
@@ -64,7 +69,7 @@ namespace Brirorex.Mobile.Framework
 		            responseStream.Close();
             }
 
-            // On error this returns what was read so far, possibly empty, with no error signal.
+            // On error this returns an empty string, never what was read so far.
             return sb.ToString();
         }       
         
