@@ -119,5 +119,22 @@ namespace MediaKit.Tests
 				Assert.Equal("", HttpDownloader.DownloadWebTextFile(url + "page.html"));
 			}
 		}
+
+		[Fact]
+		public void DownloadsToFilesCutShortFailAndLeaveNoFile()
+		{
+			string folder = Phone.NewRunFolder();
+			string text = Path.Combine(folder, "page_html"), text2 = Path.Combine(folder, "page2_html"), image = Path.Combine(folder, "seal_png");
+			using (var listener = new HttpListener())
+			{
+				string url = Serve(listener, Encoding.UTF8.GetBytes(new string('a', 8000)), true);
+				Assert.False(HttpDownloader.DownloadTextFileToLocalFile2(url + "page.html", text2));
+				Assert.False(HttpDownloader.DownloadTextFileToLocalFile(url + "page.html", text));
+				Assert.False(HttpDownloader.DownloadFileToLocalFile(url + "seal.png", image));
+			}
+			Assert.False(File.Exists(text2));
+			Assert.False(File.Exists(text));
+			Assert.False(File.Exists(image));
+		}
 	}
 }

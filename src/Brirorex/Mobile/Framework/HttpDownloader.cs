@@ -77,8 +77,10 @@ namespace Brirorex.Mobile.Framework
         public static bool DownloadTextFileToLocalFile2(string remoteFileUrl, string localFilePath)
         {
             string txt = DownloadWebTextFile(remoteFileUrl);
-            // AppendText adds to any existing file rather than replacing it. This always returns
-            // true, even when the download failed.
+            // AppendText adds to any existing file rather than replacing it. A failed download
+            // gives no text, and then no file is written.
+            if (string.IsNullOrEmpty(txt))
+                return false;
             using (StreamWriter writer = File.AppendText(localFilePath))
             {
                 writer.Write(txt);
@@ -129,6 +131,10 @@ namespace Brirorex.Mobile.Framework
 
                             nFileLen += n;
                         }
+                        // A connection dropped before the announced length ends the stream
+                        // without an error, so a shorter body is failed here.
+                        if (response.ContentLength > nFileLen)
+                            throw new IOException("The connection closed before the whole response was read.");
                     }
                 }
             }
@@ -139,6 +145,10 @@ namespace Brirorex.Mobile.Framework
            catch (Exception ex)
            {
                Logger.LogException(ex);
+               // The file was begun once the server answered; a part of it would later pass for
+               // the whole download, so it goes.
+               if (response != null && File.Exists(localFilePath))
+                   File.Delete(localFilePath);
            }
             finally
             {
@@ -169,8 +179,8 @@ namespace Brirorex.Mobile.Framework
                     {
                         using(Stream responseStream = response.GetResponseStream())
                         {
-                            // File.Create truncates an existing file, so a failed download leaves
-                            // a partial file at this path.
+                            // File.Create truncates an existing file; a failed download deletes
+                            // the partial one below.
                             using (FileStream local = File.Create(localFilePath))
                             {
 
@@ -187,6 +197,10 @@ namespace Brirorex.Mobile.Framework
                                     nFileLen += n;
                                 }
                             }
+                            // A connection dropped before the announced length ends the stream
+                            // without an error, so a shorter body is failed here.
+                            if (response.ContentLength > nFileLen)
+                                throw new IOException("The connection closed before the whole response was read.");
                         } // using
                     }
                 }
@@ -196,6 +210,10 @@ namespace Brirorex.Mobile.Framework
             catch (Exception ex)
             {
                 Logger.LogException(ex);
+                // The file was begun once the server answered; a part of it would later pass for
+                // the whole download, so it goes.
+                if (response != null && File.Exists(localFilePath))
+                    File.Delete(localFilePath);
                 return false;
             }
             finally
