@@ -136,5 +136,20 @@ namespace MediaKit.Tests
 			Assert.False(File.Exists(text));
 			Assert.False(File.Exists(image));
 		}
+
+		[Fact]
+		public void TextDownloadsToAnExistingFileReplaceIt()
+		{
+			string file = Path.Combine(Phone.NewRunFolder(), "page_html");
+			File.WriteAllText(file, "old page");
+			using (var listener = new HttpListener())
+			{
+				string url = Serve(listener, Encoding.UTF8.GetBytes("new page"), false);
+				Assert.True(HttpDownloader.DownloadTextFileToLocalFile(url + "page.html", file));
+				Assert.Equal("new page", File.ReadAllText(file));
+				Assert.True(HttpDownloader.DownloadTextFileToLocalFile2(url + "page.html", file));
+				Assert.Equal("new page", File.ReadAllText(file));
+			}
+		}
 	}
 }

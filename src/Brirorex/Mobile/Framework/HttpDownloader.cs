@@ -77,11 +77,11 @@ namespace Brirorex.Mobile.Framework
         public static bool DownloadTextFileToLocalFile2(string remoteFileUrl, string localFilePath)
         {
             string txt = DownloadWebTextFile(remoteFileUrl);
-            // AppendText adds to any existing file rather than replacing it. A failed download
-            // gives no text, and then no file is written.
+            // A failed download gives no text, and then no file is written. CreateText replaces
+            // any existing file.
             if (string.IsNullOrEmpty(txt))
                 return false;
-            using (StreamWriter writer = File.AppendText(localFilePath))
+            using (StreamWriter writer = File.CreateText(localFilePath))
             {
                 writer.Write(txt);
             }
@@ -110,7 +110,7 @@ namespace Brirorex.Mobile.Framework
                         responseStream = response.GetResponseStream();
 
                         // Create a new write file stream on the remote file
-                        using (StreamWriter writer = File.AppendText(localFilePath))
+                        using (StreamWriter writer = File.CreateText(localFilePath))
                         {
                             // Allocate a 1k buffer
                              byte[] buffer = new byte[1024];
