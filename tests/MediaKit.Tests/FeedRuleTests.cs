@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Threading;
 using System.Threading.Tasks;
 using Brirorex.Mobile.Framework;
 using Xunit;
@@ -95,6 +96,24 @@ namespace MediaKit.Tests
 				}
 			});
 			return url;
+		}
+
+		/// <summary>HTML as the app turns it into plain text (for titles and shared articles).</summary>
+		static string AsText(string html)
+		{
+			return (string)typeof(RssItemRecord).Assembly.GetType("Brirorex.Mobile.Framework.HtmlTagsRemover")
+				.GetMethod("ConvertHtmlToAsciiText2").Invoke(null, new object[] { html });
+		}
+
+		[Fact]
+		public void ArticleOfTenThousandParagraphsBecomesText()
+		{
+			// On a thread with the 1 MB stack a phone gives its threads.
+			string text = null;
+			var thread = new Thread(() => text = AsText(string.Concat(Enumerable.Repeat("<p>Line</p>", 10000))), 1024 * 1024);
+			thread.Start();
+			thread.Join();
+			Assert.Equal(string.Concat(Enumerable.Repeat("Line\n\n", 10000)), text);
 		}
 
 		[Fact]

@@ -246,124 +246,126 @@ namespace Brirorex.Mobile.Framework
             //------------
             // The algorithm is as follows: search for next '<'
             // get text before this tag to result, get tag, interpret tag
-            if (string.IsNullOrEmpty(htmlText))
-                return true; // we got to the end
-
-            // Recurses once per tag, so call depth grows with the number of tags in the text. The
-            // result is only false when a '<' has no closing '>'.
-            int idx = htmlText.IndexOf('<');
-			#region implementation
-			if (idx < 0)
+            while (true)
             {
-                // we didn't find any more tags so we're done, but first
-                // add the rest of the html text to the result
-                result.Append(HtmlDecode(htmlText));
-                return true;
-            }
+                if (string.IsNullOrEmpty(htmlText))
+                    return true; // we got to the end
 
-            // get the index of the closing bracket
-            int idxEndBracket = htmlText.IndexOf('>', idx + 1);
-
-            // in rare cases the end bracket wasn't found, just add
-            // the rest of the html as text and finish. Probably was a
-            // programming typo made in the html codes.
-            if (idxEndBracket < 0)
-            {
-                // get the result AFTER the start bracket and specify interpretation
-                string substringForIth = htmlText.Substring(idx+1);  
-                string txtValue = HtmlDecode(substringForIth);
-                result.Append(txtValue);
-                // The stray '<' itself is dropped and the rest is decoded as text.
-                // ConvertHtmlToAsciiText does not read this return value.
-                return false;
-            }
-
-            // we found a tag, 
-
-            // put previous text into result; ignore all text that came before
-            // the initial '<'
-            string preValue = htmlText.Substring(0, idx);
-            if (!string.IsNullOrEmpty(preValue))
-            {
-                // Decode Html characters.
-                //
-                // Need to decode.  This is needed when converting news headlines about
-                // "Pablo Cruise's 'Cool down'" into news in 12 languages via Google Translate.  In
-                // this instance commas became %2c, &amp followed by : resulted in
-                // %26%2339%3B (i.e. %26 = '&', %2339 = "#39", %3B = ';'.  The "#39;" became
-                // and ascii code for single-quote, "'", after an initial decoding of  %26%2339%3B.  Then
-                // a second decode of &#39; was needed to remove the '&' in &#39;.  According to 
-                // Ascii char-codes HtmlDecode is needed.
-                string txtValue = HtmlDecode(preValue);
-
-				result.Append(txtValue);
-            }
-
-            // now change the htmlText down a sliver, the start of the text is now after the tag
-            int indexHtmlTagOpen = idx + 1;
-            int lenHtmlTag = idxEndBracket - indexHtmlTagOpen;
-            // For "<br clear="all">" the tag meat is "br clear="all"" and the key is "br".
-            string tagMeat = htmlText.Substring(indexHtmlTagOpen, lenHtmlTag);
-            tagMeat = tagMeat.Trim();
-
-            // get the key from the tag meat, a tag may have attributes area
-            // e.g. <br clear="all"> <p align="?????">
-            string key = GetKeyFromTagMeat(tagMeat);
-            if (!string.IsNullOrEmpty(key))
-            {
-                // The key is upper-cased so the tag match ignores case. Tags not listed below
-                // produce no output.
-                string keyUp = key.ToUpper();
-                // </p>, <br/..., </div>, </li>, </ul> == \r\n
-                List<string> endIncrLn = new List<string>();
-                endIncrLn.Add("/P");
-                endIncrLn.Add("BR");
-                endIncrLn.Add("/DIV");
-                endIncrLn.Add("/LI");
-                endIncrLn.Add("/OL");
-                endIncrLn.Add("/UL");
-
-                if (endIncrLn.Contains(keyUp))
+                // Goes round once per tag, so a long text takes no deeper calls. The result is only
+                // false when a '<' has no closing '>'.
+                int idx = htmlText.IndexOf('<');
+    			#region implementation
+    			if (idx < 0)
                 {
-                    // carriage return at end/beginnning of paragraph
-                    result.Append(endOfLine);
+                    // we didn't find any more tags so we're done, but first
+                    // add the rest of the html text to the result
+                    result.Append(HtmlDecode(htmlText));
+                    return true;
                 }
-                // A closing p gets a second line break on top of the one above, so paragraphs are
-                // separated by a blank line.
-                if (keyUp == "/P")
+
+                // get the index of the closing bracket
+                int idxEndBracket = htmlText.IndexOf('>', idx + 1);
+
+                // in rare cases the end bracket wasn't found, just add
+                // the rest of the html as text and finish. Probably was a
+                // programming typo made in the html codes.
+                if (idxEndBracket < 0)
                 {
-                    result.Append(endOfLine);
+                    // get the result AFTER the start bracket and specify interpretation
+                    string substringForIth = htmlText.Substring(idx+1);  
+                    string txtValue = HtmlDecode(substringForIth);
+                    result.Append(txtValue);
+                    // The stray '<' itself is dropped and the rest is decoded as text.
+                    // ConvertHtmlToAsciiText does not read this return value.
+                    return false;
                 }
-                if (keyUp == "LI")
+
+                // we found a tag, 
+
+                // put previous text into result; ignore all text that came before
+                // the initial '<'
+                string preValue = htmlText.Substring(0, idx);
+                if (!string.IsNullOrEmpty(preValue))
                 {
-                    if (_inOrderedList)
+                    // Decode Html characters.
+                    //
+                    // Need to decode.  This is needed when converting news headlines about
+                    // "Pablo Cruise's 'Cool down'" into news in 12 languages via Google Translate.  In
+                    // this instance commas became %2c, &amp followed by : resulted in
+                    // %26%2339%3B (i.e. %26 = '&', %2339 = "#39", %3B = ';'.  The "#39;" became
+                    // and ascii code for single-quote, "'", after an initial decoding of  %26%2339%3B.  Then
+                    // a second decode of &#39; was needed to remove the '&' in &#39;.  According to 
+                    // Ascii char-codes HtmlDecode is needed.
+                    string txtValue = HtmlDecode(preValue);
+
+    				result.Append(txtValue);
+                }
+
+                // now change the htmlText down a sliver, the start of the text is now after the tag
+                int indexHtmlTagOpen = idx + 1;
+                int lenHtmlTag = idxEndBracket - indexHtmlTagOpen;
+                // For "<br clear="all">" the tag meat is "br clear="all"" and the key is "br".
+                string tagMeat = htmlText.Substring(indexHtmlTagOpen, lenHtmlTag);
+                tagMeat = tagMeat.Trim();
+
+                // get the key from the tag meat, a tag may have attributes area
+                // e.g. <br clear="all"> <p align="?????">
+                string key = GetKeyFromTagMeat(tagMeat);
+                if (!string.IsNullOrEmpty(key))
+                {
+                    // The key is upper-cased so the tag match ignores case. Tags not listed below
+                    // produce no output.
+                    string keyUp = key.ToUpper();
+                    // </p>, <br/..., </div>, </li>, </ul> == \r\n
+                    List<string> endIncrLn = new List<string>();
+                    endIncrLn.Add("/P");
+                    endIncrLn.Add("BR");
+                    endIncrLn.Add("/DIV");
+                    endIncrLn.Add("/LI");
+                    endIncrLn.Add("/OL");
+                    endIncrLn.Add("/UL");
+
+                    if (endIncrLn.Contains(keyUp))
                     {
-                        // Ordered items read " 1. ", " 2. ", and so on.
-                        result.Append(" " + _nextIndexInOrderredList.ToString() + ". ");
-                        _nextIndexInOrderredList++;
+                        // carriage return at end/beginnning of paragraph
+                        result.Append(endOfLine);
                     }
-                    else
+                    // A closing p gets a second line break on top of the one above, so paragraphs are
+                    // separated by a blank line.
+                    if (keyUp == "/P")
                     {
-                        result.Append(" * ");
+                        result.Append(endOfLine);
+                    }
+                    if (keyUp == "LI")
+                    {
+                        if (_inOrderedList)
+                        {
+                            // Ordered items read " 1. ", " 2. ", and so on.
+                            result.Append(" " + _nextIndexInOrderredList.ToString() + ". ");
+                            _nextIndexInOrderredList++;
+                        }
+                        else
+                        {
+                            result.Append(" * ");
+                        }
+                    }
+                    if (keyUp == "OL")
+                    {
+                        _inOrderedList = true;
+                        _nextIndexInOrderredList = 1;
+                    }
+                    if (keyUp == "/OL")
+                    {
+                        _inOrderedList = false;
+                        _nextIndexInOrderredList = 0;
                     }
                 }
-                if (keyUp == "OL")
-                {
-                    _inOrderedList = true;
-                    _nextIndexInOrderredList = 1;
-                }
-                if (keyUp == "/OL")
-                {
-                    _inOrderedList = false;
-                    _nextIndexInOrderredList = 0;
-                }
-            }
-			#endregion
+    			#endregion
 
-            // process HTML Text
-            string htmlTextSub = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
-            return ConvertHtmlToAsciiTextWork(htmlTextSub, result);
-			
+                // process HTML Text
+                string htmlTextSub = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
+                htmlText = htmlTextSub;
+            }
         }
 
 
