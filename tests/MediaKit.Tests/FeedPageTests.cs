@@ -7,7 +7,7 @@ namespace MediaKit.Tests
 		[Fact]
 		public void NewsListOpensArticleAndSwipesToTheNext()
 		{
-			string output = Phone.Run("page viewpager 2", "item feed_list 0", "item listView1 0", "page pager 1");
+			string output = Phone.Run("page viewpager 2", "item feed_list 0", "item listView1 0", "page pager 1", "menu 4");
 
 			string list = Phone.ScreenAfter(output, "item feed_list 0");
 			Assert.Contains("TextView list_title: Embassy News", list);
@@ -22,6 +22,9 @@ namespace MediaKit.Tests
 			string next = Phone.ScreenAfter(output, "page pager 1");
 			Assert.Contains("TextView pageNumberLabel: 2 / 4", next);
 			Assert.Contains("html: Trade Mission Signs €40 Million in Agreements January 11, 2024", next);
+			// The shared text is the article's HTML as plain text, followed by its link.
+			Assert.Contains("joined this year's trade mission, signing agreements worth €40 million. http://news.embassy.example/articles/trade-mission.html",
+				Phone.ScreenAfter(output, "menu 4"));
 		}
 
 		[Fact]

@@ -117,6 +117,12 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void NumericReferencesBecomeTheirCharacters()
+		{
+			Assert.Equal("The Ambassador's visit to Café Kovačić", AsText("The Ambassador&#39;s visit to Caf&#233; Kova&#269;i&#263;"));
+		}
+
+		[Fact]
 		public void DownloadDecodesCharactersThatStraddleTheOneKilobyteReads()
 		{
 			// 2- and 3-byte characters in turn, so the 1 KB read boundaries fall inside characters.

@@ -451,18 +451,15 @@ namespace Brirorex.Mobile.Framework
             result = result.Replace("&permil;", "%");
             result = result.Replace("&lsaquo;", "<");
             result = result.Replace("&rsaquo;", ">");
-            // Only exactly three-digit references match. "&#039;" becomes "'", while "&#39;" is
-            // left as it is. A value over 255, such as "&#300;", throws in Convert.ToByte. ASCII
-            // decoding turns bytes above 127 into '?'.
-            Regex ampersandPoundTags = new Regex("&#\\d\\d\\d;");
+            // Two- and three-digit references become the character of that code: "&#39;" and
+            // "&#039;" become "'", and "&#233;" becomes "é".
+            Regex ampersandPoundTags = new Regex("&#\\d\\d\\d?;");
             MatchCollection matches = ampersandPoundTags.Matches(result);
             for (int i = 0; i < matches.Count; i++)
             {
                 string htmlTag = matches[i].Value;
-                string valStr = htmlTag.Substring(2, 3);
-                byte valByte = Convert.ToByte(valStr);
-                byte[] bytes = new byte[1]{valByte};
-                char[] chars = System.Text.Encoding.ASCII.GetChars(bytes);
+                string valStr = htmlTag.Substring(2, htmlTag.Length - 3);
+                char[] chars = new char[1]{(char)Convert.ToInt32(valStr)};
                 result = result.Replace(htmlTag, new string(chars));
 
             }
