@@ -123,6 +123,12 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void LineBreaksBetweenWordsPartThem()
+		{
+			Assert.Equal("Open from 8 a.m. to 5 p.m.", AsText("Open from\n8 a.m. to\r\n5 p.m."));
+		}
+
+		[Fact]
 		public void DownloadDecodesCharactersThatStraddleTheOneKilobyteReads()
 		{
 			// 2- and 3-byte characters in turn, so the 1 KB read boundaries fall inside characters.

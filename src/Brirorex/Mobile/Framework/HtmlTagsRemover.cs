@@ -60,11 +60,11 @@ namespace Brirorex.Mobile.Framework
 
                 StringBuilder result = new StringBuilder();
                 
-                // remove all carriage-returns and line-feeds
+                // turn carriage-returns and line-feeds into spaces
                 string htmlTextNoRSLFs = RemoveEndOfLines(htmlTextIn);
 
-				// Raw line breaks are removed first, so every line break in the output comes only
-				// from tags. The blocks are then stripped before tag parsing, so their contents
+				// Raw line breaks become spaces first, so every line break in the output comes
+				// only from tags. The blocks are then stripped before tag parsing, so their contents
 				// never reach the text.
 				string htmlTextNoSpaces = htmlTextNoRSLFs.Replace("&nbsp;", " ");
 
@@ -161,8 +161,8 @@ namespace Brirorex.Mobile.Framework
         }
 
         /// <summary>
-        /// Drops every '\r' and '\n' without putting a space in their place, so "a\nb" becomes
-        /// "ab". Runs of other characters are copied when a break ends them.
+        /// Puts one space in place of each run of '\r' and '\n' that ends other text, so "a\r\nb"
+        /// becomes "a b". Runs of other characters are copied when a break ends them.
         /// </summary>
         private static string RemoveEndOfLines(string htmlTextIn)
         {
@@ -188,6 +188,8 @@ namespace Brirorex.Mobile.Framework
                             lenOfSubstringToCopy = i - indexOfSubstringToCopy;
                             substringForIth = htmlTextIn.Substring(indexOfSubstringToCopy, lenOfSubstringToCopy);
                             result.Append(substringForIth);
+                            // a line break parts words as a space does
+                            result.Append(' ');
 
                             indexOfSubstringToCopy = -1;
                         }
