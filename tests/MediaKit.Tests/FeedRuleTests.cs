@@ -129,6 +129,12 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void ScriptAndStyleBlocksInCapitalsLeaveNoCode()
+		{
+			Assert.Equal("Visa hours", AsText("<SCRIPT>track();</SCRIPT>Visa <Style>p { margin: 0 }</Style>hours"));
+		}
+
+		[Fact]
 		public void DownloadDecodesCharactersThatStraddleTheOneKilobyteReads()
 		{
 			// 2- and 3-byte characters in turn, so the 1 KB read boundaries fall inside characters.

@@ -94,8 +94,8 @@ namespace Brirorex.Mobile.Framework
         #region private properties
         /// <summary>
         /// Cuts every '&lt;tag ... &lt;/tag&gt;' span. For example, with "style",
-        /// "a&lt;style&gt;x&lt;/style&gt;b" becomes "ab". The opening match is a case-sensitive
-        /// prefix, so "&lt;STYLE" does not start a block.
+        /// "a&lt;style&gt;x&lt;/style&gt;b" becomes "ab". The tags match in any case, so
+        /// "&lt;STYLE&gt;x&lt;/STYLE&gt;" is a block too; the opening match is a prefix.
         /// </summary>
         private static string RemoveBlocksForTag(string tag, string htmlTextIn)
         {
@@ -112,7 +112,7 @@ namespace Brirorex.Mobile.Framework
 				int indexOfSubstringToCopy = 0;
 				int lenOfSubstringToCopy = -1;
 				
-				indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags);
+				indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, StringComparison.OrdinalIgnoreCase);
 
                 // if there are no objects in this text, return it as-is
                 if (indexTagValue2 < 0)
@@ -128,7 +128,7 @@ namespace Brirorex.Mobile.Framework
 					
 
 					// text has '<tag' on it, now find but not copy it
-				    int indexEndOfTag = htmlTextIn.IndexOf(endObjectTags, indexOfSubstringToCopy);
+				    int indexEndOfTag = htmlTextIn.IndexOf(endObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
 
 				    // the block is not closed, keep the rest of the text as it is
 				    if (indexEndOfTag < 0)
@@ -141,7 +141,7 @@ namespace Brirorex.Mobile.Framework
 					// skip over this tag as we evaluate the rest of the text
 				    indexOfSubstringToCopy = indexEndOfTag + endObjectTags.Length;
 				
-					indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy);
+					indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
                 }
 			
 				// Appends the text after the last removed block.
