@@ -135,6 +135,12 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void ALessThanSignWithNoTagAfterItStaysWithItsText()
+		{
+			Assert.Equal("Visa fees for children < 12 are waived", AsText("<b>Visa</b> fees for children < 12 are waived"));
+		}
+
+		[Fact]
 		public void DownloadDecodesCharactersThatStraddleTheOneKilobyteReads()
 		{
 			// 2- and 3-byte characters in turn, so the 1 KB read boundaries fall inside characters.

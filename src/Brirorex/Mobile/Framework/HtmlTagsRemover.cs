@@ -273,11 +273,10 @@ namespace Brirorex.Mobile.Framework
                 // programming typo made in the html codes.
                 if (idxEndBracket < 0)
                 {
-                    // get the result AFTER the start bracket and specify interpretation
-                    string substringForIth = htmlText.Substring(idx+1);  
+                    // the '<' is a literal sign: it and the text before and after it are all text
+                    string substringForIth = htmlText;
                     string txtValue = HtmlDecode(substringForIth);
                     result.Append(txtValue);
-                    // The stray '<' itself is dropped and the rest is decoded as text.
                     // ConvertHtmlToAsciiText does not read this return value.
                     return false;
                 }
