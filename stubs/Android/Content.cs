@@ -128,6 +128,7 @@ namespace Android.Content
         ISharedPreferencesEditor PutString(string key, string value);
         ISharedPreferencesEditor PutBoolean(string key, bool value);
         ISharedPreferencesEditor PutInt(string key, int value);
+        ISharedPreferencesEditor PutLong(string key, long value);
         ISharedPreferencesEditor PutFloat(string key, float value);
         bool Commit();
     }
@@ -188,6 +189,7 @@ namespace Android.Content
             public ISharedPreferencesEditor PutString(string key, string value) { return Put(key, value); }
             public ISharedPreferencesEditor PutBoolean(string key, bool value) { return Put(key, value); }
             public ISharedPreferencesEditor PutInt(string key, int value) { return Put(key, value); }
+            public ISharedPreferencesEditor PutLong(string key, long value) { return Put(key, value); }
             public ISharedPreferencesEditor PutFloat(string key, float value) { return Put(key, value); }
 
             public bool Commit()

@@ -64,7 +64,7 @@ namespace Brirorex.Mobile.Framework
             }
             set
             {
-                SettingsAccessor.SetValue("PersistantCacheDataLifeSpan", Convert.ToInt32(value.Ticks));
+                SettingsAccessor.SetValue("PersistantCacheDataLifeSpan", value.Ticks);
             }
         }
 

@@ -35,8 +35,8 @@ namespace Brirorex.Mobile.Framework
 		}
 
 		/// <summary>
-		/// Reads through GetLong, so the value must have been stored as a long; this class has no
-		/// long setter.
+		/// Reads through GetLong, so the value must have been stored as a long, by the long
+		/// SetValue.
 		/// </summary>
 		public static long GetValueIntLong(string valueName, long defaultValueIn)
 		{
@@ -185,6 +185,11 @@ namespace Brirorex.Mobile.Framework
 			SetValue(CurrentActivity, name, value);
 		}
 
+		public static void SetValue(string name, long value)
+		{
+			SetValue(CurrentActivity, name, value);
+		}
+
 		public static void SetValue(string name, float value)
 		{
 			SetValue(CurrentActivity, name, value);
@@ -254,6 +259,22 @@ namespace Brirorex.Mobile.Framework
 				ISharedPreferences settings = activity.GetSharedPreferences(AppConstants.SharedPreferencesKey, FileCreationMode.Append);
 				ISharedPreferencesEditor editor = settings.Edit();
 				editor.PutInt(name, value);
+				editor.Commit();
+			}
+			catch (Exception ex)
+			{
+				Logger.LogException(ex);
+			}
+		}
+
+		//this code is reused by all the set functions within Activity context .
+		public static void SetValue(Activity activity, string name, long value)
+		{
+			try
+			{
+				ISharedPreferences settings = activity.GetSharedPreferences(AppConstants.SharedPreferencesKey, FileCreationMode.Append);
+				ISharedPreferencesEditor editor = settings.Edit();
+				editor.PutLong(name, value);
 				editor.Commit();
 			}
 			catch (Exception ex)
