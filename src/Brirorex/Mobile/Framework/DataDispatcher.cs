@@ -58,7 +58,8 @@ namespace Brirorex.Mobile.Framework
 	public static class DataQueryDispatcher
 	{
 		/// <summary>
-		/// Maps managed thread id to thread. Entries are removed only by KillThread.
+		/// Maps managed thread id to thread. Entries are removed by KillThread, and by the next
+		/// RunAsync once their thread has ended.
 		/// </summary>
 		static Dictionary<int, Thread> ms_threads = new Dictionary<int, Thread>();
 
@@ -88,6 +89,11 @@ namespace Brirorex.Mobile.Framework
 
 			if (workerThread != null)
 			{
+				foreach (int finishedId in new List<int>(ms_threads.Keys))
+				{
+					if (!ms_threads[finishedId].IsAlive)
+						ms_threads.Remove(finishedId);
+				}
 				ms_threads[workerThread.ManagedThreadId] = workerThread;
 				workerThread.Start();
 				return workerThread.ManagedThreadId;
