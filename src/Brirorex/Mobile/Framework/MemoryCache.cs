@@ -322,11 +322,13 @@ namespace Brirorex.Mobile.Framework
         /// </summary>
         public void CleanUp()
         {
-            string [] keys = new string[_dataObjects.Keys.Count];
+            string [] keys;
             
-            // make a copy of the keys so we can remove expired items without destroying the enumerator
-            lock(_dataObjects.Keys)
+            // make a copy of the keys so we can remove expired items without destroying the enumerator;
+            // under the lock that Add and Remove take, so the count and the copy agree
+            lock(this)
             {
+                keys = new string[_dataObjects.Keys.Count];
                 _dataObjects.Keys.CopyTo(keys, 0);    
             }
             
