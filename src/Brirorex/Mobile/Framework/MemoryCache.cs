@@ -162,36 +162,41 @@ namespace Brirorex.Mobile.Framework
 
         private void SetupTimer()
         {
-            int minInterval = 100;
-            int test = Settings.CacheCleanupInterval;
-
-            if (Count > 0 && Settings.CacheCleanupInterval >  minInterval)
+            // The timer thread and the adding thread both come here; the lock lets only one
+            // of them create, change or dispose the timer at a time.
+            lock (this)
             {
-                if (_timerCleanup == null)
-                {
-                    _lastTimerInterval = test;
+                int minInterval = 100;
+                int test = Settings.CacheCleanupInterval;
 
-                    _timerCleanup = new Timer(ThreadingTimerCallback, 
-                                              null, 
-                                              test, 
-                                              test);
+                if (Count > 0 && Settings.CacheCleanupInterval >  minInterval)
+                {
+                    if (_timerCleanup == null)
+                    {
+                        _lastTimerInterval = test;
+
+                        _timerCleanup = new Timer(ThreadingTimerCallback, 
+                                                  null, 
+                                                  test, 
+                                                  test);
+                    }
+                    else
+                    {
+                        if (_lastTimerInterval != test)
+                        {
+                            _timerCleanup.Change(test, test);
+                        
+                            _lastTimerInterval = test;
+                        }
+                    }
                 }
                 else
                 {
-                    if (_lastTimerInterval != test)
+                    if (_timerCleanup != null)
                     {
-                        _timerCleanup.Change(test, test);
-                        
-                        _lastTimerInterval = test;
+                        _timerCleanup.Dispose();
+                        _timerCleanup = null;
                     }
-                }
-            }
-            else
-            {
-                if (_timerCleanup != null)
-                {
-                    _timerCleanup.Dispose();
-                    _timerCleanup = null;
                 }
             }
         }
