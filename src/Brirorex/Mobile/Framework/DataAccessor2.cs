@@ -232,8 +232,8 @@ namespace Brirorex.Mobile.Framework
 
 				// MSS RSS Feed Title Filtering (Imperfect Hack)
 				string filterstring = "msstitlefilter=";
-				// Everything after "msstitlefilter=" up to the end of the feed URL is the filter
-				// text, matched case-sensitively against each title. For
+				// Everything after "msstitlefilter=" up to the end of the feed URL, unescaped, is
+				// the filter text, matched case-sensitively against each title. For
 				// "feed.xml?msstitlefilter=Sports", only items whose title contains "Sports" are
 				// kept. A later query parameter such as "&x=1" would become part of the filter
 				// text.
@@ -241,7 +241,7 @@ namespace Brirorex.Mobile.Framework
 				{
 					int filterstart = rssFeedUrl.IndexOf(filterstring);
 					int filterEnd = filterstart + filterstring.Length;
-					string filterValue = rssFeedUrl.Substring(filterEnd);
+					string filterValue = Uri.UnescapeDataString(rssFeedUrl.Substring(filterEnd));
 
 					List<RssItemRecord> filteredRecords = new List<RssItemRecord>();
 					foreach (RssItemRecord record in output)

@@ -82,7 +82,8 @@ namespace Brirorex.Mobile.Framework
                 string filterredUrl;
                 if(!string.IsNullOrEmpty(this.FilterByTitle))
                 {
-                    filterredUrl = string.Format("{0}&msstitlefilter={1}",this.UrlRaw, this.FilterByTitle);
+                    // the filter is escaped, and starts the query when the raw URL has none
+                    filterredUrl = string.Format("{0}{1}msstitlefilter={2}",this.UrlRaw, this.UrlRaw.Contains("?") ? "&" : "?", Uri.EscapeDataString(this.FilterByTitle));
                 }
                 else
                 {
