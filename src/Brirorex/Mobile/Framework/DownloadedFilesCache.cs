@@ -287,11 +287,12 @@ namespace Brirorex.Mobile.Framework
 				string localFilePath = BuildCachedFilePath(sourceFileUrl);
 				CreateDirectoryForFile(localFilePath);
 
-				// StreamWriter replaces an existing file with the new contents.
-				TextWriter tw = new StreamWriter(localFilePath);
-				tw.Write(htmlContents);
-				tw.Close();
-				tw = null;
+				// StreamWriter replaces an existing file with the new contents; using closes it even
+				// when the write throws.
+				using (TextWriter tw = new StreamWriter(localFilePath))
+				{
+					tw.Write(htmlContents);
+				}
 			}
 			catch (Exception ex)
 			{
