@@ -13,7 +13,8 @@ namespace MediaKit.Tests
 {
 	/// <summary>
 	/// The feed rules beneath the feed jobs: DataAccessor2 parsing the replacement's feeds (read as
-	/// the app reads an offline feed file), the title filter and the download's decoding.
+	/// the app reads an offline feed file), the title filter, HTML made plain text, and the
+	/// downloads' decoding and failures.
 	/// </summary>
 	public class FeedRuleTests
 	{
@@ -73,31 +74,6 @@ namespace MediaKit.Tests
 			Assert.Equal("Trade & Tourism \"Fair\" 2024", item.TitleFiltered);
 		}
 
-		/// <summary>Answers each request at the url it returns with body; cut: the connection drops halfway through it.</summary>
-		static string Serve(HttpListener listener, byte[] body, bool cut)
-		{
-			var probe = new TcpListener(IPAddress.Loopback, 0);
-			probe.Start();
-			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
-			probe.Stop();
-			listener.Prefixes.Add(url);
-			listener.Start();
-			Task.Run(() =>
-			{
-				while (listener.IsListening)
-				{
-					HttpListenerContext context = listener.GetContext();
-					context.Response.ContentLength64 = body.Length;
-					context.Response.OutputStream.Write(body, 0, cut ? body.Length / 2 : body.Length);
-					if (cut)
-						context.Response.Abort();
-					else
-						context.Response.Close();
-				}
-			});
-			return url;
-		}
-
 		/// <summary>HTML as the app turns it into plain text (for titles and shared articles).</summary>
 		static string AsText(string html)
 		{
@@ -138,6 +114,31 @@ namespace MediaKit.Tests
 		public void ALessThanSignWithNoTagAfterItStaysWithItsText()
 		{
 			Assert.Equal("Visa fees for children < 12 are waived", AsText("<b>Visa</b> fees for children < 12 are waived"));
+		}
+
+		/// <summary>Answers each request at the url it returns with body; cut: the connection drops halfway through it.</summary>
+		static string Serve(HttpListener listener, byte[] body, bool cut)
+		{
+			var probe = new TcpListener(IPAddress.Loopback, 0);
+			probe.Start();
+			string url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+			probe.Stop();
+			listener.Prefixes.Add(url);
+			listener.Start();
+			Task.Run(() =>
+			{
+				while (listener.IsListening)
+				{
+					HttpListenerContext context = listener.GetContext();
+					context.Response.ContentLength64 = body.Length;
+					context.Response.OutputStream.Write(body, 0, cut ? body.Length / 2 : body.Length);
+					if (cut)
+						context.Response.Abort();
+					else
+						context.Response.Close();
+				}
+			});
+			return url;
 		}
 
 		[Fact]
