@@ -60,11 +60,11 @@ namespace Brirorex.Mobile.Framework
 
                 StringBuilder result = new StringBuilder();
                 
-                // remove all carriage-returns and line-feeds
+                // turn carriage-returns and line-feeds into spaces
                 string htmlTextNoRSLFs = RemoveEndOfLines(htmlTextIn);
 
-				// Raw line breaks are removed first, so every line break in the output comes only
-				// from tags. The blocks are then stripped before tag parsing, so their contents
+				// Raw line breaks become spaces first, so every line break in the output comes
+				// only from tags. The blocks are then stripped before tag parsing, so their contents
 				// never reach the text.
 				string htmlTextNoSpaces = htmlTextNoRSLFs.Replace("&nbsp;", " ");
 
@@ -94,8 +94,8 @@ namespace Brirorex.Mobile.Framework
         #region private properties
         /// <summary>
         /// Cuts every '&lt;tag ... &lt;/tag&gt;' span. For example, with "style",
-        /// "a&lt;style&gt;x&lt;/style&gt;b" becomes "ab". The opening match is a case-sensitive
-        /// prefix, so "&lt;STYLE" does not start a block.
+        /// "a&lt;style&gt;x&lt;/style&gt;b" becomes "ab". The tags match in any case, so
+        /// "&lt;STYLE&gt;x&lt;/STYLE&gt;" is a block too; the opening match is a prefix.
         /// </summary>
         private static string RemoveBlocksForTag(string tag, string htmlTextIn)
         {
@@ -112,7 +112,7 @@ namespace Brirorex.Mobile.Framework
 				int indexOfSubstringToCopy = 0;
 				int lenOfSubstringToCopy = -1;
 				
-				indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags);
+				indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, StringComparison.OrdinalIgnoreCase);
 
                 // if there are no objects in this text, return it as-is
                 if (indexTagValue2 < 0)
@@ -128,7 +128,7 @@ namespace Brirorex.Mobile.Framework
 					
 
 					// text has '<tag' on it, now find but not copy it
-				    int indexEndOfTag = htmlTextIn.IndexOf(endObjectTags, indexOfSubstringToCopy);
+				    int indexEndOfTag = htmlTextIn.IndexOf(endObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
 
 				    // the block is not closed, keep the rest of the text as it is
 				    if (indexEndOfTag < 0)
@@ -141,7 +141,7 @@ namespace Brirorex.Mobile.Framework
 					// skip over this tag as we evaluate the rest of the text
 				    indexOfSubstringToCopy = indexEndOfTag + endObjectTags.Length;
 				
-					indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy);
+					indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
                 }
 			
 				// Appends the text after the last removed block.
@@ -161,8 +161,8 @@ namespace Brirorex.Mobile.Framework
         }
 
         /// <summary>
-        /// Drops every '\r' and '\n' without putting a space in their place, so "a\nb" becomes
-        /// "ab". Runs of other characters are copied when a break ends them.
+        /// Puts one space in place of each run of '\r' and '\n' that ends other text, so "a\r\nb"
+        /// becomes "a b". Runs of other characters are copied when a break ends them.
         /// </summary>
         private static string RemoveEndOfLines(string htmlTextIn)
         {
@@ -188,6 +188,8 @@ namespace Brirorex.Mobile.Framework
                             lenOfSubstringToCopy = i - indexOfSubstringToCopy;
                             substringForIth = htmlTextIn.Substring(indexOfSubstringToCopy, lenOfSubstringToCopy);
                             result.Append(substringForIth);
+                            // a line break parts words as a space does
+                            result.Append(' ');
 
                             indexOfSubstringToCopy = -1;
                         }
@@ -246,124 +248,125 @@ namespace Brirorex.Mobile.Framework
             //------------
             // The algorithm is as follows: search for next '<'
             // get text before this tag to result, get tag, interpret tag
-            if (string.IsNullOrEmpty(htmlText))
-                return true; // we got to the end
-
-            // Recurses once per tag, so call depth grows with the number of tags in the text. The
-            // result is only false when a '<' has no closing '>'.
-            int idx = htmlText.IndexOf('<');
-			#region implementation
-			if (idx < 0)
+            while (true)
             {
-                // we didn't find any more tags so we're done, but first
-                // add the rest of the html text to the result
-                result.Append(HtmlDecode(htmlText));
-                return true;
-            }
+                if (string.IsNullOrEmpty(htmlText))
+                    return true; // we got to the end
 
-            // get the index of the closing bracket
-            int idxEndBracket = htmlText.IndexOf('>', idx + 1);
-
-            // in rare cases the end bracket wasn't found, just add
-            // the rest of the html as text and finish. Probably was a
-            // programming typo made in the html codes.
-            if (idxEndBracket < 0)
-            {
-                // get the result AFTER the start bracket and specify interpretation
-                string substringForIth = htmlText.Substring(idx+1);  
-                string txtValue = HtmlDecode(substringForIth);
-                result.Append(txtValue);
-                // The stray '<' itself is dropped and the rest is decoded as text.
-                // ConvertHtmlToAsciiText does not read this return value.
-                return false;
-            }
-
-            // we found a tag, 
-
-            // put previous text into result; ignore all text that came before
-            // the initial '<'
-            string preValue = htmlText.Substring(0, idx);
-            if (!string.IsNullOrEmpty(preValue))
-            {
-                // Decode Html characters.
-                //
-                // Need to decode.  This is needed when converting news headlines about
-                // "Pablo Cruise's 'Cool down'" into news in 12 languages via Google Translate.  In
-                // this instance commas became %2c, &amp followed by : resulted in
-                // %26%2339%3B (i.e. %26 = '&', %2339 = "#39", %3B = ';'.  The "#39;" became
-                // and ascii code for single-quote, "'", after an initial decoding of  %26%2339%3B.  Then
-                // a second decode of &#39; was needed to remove the '&' in &#39;.  According to 
-                // Ascii char-codes HtmlDecode is needed.
-                string txtValue = HtmlDecode(preValue);
-
-				result.Append(txtValue);
-            }
-
-            // now change the htmlText down a sliver, the start of the text is now after the tag
-            int indexHtmlTagOpen = idx + 1;
-            int lenHtmlTag = idxEndBracket - indexHtmlTagOpen;
-            // For "<br clear="all">" the tag meat is "br clear="all"" and the key is "br".
-            string tagMeat = htmlText.Substring(indexHtmlTagOpen, lenHtmlTag);
-            tagMeat = tagMeat.Trim();
-
-            // get the key from the tag meat, a tag may have attributes area
-            // e.g. <br clear="all"> <p align="?????">
-            string key = GetKeyFromTagMeat(tagMeat);
-            if (!string.IsNullOrEmpty(key))
-            {
-                // The key is upper-cased so the tag match ignores case. Tags not listed below
-                // produce no output.
-                string keyUp = key.ToUpper();
-                // </p>, <br/..., </div>, </li>, </ul> == \r\n
-                List<string> endIncrLn = new List<string>();
-                endIncrLn.Add("/P");
-                endIncrLn.Add("BR");
-                endIncrLn.Add("/DIV");
-                endIncrLn.Add("/LI");
-                endIncrLn.Add("/OL");
-                endIncrLn.Add("/UL");
-
-                if (endIncrLn.Contains(keyUp))
+                // Goes round once per tag, so a long text takes no deeper calls. The result is only
+                // false when a '<' has no closing '>'.
+                int idx = htmlText.IndexOf('<');
+    			#region implementation
+    			if (idx < 0)
                 {
-                    // carriage return at end/beginnning of paragraph
-                    result.Append(endOfLine);
+                    // we didn't find any more tags so we're done, but first
+                    // add the rest of the html text to the result
+                    result.Append(HtmlDecode(htmlText));
+                    return true;
                 }
-                // A closing p gets a second line break on top of the one above, so paragraphs are
-                // separated by a blank line.
-                if (keyUp == "/P")
+
+                // get the index of the closing bracket
+                int idxEndBracket = htmlText.IndexOf('>', idx + 1);
+
+                // in rare cases the end bracket wasn't found, just add
+                // the rest of the html as text and finish. Probably was a
+                // programming typo made in the html codes.
+                if (idxEndBracket < 0)
                 {
-                    result.Append(endOfLine);
+                    // the '<' is a literal sign: it and the text before and after it are all text
+                    string substringForIth = htmlText;
+                    string txtValue = HtmlDecode(substringForIth);
+                    result.Append(txtValue);
+                    // ConvertHtmlToAsciiText does not read this return value.
+                    return false;
                 }
-                if (keyUp == "LI")
+
+                // we found a tag, 
+
+                // put previous text into result; ignore all text that came before
+                // the initial '<'
+                string preValue = htmlText.Substring(0, idx);
+                if (!string.IsNullOrEmpty(preValue))
                 {
-                    if (_inOrderedList)
+                    // Decode Html characters.
+                    //
+                    // Need to decode.  This is needed when converting news headlines about
+                    // "Pablo Cruise's 'Cool down'" into news in 12 languages via Google Translate.  In
+                    // this instance commas became %2c, &amp followed by : resulted in
+                    // %26%2339%3B (i.e. %26 = '&', %2339 = "#39", %3B = ';'.  The "#39;" became
+                    // and ascii code for single-quote, "'", after an initial decoding of  %26%2339%3B.  Then
+                    // a second decode of &#39; was needed to remove the '&' in &#39;.  According to 
+                    // Ascii char-codes HtmlDecode is needed.
+                    string txtValue = HtmlDecode(preValue);
+
+    				result.Append(txtValue);
+                }
+
+                // now change the htmlText down a sliver, the start of the text is now after the tag
+                int indexHtmlTagOpen = idx + 1;
+                int lenHtmlTag = idxEndBracket - indexHtmlTagOpen;
+                // For "<br clear="all">" the tag meat is "br clear="all"" and the key is "br".
+                string tagMeat = htmlText.Substring(indexHtmlTagOpen, lenHtmlTag);
+                tagMeat = tagMeat.Trim();
+
+                // get the key from the tag meat, a tag may have attributes area
+                // e.g. <br clear="all"> <p align="?????">
+                string key = GetKeyFromTagMeat(tagMeat);
+                if (!string.IsNullOrEmpty(key))
+                {
+                    // The key is upper-cased so the tag match ignores case. Tags not listed below
+                    // produce no output.
+                    string keyUp = key.ToUpper();
+                    // </p>, <br/..., </div>, </li>, </ul> == \r\n
+                    List<string> endIncrLn = new List<string>();
+                    endIncrLn.Add("/P");
+                    endIncrLn.Add("BR");
+                    endIncrLn.Add("/DIV");
+                    endIncrLn.Add("/LI");
+                    endIncrLn.Add("/OL");
+                    endIncrLn.Add("/UL");
+
+                    if (endIncrLn.Contains(keyUp))
                     {
-                        // Ordered items read " 1. ", " 2. ", and so on.
-                        result.Append(" " + _nextIndexInOrderredList.ToString() + ". ");
-                        _nextIndexInOrderredList++;
+                        // carriage return at end/beginnning of paragraph
+                        result.Append(endOfLine);
                     }
-                    else
+                    // A closing p gets a second line break on top of the one above, so paragraphs are
+                    // separated by a blank line.
+                    if (keyUp == "/P")
                     {
-                        result.Append(" * ");
+                        result.Append(endOfLine);
+                    }
+                    if (keyUp == "LI")
+                    {
+                        if (_inOrderedList)
+                        {
+                            // Ordered items read " 1. ", " 2. ", and so on.
+                            result.Append(" " + _nextIndexInOrderredList.ToString() + ". ");
+                            _nextIndexInOrderredList++;
+                        }
+                        else
+                        {
+                            result.Append(" * ");
+                        }
+                    }
+                    if (keyUp == "OL")
+                    {
+                        _inOrderedList = true;
+                        _nextIndexInOrderredList = 1;
+                    }
+                    if (keyUp == "/OL")
+                    {
+                        _inOrderedList = false;
+                        _nextIndexInOrderredList = 0;
                     }
                 }
-                if (keyUp == "OL")
-                {
-                    _inOrderedList = true;
-                    _nextIndexInOrderredList = 1;
-                }
-                if (keyUp == "/OL")
-                {
-                    _inOrderedList = false;
-                    _nextIndexInOrderredList = 0;
-                }
-            }
-			#endregion
+    			#endregion
 
-            // process HTML Text
-            string htmlTextSub = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
-            return ConvertHtmlToAsciiTextWork(htmlTextSub, result);
-			
+                // process HTML Text
+                string htmlTextSub = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
+                htmlText = htmlTextSub;
+            }
         }
 
 
@@ -449,18 +452,15 @@ namespace Brirorex.Mobile.Framework
             result = result.Replace("&permil;", "%");
             result = result.Replace("&lsaquo;", "<");
             result = result.Replace("&rsaquo;", ">");
-            // Only exactly three-digit references match. "&#039;" becomes "'", while "&#39;" is
-            // left as it is. A value over 255, such as "&#300;", throws in Convert.ToByte. ASCII
-            // decoding turns bytes above 127 into '?'.
-            Regex ampersandPoundTags = new Regex("&#\\d\\d\\d;");
+            // Two- and three-digit references become the character of that code: "&#39;" and
+            // "&#039;" become "'", and "&#233;" becomes "é".
+            Regex ampersandPoundTags = new Regex("&#\\d\\d\\d?;");
             MatchCollection matches = ampersandPoundTags.Matches(result);
             for (int i = 0; i < matches.Count; i++)
             {
                 string htmlTag = matches[i].Value;
-                string valStr = htmlTag.Substring(2, 3);
-                byte valByte = Convert.ToByte(valStr);
-                byte[] bytes = new byte[1]{valByte};
-                char[] chars = System.Text.Encoding.ASCII.GetChars(bytes);
+                string valStr = htmlTag.Substring(2, htmlTag.Length - 3);
+                char[] chars = new char[1]{(char)Convert.ToInt32(valStr)};
                 result = result.Replace(htmlTag, new string(chars));
 
             }

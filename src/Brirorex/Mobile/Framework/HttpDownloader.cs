@@ -11,7 +11,7 @@ namespace Brirorex.Mobile.Framework
     public class HttpDownloader
     {
         //---------------------------------------------------------------------------------------------------------------------
-        // Returns the downloaded text, or what was read of it before an error.
+        // Returns the downloaded text, or an empty string after an error.
         public static string DownloadWebTextFile(string remoteFilename)
         {
             int nFileLen = 0;
@@ -49,11 +49,16 @@ namespace Brirorex.Mobile.Framework
                             sb.Append(chars, 0, charCount);
                             nFileLen += n;
                         }
+                        // A connection dropped before the announced length ends the stream
+                        // without an error, so a shorter body is failed here.
+                        if (response.ContentLength > nFileLen)
+                            throw new IOException("The connection closed before the whole response was read.");
                     }
                 }
             }
             catch ( Exception ex) {
                 Logger.LogException(ex);
+                sb.Clear();
             }
             finally
             {
@@ -64,7 +69,7 @@ namespace Brirorex.Mobile.Framework
 		            responseStream.Close();
             }
 
-            // On error this returns what was read so far, possibly empty, with no error signal.
+            // On error this returns an empty string, never what was read so far.
             return sb.ToString();
         }       
         
@@ -72,9 +77,11 @@ namespace Brirorex.Mobile.Framework
         public static bool DownloadTextFileToLocalFile2(string remoteFileUrl, string localFilePath)
         {
             string txt = DownloadWebTextFile(remoteFileUrl);
-            // AppendText adds to any existing file rather than replacing it. This always returns
-            // true, even when the download failed.
-            using (StreamWriter writer = File.AppendText(localFilePath))
+            // A failed download gives no text, and then no file is written. CreateText replaces
+            // any existing file.
+            if (string.IsNullOrEmpty(txt))
+                return false;
+            using (StreamWriter writer = File.CreateText(localFilePath))
             {
                 writer.Write(txt);
             }
@@ -103,7 +110,7 @@ namespace Brirorex.Mobile.Framework
                         responseStream = response.GetResponseStream();
 
                         // Create a new write file stream on the remote file
-                        using (StreamWriter writer = File.AppendText(localFilePath))
+                        using (StreamWriter writer = File.CreateText(localFilePath))
                         {
                             // Allocate a 1k buffer
                              byte[] buffer = new byte[1024];
@@ -124,6 +131,10 @@ namespace Brirorex.Mobile.Framework
 
                             nFileLen += n;
                         }
+                        // A connection dropped before the announced length ends the stream
+                        // without an error, so a shorter body is failed here.
+                        if (response.ContentLength > nFileLen)
+                            throw new IOException("The connection closed before the whole response was read.");
                     }
                 }
             }
@@ -134,6 +145,10 @@ namespace Brirorex.Mobile.Framework
            catch (Exception ex)
            {
                Logger.LogException(ex);
+               // The file was begun once the server answered; a part of it would later pass for
+               // the whole download, so it goes.
+               if (response != null && File.Exists(localFilePath))
+                   File.Delete(localFilePath);
            }
             finally
             {
@@ -164,8 +179,8 @@ namespace Brirorex.Mobile.Framework
                     {
                         using(Stream responseStream = response.GetResponseStream())
                         {
-                            // File.Create truncates an existing file, so a failed download leaves
-                            // a partial file at this path.
+                            // File.Create truncates an existing file; a failed download deletes
+                            // the partial one below.
                             using (FileStream local = File.Create(localFilePath))
                             {
 
@@ -182,6 +197,10 @@ namespace Brirorex.Mobile.Framework
                                     nFileLen += n;
                                 }
                             }
+                            // A connection dropped before the announced length ends the stream
+                            // without an error, so a shorter body is failed here.
+                            if (response.ContentLength > nFileLen)
+                                throw new IOException("The connection closed before the whole response was read.");
                         } // using
                     }
                 }
@@ -191,6 +210,10 @@ namespace Brirorex.Mobile.Framework
             catch (Exception ex)
             {
                 Logger.LogException(ex);
+                // The file was begun once the server answered; a part of it would later pass for
+                // the whole download, so it goes.
+                if (response != null && File.Exists(localFilePath))
+                    File.Delete(localFilePath);
                 return false;
             }
             finally
