@@ -36,6 +36,19 @@ namespace BelmeVo
             get { return _items; }
             set { _items = value; }
         }
+
+        /**************************************************************/
+        public override int Count
+        {
+            get
+            {
+                if (_items != null)
+                {
+                    return _items.Count;
+                }
+                return 0;
+            }
+        }
         #endregion
 
         /**************************************************************/

@@ -19,9 +19,21 @@ namespace BelmeVo {
 
 		public PagesInCategoryListViewAdapter(Context context, int textValueResourceId, List<EmbassyPageRecord> itemsIn) : base(context, textValueResourceId)
 		{		
-			// Items are kept in _items, not the base ArrayAdapter list, and GetView reads only
+			// Items are kept in _items, not the base ArrayAdapter list; Count and GetView read only
 			// _items.
 			_items = itemsIn;
+		}
+
+		public override int Count
+		{
+			get
+			{
+				if (_items != null)
+				{
+					return _items.Count;
+				}
+				return 0;
+			}
 		}
 		
 		public override View GetView(int position, View convertView, ViewGroup parent)
