@@ -28,9 +28,9 @@ namespace BelmeVo
 
 		public View GetFieldForRow(int position, View convertView, ViewGroup parent)
 		{
+			View view = convertView;
 			try
 			{
-				View view = convertView;
 				if (view == null)
 				{
 					LayoutInflater inflater = (LayoutInflater)Context.GetSystemService("layout_inflater");
@@ -69,9 +69,8 @@ namespace BelmeVo
 			catch (Exception ex)
 			{
 				Logger.LogException(ex);
-				// If binding fails, the recycled view is returned unchanged. It may be null when
-				// there was nothing to recycle.
-				return convertView;
+				// If binding fails, the row as filled so far is returned.
+				return view;
 			}
 		}
 

@@ -1,3 +1,4 @@
+using System.IO;
 using Xunit;
 
 namespace MediaKit.Tests
@@ -33,6 +34,21 @@ namespace MediaKit.Tests
 			Assert.Contains("ListView listView1: 3 rows", page);
 			Assert.Contains("0: Town hall with students this Thursday at 4 p.m. | January 17, 2024", page);
 			Assert.Contains("2: Merci à tous who joined our French-language book fair! | January 8, 2024", page);
+		}
+
+		[Fact]
+		public void VideoListShowsAnUploadWithoutMediaGroup()
+		{
+			string data = Phone.NewRunFolder();
+			Directory.CreateDirectory(Path.Combine(data, "video.embassy.example", "feeds"));
+			File.WriteAllText(Path.Combine(data, "video.embassy.example", "feeds", "uploads.rss"),
+				"<feed xmlns=\"http://www.w3.org/2005/Atom\"><title>Uploads by the Embassy</title><entry><title>Embassy Open Day</title>" +
+				"<published>2024-01-20T10:00:00Z</published><link rel=\"alternate\" href=\"http://video.embassy.example/watch?v=vid004\" /></entry></feed>");
+
+			string page = Phone.ScreenAfter(Phone.RunServedFrom(data, Phone.NewRunFolder(), false, "page viewpager 3", "item feed_list 2"), "item feed_list 2");
+
+			Assert.Contains("YoutubeListPage -", page);
+			Assert.Contains("0: Embassy Open Day | January 20, 2024", page);
 		}
 
 		[Fact]
