@@ -36,13 +36,13 @@ namespace BelmeVo
 		}
 
 		/// <summary>
-		/// Failures are logged and the incoming convertView is returned as it came in.
+		/// Failures are logged and the row is returned as filled so far.
 		/// </summary>
 		public override View GetView(int position, View convertView, ViewGroup parent)
 		{
+			View view = convertView; // re-use an existing view, if one is available
 			try
 			{
-				View view = convertView; // re-use an existing view, if one is available
 				if (view == null) // otherwise create a new one
 				{
 					LayoutInflater vi = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
@@ -76,7 +76,7 @@ namespace BelmeVo
 			catch (System.Exception ex)
 			{
 				Logger.LogException(ex);
-				return convertView;
+				return view;
 			}
 		}
 	}

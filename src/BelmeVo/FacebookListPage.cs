@@ -32,10 +32,9 @@ namespace BelmeVo
 
         public View GetFieldForRow(int position, View convertView, ViewGroup parent)
         {
+            View row = convertView;
             try
             {
-                View row = convertView;
-
                 // A recycled row is reused, and a new one is inflated only when none is passed in.
                 if (row == null)
                 {
@@ -81,9 +80,8 @@ namespace BelmeVo
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                // If the row fails, the recycled view comes back unchanged, and that is null when
-                // none was passed in.
-                return convertView;
+                // If the row fails, it comes back as filled so far.
+                return row;
             }
         }
     }

@@ -40,9 +40,9 @@ namespace BelmeVo
                 return OnGetViewForRow(position, convertView, parent);
             }
 
+            View view = convertView;
             try
             {
-                View view = convertView;
                 if (view == null)
                 {
                     LayoutInflater layoutInflater = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
@@ -84,8 +84,8 @@ namespace BelmeVo
             catch (System.Exception ex)
             {
                 Logger.LogException(ex);
-                // On failure the recycled view is returned, which is null for a fresh row.
-                return convertView;
+                // On failure the row as filled so far is returned.
+                return view;
             }
         }
     }

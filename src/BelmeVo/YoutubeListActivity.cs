@@ -32,9 +32,9 @@ namespace BelmeVo
         /// </summary>
         public View GetFieldForRow(int position, View convertView, ViewGroup parent)
 		{
+			View view = convertView;
 			try
 			{
-				View view = convertView;
 				if (view == null)
 				{
 					view = LayoutInflater.Inflate(GetRowLayoutId(), null);
@@ -81,9 +81,8 @@ namespace BelmeVo
 			catch(Exception ex)
 			{
 				Logger.LogException(ex);
-				// On failure the recycled view (possibly null) is returned instead of a filled
-				// row.
-				return convertView;
+				// On failure the row as filled so far is returned.
+				return view;
 			}
 		}
 
