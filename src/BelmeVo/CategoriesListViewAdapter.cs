@@ -31,9 +31,9 @@ namespace BelmeVo
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
+            View v = convertView;
             try
             {
-                View v = convertView;
                 // A recycled row is reused, and a new row is inflated only when none is given.
                 if (v == null)
                 {
@@ -55,10 +55,10 @@ namespace BelmeVo
             }
             catch (Exception ex)
             {
-                // Any failure, including a position past the end of Items, is logged and the given
-                // row is returned, which may be null.
+                // Any failure, including a position past the end of Items, is logged and the row is
+                // returned as filled so far.
                 Logger.LogException(ex);
-                return convertView;
+                return v;
             }
         }
     }

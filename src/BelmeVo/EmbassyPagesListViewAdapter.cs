@@ -50,9 +50,9 @@ namespace BelmeVo
 
         public override View GetView(int position, View convertView, ViewGroup parent)
         {
+            View view = convertView;
             try
             {
-                View view = convertView;
                 if (view == null)
                 {
                     LayoutInflater vi = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
@@ -76,9 +76,9 @@ namespace BelmeVo
             }
             catch (Exception e)
             {
-                // On error the unfilled or recycled view is returned, which may be null.
+                // On error the row is returned as filled so far.
                 Logger.LogException(e);
-                return convertView;
+                return view;
             }
         }
     }  // End of class

@@ -37,13 +37,12 @@ namespace BelmeVo
             // This method is called from the list adapter's GetView.
             // It is optional, it allows this class / method to take over the
             // generation of the row for each row.
+            View v = convertView;
             try
             {
                 // We want to draw an image next to each link to reveal which FB
                 // group of posts this link belongs to.
                 // NOTE: This does mean downloading one picture for each row in this group.
-
-                View v = convertView;
 
                 if (v == null)
                 {
@@ -90,7 +89,7 @@ namespace BelmeVo
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                return convertView;
+                return v;
             }
         }
     }

@@ -66,10 +66,9 @@ namespace BelmeVo
             // The below is a generic fallback handled here if the parent forgot to
             // define the method above the OnGetViewRow
             // Or if this class (the parent) is used non-customized. 
+            View v = convertView;
             try
             {
-                View v = convertView;
-
                 if (v == null)
                 {
                     LayoutInflater vi = (LayoutInflater)base.Context.GetSystemService(Context.LayoutInflaterService);
@@ -92,7 +91,7 @@ namespace BelmeVo
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                return convertView;
+                return v;
             }
         }
     }

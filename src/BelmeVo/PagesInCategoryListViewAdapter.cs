@@ -38,8 +38,8 @@ namespace BelmeVo {
 		
 		public override View GetView(int position, View convertView, ViewGroup parent)
 		{
+			View view = convertView;
 			try{
-				View view = convertView;
 				if (view == null)
 				{
 					LayoutInflater vi = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
@@ -61,9 +61,8 @@ namespace BelmeVo {
 				return view;
 			} catch (Exception ex){
 				Brirorex.Mobile.Framework.Logger.LogException (ex);
-				// On failure the recycled view is returned as is; it is null when none was passed
-				// in.
-				return convertView;
+				// On failure the row is returned as filled so far.
+				return view;
 			}
 		}
 	}

@@ -31,14 +31,14 @@ namespace BelmeVo
 		#region Overrides
 
 		/// <summary>
-		/// Fills one row with title, date and a thumbnail. Any exception is logged and the incoming
-		/// convertView is returned unchanged, which may be null.
+		/// Fills one row with title, date and a thumbnail. Any exception is logged and the row is
+		/// returned as filled so far.
 		/// </summary>
 		public View GetFieldForRow(int position, View convertView, ViewGroup parent)
 		{
+			View view = convertView; // re-use an existing view, if one is available
 			try
 			{
-				View view = convertView; // re-use an existing view, if one is available
 				if (view == null) // otherwise create a new one
 				{
 					view = LayoutInflater.Inflate(GetRowLayoutId(), null);
@@ -90,7 +90,7 @@ namespace BelmeVo
 			catch (Exception ex)
 			{
 				Brirorex.Mobile.Framework.Logger.LogException(ex);
-				return convertView;
+				return view;
 			}
 		}
 

@@ -28,10 +28,9 @@ namespace BelmeVo
 
         public View GetFieldForRow (int position, View convertView, ViewGroup parent)
         {
+            View  view = convertView;
             try
             {
-                View  view = convertView;
-
                 if (view == null) 
                 {
                     var inflater = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
@@ -88,7 +87,7 @@ namespace BelmeVo
             catch (System.Exception ex)
             {
                 Logger.LogException(ex);
-                return convertView;
+                return view;
             }
         }
     }
