@@ -29,7 +29,7 @@ namespace BelmeVo
 
 
 		ProgressDialog _progressDlg = null;
-		List<string> _categories;
+		List<string> _categories = new List<string> ();
 		public int favoritesIndex = 0;
 
 		// /////////////////////////////////////////////////////////////////////////
@@ -170,8 +170,8 @@ namespace BelmeVo
 				else
 				{
 					Logger.WriteLineDebugging ("Embassy pages were loaded successfully; count = " + tmp.Count);
-					// A failed load keeps the previous _categories; if still null,
-					// PopuplatePagesGallery throws and the dialog stays.
+					// A failed load keeps the previous _categories; if none loaded yet, the pager
+					// shows Welcome and Favorites alone.
 					_categories = tmp;
 				}
 
