@@ -192,6 +192,7 @@ namespace BelmeVo
 			catch (Exception ex)
 			{
 				Logger.LogException(ex);
+				this.RunOnUiThread(new Action(PopuplateListVeiw));
 			}
 		}
 

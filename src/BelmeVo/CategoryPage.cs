@@ -154,6 +154,7 @@ namespace BelmeVo
             catch (Exception e)
             {
                 Logger.LogException(e);
+                ((Activity)Context).RunOnUiThread(this.PopuplateListVeiw);
             }
         }
 
