@@ -181,6 +181,10 @@ namespace BelmeVo
 					vpAdapter.addItem (page);
 				}
 
+				// Must follow addItem and come before the pager is positioned; the pager reads the
+				// adapter's new count only after this notification.
+				vpAdapter.NotifyDataSetChanged ();
+
 				ViewPager pager = FindViewById<ViewPager> (Resource.Id.viewpager);
 				// Restored position, when present, overrides the page chosen by the intent.
 				pager.SetCurrentItem (_selectedPageIndex, false);
@@ -189,10 +193,6 @@ namespace BelmeVo
 				{
 					pager.SetCurrentItem (_lastSelection, false);
 				}
-
-				// Must follow addItem; the pager reads the adapter's new count only after this
-				// notification.
-				vpAdapter.NotifyDataSetChanged ();
 
 				// DONE
 				if (_progressDlg != null)
