@@ -204,6 +204,7 @@ namespace BelmeVo
 					vpAdapter.addItem (category);
 				}
 				vpAdapter.addItem ("Favorites");
+				vpAdapter.NotifyDataSetChanged ();
 
 				ViewPager pager = FindViewById<ViewPager> (Resource.Id.viewpager);
 				if (_lastSelection != -1)
@@ -213,7 +214,6 @@ namespace BelmeVo
 
 				// Favorites sits after Welcome and the categories, e.g. 4 categories puts it at 5.
 				favoritesIndex = _categories.Count + 1;
-				vpAdapter.NotifyDataSetChanged ();					
 
 				if (menuFavoritesAndFavoriteChanged)
 				{
