@@ -57,8 +57,8 @@ namespace BelmeVo
 
 		ProgressDialog _progressDlg = null;
 		/// <summary>
-		/// The pager position saved in OnSaveInstanceState. -1 means none, so the intent's index
-		/// applies.
+		/// The pager position saved in OnSaveInstanceState or kept in OnRestart. -1 means none, so
+		/// the intent's index applies.
 		/// </summary>
 		int _lastSelection = -1;
 		private RssFeedArticlesListViewController2 _dataWrapper;
@@ -79,7 +79,8 @@ namespace BelmeVo
 		{
 			base.OnRestart();
 			// Coming back from the stopped state reloads the pages from the cache and rebuilds the
-			// adapter behind a progress dialog.
+			// adapter behind a progress dialog, back on the article the user was reading.
+			_lastSelection = FindViewById<ViewPager>(Resource.Id.pager).CurrentItem;
 			_progressDlg = ProgressDialog.Show(this, "", "Restoring...", true);
 			ThreadPool.QueueUserWorkItem(LoadPagesGallery);
 		}
@@ -245,8 +246,8 @@ namespace BelmeVo
 				// Wire it up, and we're done!
 				viewPager.Adapter = vpAdapter;
 
-				// A saved position, for example after rotation, takes priority over the intent's
-				// index.
+				// A saved position, for example after rotation or a restart, takes priority over
+				// the intent's index.
 				if (_lastSelection != -1)
 				{
 					viewPager.SetCurrentItem(_lastSelection, false);
