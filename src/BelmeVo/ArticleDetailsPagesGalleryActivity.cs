@@ -320,7 +320,7 @@ namespace BelmeVo
 			{
 				if (!string.IsNullOrEmpty(rssItem.TitleFiltered))
 				{
-					string articleTitle = HtmlTagsRemover.HtmlEncode(rssItem.TitleFiltered);
+					string articleTitle = rssItem.TitleFiltered;
 					textForSend.AppendLine(articleTitle);
 				}
 
@@ -329,6 +329,8 @@ namespace BelmeVo
 				{
 					// Append rather than AppendLine, so the author can follow on the same line.
 					textForSend.Append(rssItem.PubDateTimeFormatted);
+					// Without an author the date ends its own line.
+					if (string.IsNullOrEmpty(rssItem.Author)) { textForSend.AppendLine(); }
 				}
 
 				// Add author
