@@ -1,4 +1,6 @@
 using System;
+using System.Threading;
+using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Net;
@@ -56,11 +58,25 @@ namespace BelmeVo
 						{
 							var thumbnailUrl = mediaThumbnail.Url;
 
-							// Gets the thumbnail from the file cache, downloading it if needed.
-							// This happens synchronously inside GetView, on the UI thread.
-							var path = DownloadedFilesCache.GetOrDownloadFile2(thumbnailUrl);
-							Bitmap bmp = BitmapFactory.DecodeFile(path);
-							imgView.SetImageBitmap(bmp);
+							// Gets the thumbnail from the file cache, downloading it if needed, on a
+							// worker. Rows are recycled, so it is shown only if the row still wants it.
+							imgView.Tag = thumbnailUrl;
+							ThreadPool.QueueUserWorkItem(state =>
+							{
+								var path = DownloadedFilesCache.GetOrDownloadFile2(thumbnailUrl);
+								Bitmap bmp = BitmapFactory.DecodeFile(path);
+								((Activity)Context).RunOnUiThread(() =>
+								{
+									if ((string)imgView.Tag == thumbnailUrl)
+										imgView.SetImageBitmap(bmp);
+								});
+							});
+						}
+						else
+						{
+							// A recycled row drops the previous item's thumbnail.
+							imgView.Tag = null;
+							imgView.SetImageBitmap(null);
 						}
 					}
 				}
