@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Threading;
+using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.Views;
@@ -60,20 +62,23 @@ namespace BelmeVo
                     dateTextView.Text = item.PubDateTimeFormatted;
 
                     // A thumbnail is shown only when the enclosure type contains "image". The file
-                    // is fetched and decoded synchronously inside GetView.
+                    // is fetched and decoded on a worker.
+                    FrameLayout frameLayout = view.FindViewById<FrameLayout>(Resource.Id.rssFeedImageLayout);
+                    // Rows are recycled, so the frame is emptied before any new thumbnail is
+                    // added.
+                    frameLayout.RemoveAllViews();
                     if (item.Enclosure != null && item.Enclosure.Type.Contains("image"))
                     {
                         // put the image in the view
                         string imageURL = item.Enclosure.Url;
 
-                        FrameLayout frameLayout = view.FindViewById<FrameLayout>(Resource.Id.rssFeedImageLayout);
-                        // Rows are recycled, so the frame is emptied before the new thumbnail is
-                        // added.
-                        frameLayout.RemoveAllViews();
                         ImageView thumbImageView = new ImageView(this.Context);
-                        string file = DownloadedFilesCache.GetOrDownloadFile2(imageURL);
-                        Bitmap imgBitmap = BitmapFactory.DecodeFile(file);
-                        thumbImageView.SetImageBitmap(imgBitmap);
+                        ThreadPool.QueueUserWorkItem(state =>
+                        {
+                            string file = DownloadedFilesCache.GetOrDownloadFile2(imageURL);
+                            Bitmap imgBitmap = BitmapFactory.DecodeFile(file);
+                            ((Activity)Context).RunOnUiThread(() => thumbImageView.SetImageBitmap(imgBitmap));
+                        });
 
                         frameLayout.AddView(thumbImageView);
                     }
