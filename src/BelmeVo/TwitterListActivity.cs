@@ -62,13 +62,15 @@ namespace BelmeVo
 					ImageView image = view.FindViewById<ImageView>(Resource.Id.imageInboxAttachement);
 					if (image != null)
 					{
+						// A recycled row drops the previous item's thumbnail first.
+						image.SetImageBitmap(null);
 						string imageURL = string.Empty;
 						if (item.Links != null)
 						{
 							foreach (AtomLinkRecord rec in item.Links)
 							{
 								// Only the first link with rel "image" and a non-empty href is
-								// used. Without one, no image is set on this row.
+								// used. Without one, the row shows no image.
 								if (rec.Rel == "image" && !string.IsNullOrEmpty(rec.Href))
 								{
 									imageURL = rec.Href;

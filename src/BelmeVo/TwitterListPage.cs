@@ -56,6 +56,8 @@ namespace BelmeVo
                     var ivImage = view.FindViewById<ImageView>(Resource.Id.cellTwitterImageView1);
                     if ( ivImage != null)
                     {
+                        // A recycled cell drops the previous entry's image first.
+                        ivImage.SetImageBitmap(null);
                         string url = string.Empty;
                         
                         if (feedRecord.Links != null)
