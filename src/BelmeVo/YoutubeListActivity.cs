@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
@@ -61,16 +62,29 @@ namespace BelmeVo
 					ImageView auxUrlImageView = view.FindViewById<ImageView>(Resource.Id.rowFeedImageView);
 					if (auxUrlImageView != null)
 					{                        
-						// Thumbnail is fetched through the file cache and decoded synchronously
-						// while the row is built.
+						// Thumbnail is fetched through the file cache and decoded on a worker. Rows
+						// are recycled, so it is shown only if the row still wants it.
 						var auxRecordImageUrl = itemRecord.MediaRecord.GetDefaultThumbnail();
-						// Rows without a default thumbnail keep whatever image a reused view
+						// Rows without a default thumbnail drop whatever image a reused view
 						// already showed.
 						if (auxRecordImageUrl != null)
 						{
-							var auxAppFilename = DownloadedFilesCache.GetOrDownloadFile2(auxRecordImageUrl.Url);
-							var auxBitmap = BitmapFactory.DecodeFile(auxAppFilename);
-							auxUrlImageView.SetImageBitmap(auxBitmap);
+							auxUrlImageView.Tag = auxRecordImageUrl.Url;
+							ThreadPool.QueueUserWorkItem(state =>
+							{
+								var auxAppFilename = DownloadedFilesCache.GetOrDownloadFile2(auxRecordImageUrl.Url);
+								var auxBitmap = BitmapFactory.DecodeFile(auxAppFilename);
+								RunOnUiThread(() =>
+								{
+									if ((string)auxUrlImageView.Tag == auxRecordImageUrl.Url)
+										auxUrlImageView.SetImageBitmap(auxBitmap);
+								});
+							});
+						}
+						else
+						{
+							auxUrlImageView.Tag = null;
+							auxUrlImageView.SetImageBitmap(null);
 						}
 					}
 				}
