@@ -52,6 +52,15 @@ namespace MediaKit.Tests
 		}
 
 		[Fact]
+		public void FeedPageWhoseDownloadFailsHidesItsSpinner()
+		{
+			string page = Phone.ScreenAfter(Phone.RunServedFrom(Phone.NewRunFolder(), Phone.NewRunFolder(), false, "page viewpager 2", "item feed_list 0"), "item feed_list 0");
+
+			Assert.Contains("TextView list_title: Embassy News", page);
+			Assert.DoesNotContain("ProgressBar", page);
+		}
+
+		[Fact]
 		public void ArticleSharesAndOpensAndVideoRowOpensItsPlayer()
 		{
 			string output = Phone.Run("page viewpager 3", "item feed_list 0", "item listView1 1", "menu 4", "menu 5",
