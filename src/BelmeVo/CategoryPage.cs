@@ -159,8 +159,8 @@ namespace BelmeVo
         }
 
         /// <summary>
-        /// Appends every page to the adapter, so calling this twice with the same _pages adds
-        /// duplicate rows.
+        /// Appends every page to the adapter's base list too, but rows are counted from Items, so
+        /// calling this twice with the same _pages adds no duplicate rows.
         /// </summary>
         private void PopuplateListVeiw()
         {
