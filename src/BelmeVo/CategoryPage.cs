@@ -154,12 +154,13 @@ namespace BelmeVo
             catch (Exception e)
             {
                 Logger.LogException(e);
+                ((Activity)Context).RunOnUiThread(this.PopuplateListVeiw);
             }
         }
 
         /// <summary>
-        /// Appends every page to the adapter, so calling this twice with the same _pages adds
-        /// duplicate rows.
+        /// Appends every page to the adapter's base list too, but rows are counted from Items, so
+        /// calling this twice with the same _pages adds no duplicate rows.
         /// </summary>
         private void PopuplateListVeiw()
         {

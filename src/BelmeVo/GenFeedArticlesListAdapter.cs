@@ -36,6 +36,19 @@ namespace BelmeVo
             get { return _items; }
             set { _items = value; }
         }
+
+        /**************************************************************/
+        public override int Count
+        {
+            get
+            {
+                if (_items != null)
+                {
+                    return _items.Count;
+                }
+                return 0;
+            }
+        }
         #endregion
 
         /**************************************************************/
@@ -53,10 +66,9 @@ namespace BelmeVo
             // The below is a generic fallback handled here if the parent forgot to
             // define the method above the OnGetViewRow
             // Or if this class (the parent) is used non-customized. 
+            View v = convertView;
             try
             {
-                View v = convertView;
-
                 if (v == null)
                 {
                     LayoutInflater vi = (LayoutInflater)base.Context.GetSystemService(Context.LayoutInflaterService);
@@ -79,7 +91,7 @@ namespace BelmeVo
             catch (Exception ex)
             {
                 Logger.LogException(ex);
-                return convertView;
+                return v;
             }
         }
     }

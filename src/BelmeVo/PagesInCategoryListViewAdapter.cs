@@ -19,15 +19,27 @@ namespace BelmeVo {
 
 		public PagesInCategoryListViewAdapter(Context context, int textValueResourceId, List<EmbassyPageRecord> itemsIn) : base(context, textValueResourceId)
 		{		
-			// Items are kept in _items, not the base ArrayAdapter list, and GetView reads only
+			// Items are kept in _items, not the base ArrayAdapter list; Count and GetView read only
 			// _items.
 			_items = itemsIn;
+		}
+
+		public override int Count
+		{
+			get
+			{
+				if (_items != null)
+				{
+					return _items.Count;
+				}
+				return 0;
+			}
 		}
 		
 		public override View GetView(int position, View convertView, ViewGroup parent)
 		{
+			View view = convertView;
 			try{
-				View view = convertView;
 				if (view == null)
 				{
 					LayoutInflater vi = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
@@ -49,9 +61,8 @@ namespace BelmeVo {
 				return view;
 			} catch (Exception ex){
 				Brirorex.Mobile.Framework.Logger.LogException (ex);
-				// On failure the recycled view is returned as is; it is null when none was passed
-				// in.
-				return convertView;
+				// On failure the row is returned as filled so far.
+				return view;
 			}
 		}
 	}

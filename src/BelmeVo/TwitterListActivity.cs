@@ -31,14 +31,14 @@ namespace BelmeVo
 		#region Overrides
 
 		/// <summary>
-		/// Fills one row with title, date and a thumbnail. Any exception is logged and the incoming
-		/// convertView is returned unchanged, which may be null.
+		/// Fills one row with title, date and a thumbnail. Any exception is logged and the row is
+		/// returned as filled so far.
 		/// </summary>
 		public View GetFieldForRow(int position, View convertView, ViewGroup parent)
 		{
+			View view = convertView; // re-use an existing view, if one is available
 			try
 			{
-				View view = convertView; // re-use an existing view, if one is available
 				if (view == null) // otherwise create a new one
 				{
 					view = LayoutInflater.Inflate(GetRowLayoutId(), null);
@@ -62,13 +62,15 @@ namespace BelmeVo
 					ImageView image = view.FindViewById<ImageView>(Resource.Id.imageInboxAttachement);
 					if (image != null)
 					{
+						// A recycled row drops the previous item's thumbnail first.
+						image.SetImageBitmap(null);
 						string imageURL = string.Empty;
 						if (item.Links != null)
 						{
 							foreach (AtomLinkRecord rec in item.Links)
 							{
 								// Only the first link with rel "image" and a non-empty href is
-								// used. Without one, no image is set on this row.
+								// used. Without one, the row shows no image.
 								if (rec.Rel == "image" && !string.IsNullOrEmpty(rec.Href))
 								{
 									imageURL = rec.Href;
@@ -90,7 +92,7 @@ namespace BelmeVo
 			catch (Exception ex)
 			{
 				Brirorex.Mobile.Framework.Logger.LogException(ex);
-				return convertView;
+				return view;
 			}
 		}
 

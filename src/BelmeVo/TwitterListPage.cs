@@ -28,10 +28,9 @@ namespace BelmeVo
 
         public View GetFieldForRow (int position, View convertView, ViewGroup parent)
         {
+            View  view = convertView;
             try
             {
-                View  view = convertView;
-
                 if (view == null) 
                 {
                     var inflater = (LayoutInflater)Context.GetSystemService(Context.LayoutInflaterService);
@@ -57,6 +56,8 @@ namespace BelmeVo
                     var ivImage = view.FindViewById<ImageView>(Resource.Id.cellTwitterImageView1);
                     if ( ivImage != null)
                     {
+                        // A recycled cell drops the previous entry's image first.
+                        ivImage.SetImageBitmap(null);
                         string url = string.Empty;
                         
                         if (feedRecord.Links != null)
@@ -88,7 +89,7 @@ namespace BelmeVo
             catch (System.Exception ex)
             {
                 Logger.LogException(ex);
-                return convertView;
+                return view;
             }
         }
     }
