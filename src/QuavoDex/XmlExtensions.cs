@@ -6,7 +6,7 @@ namespace QuavoDex
     /// <summary>
     /// Attribute readers for XmlNode that return a default instead of throwing.
     /// </summary>
-    public static class XmlExtenstions
+    public static class XmlExtensions
     {
         /// <summary>
         /// Gives string.Empty when the attribute is missing or the lookup throws, for example when
