@@ -10,21 +10,21 @@ namespace QuavoDex
     /// </summary>
     public static class SelectedEmbassyPages
     {
-        static List<EmbassyPageRecord> _pagesFilterred = null;
+        static List<EmbassyPageRecord> _pagesFiltered = null;
         /// <summary>
         /// Filled once for the category selected at first access; OnSelectedCategoryChanged must be
         /// called to pick up a new selection.
         /// </summary>
-        public static List<EmbassyPageRecord> PagesFilterred
+        public static List<EmbassyPageRecord> PagesFiltered
         {
             get
             {
-                if (_pagesFilterred == null)
+                if (_pagesFiltered == null)
                 {
-                    _pagesFilterred = GetPagesInCategory(AppSelections.SelectedCategory);
+                    _pagesFiltered = GetPagesInCategory(AppSelections.SelectedCategory);
                 }
 
-                return _pagesFilterred;
+                return _pagesFiltered;
             }
         }
 
@@ -165,7 +165,7 @@ namespace QuavoDex
 
         public static void OnSelectedCategoryChanged()
         {
-            _pagesFilterred = null;
+            _pagesFiltered = null;
         }
 
         /// <summary>
@@ -198,7 +198,7 @@ namespace QuavoDex
         {
             _categoryNames = null;
             _pages = null;
-            _pagesFilterred = null;
+            _pagesFiltered = null;
         }
 
         /// <summary>
