@@ -33,7 +33,7 @@ namespace QuavoDex
 
 		public static string GetLanguageNameInEnglishFromLanguageCode(string languageCodeRaw)
 		{
-			InitalizeLanguageCodeNamesTable();
+			InitializeLanguageCodeNamesTable();
 			try
 			{
 				// Extract just the language code part from a raw language code.  For example, "en-US" is the raw language code.  
@@ -54,7 +54,7 @@ namespace QuavoDex
 
 		public static string GetLanguageNameLocalized(string languageNameEnglish)
 		{
-			Initalize();
+			Initialize();
 			try
 			{
 				// Keys are English names, so a raw code passed through from the first lookup
@@ -68,7 +68,7 @@ namespace QuavoDex
 			}
 		}
 
-		private static void InitalizeLanguageCodeNamesTable()
+		private static void InitializeLanguageCodeNamesTable()
 		{
 			if (_languageCodesToEnglishNameTable != null)
 			{ return; }
@@ -89,7 +89,7 @@ namespace QuavoDex
 			_languageCodesToEnglishNameTable["nl"] = "Dutch";
 		}
 
-		private static void Initalize()
+		private static void Initialize()
 		{
 			if (_languageTable != null)
 			{ return; }
