@@ -24,7 +24,7 @@ namespace MediaKit
 
         public List<string> GetGroups()
         {
-            IntialializeIfRequired();
+            InitializeIfRequired();
             // Groups are computed once; feeds added to _feeds later are not reflected.
             if (_groups != null)
             {
@@ -39,13 +39,13 @@ namespace MediaKit
 
         public List<FeedDefinition> GetFeeds()
         {
-            IntialializeIfRequired();
+            InitializeIfRequired();
             return _feeds;
         }
 
         public List<FeedDefinition> GetFeedsInGroup(string group)
         {
-            IntialializeIfRequired();
+            InitializeIfRequired();
             List<FeedDefinition> feedsInGroup = new List<FeedDefinition>();
             for (int n = 0; n < _feeds.Count; n++)
             {
@@ -96,7 +96,7 @@ namespace MediaKit
         }
         #endregion
 
-        protected void IntialializeIfRequired()
+        protected void InitializeIfRequired()
         {
             // Not synchronised, so two threads calling this together may both build the list.
             if (_isInitialized)
