@@ -107,8 +107,7 @@ namespace QuavoDex
 					reader.XmlResolver = null;
 					while (reader.Read())
 					{
-						var nType = reader.NodeType;
-						if (nType == XmlNodeType.Element)
+						if (reader.NodeType == XmlNodeType.Element)
 						{
 							switch (reader.Name)
 							{

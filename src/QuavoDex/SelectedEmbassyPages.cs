@@ -113,11 +113,10 @@ namespace QuavoDex
             get
             {
                 bool lockTaken = false;
-                object _this = null;
 		        try {
                     // The lock makes sure only one thread loads _pages when it is null; the value
                     // is read for the return while the lock is still held.
-                    System.Threading.Monitor.Enter (_this = _lockGetEmbassyPages, ref lockTaken);
+                    System.Threading.Monitor.Enter (_lockGetEmbassyPages, ref lockTaken);
 
                     if (_pages == null)
                     {
@@ -128,7 +127,7 @@ namespace QuavoDex
                 }
 				finally {
 					if (lockTaken) {
-						System.Threading.Monitor.Exit(_this);
+						System.Threading.Monitor.Exit(_lockGetEmbassyPages);
 					}
 				}
             }
@@ -176,10 +175,9 @@ namespace QuavoDex
         {
             Reset();
             bool lockTaken = false;
-            object _this = null;
             try
             {
-                System.Threading.Monitor.Enter(_this = _lockGetEmbassyPages, ref lockTaken);
+                System.Threading.Monitor.Enter(_lockGetEmbassyPages, ref lockTaken);
                 if (_pages == null)
                 {
                     _pages = EmbassyPagesAccessor.GetEmbassyPages(AppSelections.SelectedEmbassyId, AppSelections.SelectedLanguageCode);
@@ -189,7 +187,7 @@ namespace QuavoDex
             {
                 if (lockTaken)
                 {
-                    System.Threading.Monitor.Exit(_this);
+                    System.Threading.Monitor.Exit(_lockGetEmbassyPages);
                 }
             }
         }
