@@ -117,7 +117,7 @@ namespace QuavoDex
 
                 // The list comes from the built-in table, not the web service;
                 // DownloadEmbassiesList is not called from here.
-                embassies = (List<Embassy>)GetTestEmbassiesList();
+                embassies = GetTestEmbassiesList();
 
 
                 if ( embassies != null)
