@@ -10,21 +10,21 @@ namespace QuavoDex
     /// </summary>
     public static class SelectedEmbassyPages
     {
-        static List<EmbassyPageRecord> _pagesFilterred = null;
+        static List<EmbassyPageRecord> _pagesFiltered = null;
         /// <summary>
         /// Filled once for the category selected at first access; OnSelectedCategoryChanged must be
         /// called to pick up a new selection.
         /// </summary>
-        public static List<EmbassyPageRecord> PagesFilterred
+        public static List<EmbassyPageRecord> PagesFiltered
         {
             get
             {
-                if (_pagesFilterred == null)
+                if (_pagesFiltered == null)
                 {
-                    _pagesFilterred = GetPagesInCategory(AppSelections.SelectedCategory);
+                    _pagesFiltered = GetPagesInCategory(AppSelections.SelectedCategory);
                 }
 
-                return _pagesFilterred;
+                return _pagesFiltered;
             }
         }
 
@@ -113,11 +113,10 @@ namespace QuavoDex
             get
             {
                 bool lockTaken = false;
-                object _this = null;
 		        try {
                     // The lock makes sure only one thread loads _pages when it is null; the value
                     // is read for the return while the lock is still held.
-                    System.Threading.Monitor.Enter (_this = _lockGetEmbassyPages, ref lockTaken);
+                    System.Threading.Monitor.Enter (_lockGetEmbassyPages, ref lockTaken);
 
                     if (_pages == null)
                     {
@@ -128,7 +127,7 @@ namespace QuavoDex
                 }
 				finally {
 					if (lockTaken) {
-						System.Threading.Monitor.Exit(_this);
+						System.Threading.Monitor.Exit(_lockGetEmbassyPages);
 					}
 				}
             }
@@ -165,7 +164,7 @@ namespace QuavoDex
 
         public static void OnSelectedCategoryChanged()
         {
-            _pagesFilterred = null;
+            _pagesFiltered = null;
         }
 
         /// <summary>
@@ -176,10 +175,9 @@ namespace QuavoDex
         {
             Reset();
             bool lockTaken = false;
-            object _this = null;
             try
             {
-                System.Threading.Monitor.Enter(_this = _lockGetEmbassyPages, ref lockTaken);
+                System.Threading.Monitor.Enter(_lockGetEmbassyPages, ref lockTaken);
                 if (_pages == null)
                 {
                     _pages = EmbassyPagesAccessor.GetEmbassyPages(AppSelections.SelectedEmbassyId, AppSelections.SelectedLanguageCode);
@@ -189,7 +187,7 @@ namespace QuavoDex
             {
                 if (lockTaken)
                 {
-                    System.Threading.Monitor.Exit(_this);
+                    System.Threading.Monitor.Exit(_lockGetEmbassyPages);
                 }
             }
         }
@@ -198,7 +196,7 @@ namespace QuavoDex
         {
             _categoryNames = null;
             _pages = null;
-            _pagesFilterred = null;
+            _pagesFiltered = null;
         }
 
         /// <summary>
