@@ -101,7 +101,7 @@ namespace Brirorex.Mobile.Framework
         public static void StoreRssFeedExternal (RssFeedDefinition rssDef, List<RssItemRecord> rssItems)
         {
 			// Unlike the download path, this stores the list even when it is empty.
-			_cache.Add (rssDef.Key, rssItems, Settings.PersistantCacheDataLifeSpan);
+			_cache.Add (rssDef.Key, rssItems, Settings.PersistentCacheDataLifeSpan);
         }
 
         public static List<RssItemRecord> DownloadRssFeedGeneric2 (RssFeedDefinition rssDef)
@@ -124,7 +124,7 @@ namespace Brirorex.Mobile.Framework
 			if (records != null && records.Count > 0)
 			{
 				// cache result
-                _cache.Add(rssDef.Key, records, Settings.PersistantCacheDataLifeSpan);
+                _cache.Add(rssDef.Key, records, Settings.PersistentCacheDataLifeSpan);
 			}
 			return records;
 		}
@@ -161,7 +161,7 @@ namespace Brirorex.Mobile.Framework
 			if (records != null && records.Count > 0)
 			{
 				// cache result
-				_cache.Add(rssCacheKey, records, Settings.PersistantCacheDataLifeSpan);
+				_cache.Add(rssCacheKey, records, Settings.PersistentCacheDataLifeSpan);
 
                 return records;
 			}
@@ -915,7 +915,7 @@ namespace Brirorex.Mobile.Framework
 			// next call tries again.
 			if (newRecord != null)
 			{
-                _cache.Add(keySpecificItemContent, newRecord, Settings.PersistantCacheDataLifeSpan);
+                _cache.Add(keySpecificItemContent, newRecord, Settings.PersistentCacheDataLifeSpan);
 				return newRecord;
 			}
 			return outputRecord;

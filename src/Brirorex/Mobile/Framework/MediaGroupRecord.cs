@@ -380,7 +380,7 @@ namespace Brirorex.Mobile.Framework
                 
                 TimeSpan ts = DateTime.Now - Created;
                 
-                return ts > Settings.PersistantCacheDataLifeSpan;
+                return ts > Settings.PersistentCacheDataLifeSpan;
             }
         }
     }

@@ -48,7 +48,7 @@ namespace Brirorex.Mobile.Framework
             }
         }
 
-        public static TimeSpan PersistantCacheDataLifeSpan
+        public static TimeSpan PersistentCacheDataLifeSpan
         {
             get 
             {
@@ -68,7 +68,7 @@ namespace Brirorex.Mobile.Framework
             }
         }
 
-        public static bool PersistantCacheEnabled
+        public static bool PersistentCacheEnabled
         {
             get
             {

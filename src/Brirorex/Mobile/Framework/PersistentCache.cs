@@ -69,7 +69,7 @@ namespace Brirorex.Mobile.Framework
         //---------------------------------------------------------------------------------------------------------------------
         public object GetValueIfNotExpired(string nameIn)
         {
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
                 return null;
 
             try
@@ -100,7 +100,7 @@ namespace Brirorex.Mobile.Framework
         public CacheRecord GetValueRaw(string nameIn)
         {
             // With caching off, every read misses even when files exist on disk.
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
                 return null;
 
             try
@@ -152,7 +152,7 @@ namespace Brirorex.Mobile.Framework
         //---------------------------------------------------------------------------------------------------------------------
         public CacheRecord GetValueRaw(string nameIn, Type valueType_In)
         {
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
                 return null;
 
             try

@@ -29,13 +29,13 @@ namespace Brirorex.Mobile.Framework
         }
 
         /// <summary>
-        /// Uses Settings.PersistantCacheDataLifeSpan as the life span, so the entry can later be
+        /// Uses Settings.PersistentCacheDataLifeSpan as the life span, so the entry can later be
         /// seen as expired by GetValueIfNotExpired.
         /// </summary>
         public void AddSoExpires(string name, object data)
         {
             Remove(name);
-            DoAddObjectWork(new CacheRecord(name, data, Settings.PersistantCacheDataLifeSpan));
+            DoAddObjectWork(new CacheRecord(name, data, Settings.PersistentCacheDataLifeSpan));
         }
 
         public void Add(string name, object data, System.TimeSpan lifeSpan)
@@ -90,7 +90,7 @@ namespace Brirorex.Mobile.Framework
         public object GetValueIfNotExpired(string nameIn)
         {
             // While the cache is disabled, reads act as a miss but the file is left on disk.
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
             {
                 return null;
             }
@@ -124,7 +124,7 @@ namespace Brirorex.Mobile.Framework
         /// </summary>
         public object GetValueEvenIfExpired(string nameIn)
         {
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
             {
                 Remove(nameIn);
                 return null;
@@ -153,7 +153,7 @@ namespace Brirorex.Mobile.Framework
         /// </summary>
         public CacheRecord GetValueRaw(string nameIn)
         {
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
             {
                 return null;
             }
@@ -197,7 +197,7 @@ namespace Brirorex.Mobile.Framework
         /// </summary>
         public CacheRecord GetValueRaw(string nameIn, System.Type valueType_In)
         {
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
             {
                 return null;
             }
