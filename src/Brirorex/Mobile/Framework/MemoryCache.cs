@@ -52,14 +52,14 @@ namespace Brirorex.Mobile.Framework
         {
             get 
             {
-                long minutes = SettingsAccessor.GetValueIntLong("PersistantCacheDataLifeSpan", -1);
-                if (minutes == -1)
+                long ticks = SettingsAccessor.GetValueIntLong("PersistantCacheDataLifeSpan", -1);
+                if (ticks == -1)
                 {
                     return new TimeSpan(0, 0, MinutesBetweenFeedDownloads, 0);
                 }
                 else
                 {
-                    return new TimeSpan(minutes);
+                    return new TimeSpan(ticks);
                 }
             }
             set
@@ -167,26 +167,26 @@ namespace Brirorex.Mobile.Framework
             lock (this)
             {
                 int minInterval = 100;
-                int test = Settings.CacheCleanupInterval;
+                int cleanupInterval = Settings.CacheCleanupInterval;
 
                 if (Count > 0 && Settings.CacheCleanupInterval >  minInterval)
                 {
                     if (_timerCleanup == null)
                     {
-                        _lastTimerInterval = test;
+                        _lastTimerInterval = cleanupInterval;
 
                         _timerCleanup = new Timer(ThreadingTimerCallback, 
                                                   null, 
-                                                  test, 
-                                                  test);
+                                                  cleanupInterval, 
+                                                  cleanupInterval);
                     }
                     else
                     {
-                        if (_lastTimerInterval != test)
+                        if (_lastTimerInterval != cleanupInterval)
                         {
-                            _timerCleanup.Change(test, test);
+                            _timerCleanup.Change(cleanupInterval, cleanupInterval);
                         
-                            _lastTimerInterval = test;
+                            _lastTimerInterval = cleanupInterval;
                         }
                     }
                 }
