@@ -184,7 +184,7 @@ namespace Brirorex.Mobile.Framework
 				string xmlContents = "";
 
 				if (usesInternalXmlFile) {
-					xmlContents = DowloadLocalXmlFile(rssFeedUrl);
+					xmlContents = DownloadLocalXmlFile(rssFeedUrl);
 				} else {
 					// Download rss in raw string form
 					xmlContents = DownloadWebTextFile(rssFeedUrl);
@@ -793,7 +793,7 @@ namespace Brirorex.Mobile.Framework
 		}
 
 		// workhorse for downloading xml from offline file
-		public static string DowloadLocalXmlFile(string filePathFull)
+		public static string DownloadLocalXmlFile(string filePathFull)
 		{
 			if (File.Exists(filePathFull))
 			{

@@ -39,7 +39,7 @@ namespace Brirorex.Mobile.Framework
         /// <summary>
         /// Starts at 1 on an opening ol and goes up by one for each li.
         /// </summary>
-        private static int _nextIndexInOrderredList = 0;
+        private static int _nextIndexInOrderedList = 0;
 
         /// <summary>
         /// Convert any text that contains Html-markup into text without any markup.
@@ -342,8 +342,8 @@ namespace Brirorex.Mobile.Framework
                         if (_inOrderedList)
                         {
                             // Ordered items read " 1. ", " 2. ", and so on.
-                            result.Append(" " + _nextIndexInOrderredList.ToString() + ". ");
-                            _nextIndexInOrderredList++;
+                            result.Append(" " + _nextIndexInOrderedList.ToString() + ". ");
+                            _nextIndexInOrderedList++;
                         }
                         else
                         {
@@ -353,12 +353,12 @@ namespace Brirorex.Mobile.Framework
                     if (keyUp == "OL")
                     {
                         _inOrderedList = true;
-                        _nextIndexInOrderredList = 1;
+                        _nextIndexInOrderedList = 1;
                     }
                     if (keyUp == "/OL")
                     {
                         _inOrderedList = false;
-                        _nextIndexInOrderredList = 0;
+                        _nextIndexInOrderedList = 0;
                     }
                 }
     			#endregion

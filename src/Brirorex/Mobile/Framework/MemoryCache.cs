@@ -242,9 +242,9 @@ namespace Brirorex.Mobile.Framework
             SetupTimer();
         }
         
-        public void Add(string name, object data, int lifeMiliSeconds)
+        public void Add(string name, object data, int lifeMilliseconds)
         {
-            Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMiliSeconds));
+            Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMilliseconds));
         }
         
         public void Add(string name, object data, int lifeHours, int lifeMinutes, int lifeSeconds)

@@ -37,10 +37,10 @@ namespace Brirorex.Mobile.Framework
         }
 
         //---------------------------------------------------------------------------------------------------------------------
-        public void Add(string name, object data, int lifeMiliSeconds)
+        public void Add(string name, object data, int lifeMilliseconds)
         {
             // Milliseconds: 90000 gives a life of 1 minute 30 seconds.
-            Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMiliSeconds));
+            Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMilliseconds));
         }
 
         //---------------------------------------------------------------------------------------------------------------------

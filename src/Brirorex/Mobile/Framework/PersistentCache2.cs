@@ -47,9 +47,9 @@ namespace Brirorex.Mobile.Framework
         /// <summary>
         /// The int is read as milliseconds, so 1500 gives a TimeSpan of 1.5 seconds.
         /// </summary>
-        public void Add(string name, object data, int lifeMiliSeconds)
+        public void Add(string name, object data, int lifeMilliseconds)
         {
-            this.Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMiliSeconds));
+            this.Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMilliseconds));
         }
 
         public void Add(string name, object data, int lifeHours, int lifeMinutes, int lifeSeconds)

@@ -29,12 +29,12 @@ namespace Brirorex.Mobile.Framework
             this.UrlRaw = url_In;
         }
 
-        public RssFeedDefinition(string iconText_In, string title_In, string key_In, string url_In, string filterredTitle)
+        public RssFeedDefinition(string iconText_In, string title_In, string key_In, string url_In, string filteredTitle)
         {
             this.IconText = iconText_In;
             this.Title = title_In;
             this.UrlRaw = url_In;
-            this.FilterByTitle = filterredTitle;
+            this.FilterByTitle = filteredTitle;
         }
         
         public RssFeedDefinition(string iconText_In, string title_In, string key_In, string url_In, int imageIndex_In)
@@ -79,18 +79,18 @@ namespace Brirorex.Mobile.Framework
         {
             get
             {
-                string filterredUrl;
+                string filteredUrl;
                 if(!string.IsNullOrEmpty(this.FilterByTitle))
                 {
                     // the filter is escaped, and starts the query when the raw URL has none
-                    filterredUrl = string.Format("{0}{1}msstitlefilter={2}",this.UrlRaw, this.UrlRaw.Contains("?") ? "&" : "?", Uri.EscapeDataString(this.FilterByTitle));
+                    filteredUrl = string.Format("{0}{1}msstitlefilter={2}",this.UrlRaw, this.UrlRaw.Contains("?") ? "&" : "?", Uri.EscapeDataString(this.FilterByTitle));
                 }
                 else
                 {
-                    filterredUrl = this.UrlRaw;
+                    filteredUrl = this.UrlRaw;
                 }
 
-                return (filterredUrl);
+                return (filteredUrl);
             }
         }
         
