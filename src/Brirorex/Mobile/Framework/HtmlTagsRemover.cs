@@ -61,12 +61,12 @@ namespace Brirorex.Mobile.Framework
                 StringBuilder result = new StringBuilder();
                 
                 // turn carriage-returns and line-feeds into spaces
-                string htmlTextNoRSLFs = RemoveEndOfLines(htmlTextIn);
+                string htmlTextNoCRLFs = RemoveEndOfLines(htmlTextIn);
 
 				// Raw line breaks become spaces first, so every line break in the output comes
 				// only from tags. The blocks are then stripped before tag parsing, so their contents
 				// never reach the text.
-				string htmlTextNoSpaces = htmlTextNoRSLFs.Replace("&nbsp;", " ");
+				string htmlTextNoSpaces = htmlTextNoCRLFs.Replace("&nbsp;", " ");
 
 		        // remove XML blocks
                 string htmlTextNoXmls = RemoveBlocksForTag("xml", htmlTextNoSpaces);
@@ -108,22 +108,22 @@ namespace Brirorex.Mobile.Framework
 			
 				StringBuilder sbResult = new StringBuilder();
 			
-				int indexTagValue2 = 0;
+				int indexOfBeginTag = 0;
 				int indexOfSubstringToCopy = 0;
 				int lenOfSubstringToCopy = -1;
 				
-				indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, StringComparison.OrdinalIgnoreCase);
+				indexOfBeginTag = htmlTextIn.IndexOf(beginObjectTags, StringComparison.OrdinalIgnoreCase);
 
                 // if there are no objects in this text, return it as-is
-                if (indexTagValue2 < 0)
+                if (indexOfBeginTag < 0)
                     return htmlTextIn;
 
                 // there is at least one object in this text, go get it and remove it, loop as neccesary
-                while (indexTagValue2 >= 0)
+                while (indexOfBeginTag >= 0)
                 {
 					// find the beginning of the object
 					// and get the entire text up to but not including this object
-					lenOfSubstringToCopy = indexTagValue2 - indexOfSubstringToCopy;
+					lenOfSubstringToCopy = indexOfBeginTag - indexOfSubstringToCopy;
 					sbResult.Append(htmlTextIn.Substring(indexOfSubstringToCopy,lenOfSubstringToCopy));
 					
 
@@ -134,14 +134,14 @@ namespace Brirorex.Mobile.Framework
 				    if (indexEndOfTag < 0)
 				    {
 				        // An unclosed block is kept verbatim from its '<' onward.
-				        indexOfSubstringToCopy = indexTagValue2;
+				        indexOfSubstringToCopy = indexOfBeginTag;
 				        break;
 				    }
 					
 					// skip over this tag as we evaluate the rest of the text
 				    indexOfSubstringToCopy = indexEndOfTag + endObjectTags.Length;
 				
-					indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
+					indexOfBeginTag = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
                 }
 			
 				// Appends the text after the last removed block.
@@ -374,20 +374,20 @@ namespace Brirorex.Mobile.Framework
         // this is an area that needs improvement on this module
         // as there may be anchors, slanted text, etc that are
         // worth saving
-        private static Dictionary<char, string> s_HttpEncodeCharsTable;
+        private static Dictionary<char, string> s_HtmlEncodeCharsTable;
         /// <summary>
         /// Filled lazily on first use and only covers &amp; " &lt; &gt;. Apostrophes pass through
         /// unencoded.
         /// </summary>
-        private static void InitHttpEncodeCharMap()
+        private static void InitHtmlEncodeCharMap()
         {
-            if (s_HttpEncodeCharsTable == null)
+            if (s_HtmlEncodeCharsTable == null)
             {
-                s_HttpEncodeCharsTable = new Dictionary<char, string>();
-                s_HttpEncodeCharsTable['&'] = "&amp;";
-                s_HttpEncodeCharsTable['"'] = "&quot;";
-                s_HttpEncodeCharsTable['<'] = "&lt;";
-                s_HttpEncodeCharsTable['>'] = "&gt;";
+                s_HtmlEncodeCharsTable = new Dictionary<char, string>();
+                s_HtmlEncodeCharsTable['&'] = "&amp;";
+                s_HtmlEncodeCharsTable['"'] = "&quot;";
+                s_HtmlEncodeCharsTable['<'] = "&lt;";
+                s_HtmlEncodeCharsTable['>'] = "&gt;";
             }
         }
 
@@ -399,7 +399,7 @@ namespace Brirorex.Mobile.Framework
         /// <returns></returns>
         public static string HtmlEncode(string textValueIn)
         {
-            InitHttpEncodeCharMap();
+            InitHtmlEncodeCharMap();
 
             StringBuilder result = new StringBuilder();
             char chrValue;
@@ -407,9 +407,9 @@ namespace Brirorex.Mobile.Framework
             foreach (char item in textValueIn)
             {
                 chrValue = item;
-                if (s_HttpEncodeCharsTable.ContainsKey(chrValue))
+                if (s_HtmlEncodeCharsTable.ContainsKey(chrValue))
                 {
-                    result.Append(s_HttpEncodeCharsTable[chrValue]);
+                    result.Append(s_HtmlEncodeCharsTable[chrValue]);
                 }
                 else
                 {
