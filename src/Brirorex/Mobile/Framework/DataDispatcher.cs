@@ -67,11 +67,11 @@ namespace Brirorex.Mobile.Framework
 		
 		public static void RunAsyncPool(DoWorkDelegate doWork, AsyncCallback callback, object parameters)
 		{
-			DataQueryDispatcherWorker queue = new DataQueryDispatcherWorker(doWork, callback, parameters);
+			DataQueryDispatcherWorker worker = new DataQueryDispatcherWorker(doWork, callback, parameters);
 			
 			// To invoke a method passing it as an argument to the callback function,
 			// create a WaitCallback that represents the callback method and queue for execution.
-			WaitCallback workerThreadItem = new WaitCallback(queue.RunMethod);
+			WaitCallback workerThreadItem = new WaitCallback(worker.RunMethod);
 			ThreadPool.QueueUserWorkItem(workerThreadItem);
 		}
 		
@@ -83,9 +83,9 @@ namespace Brirorex.Mobile.Framework
 		/// </summary>
 		public static int RunAsync(DoWorkDelegate doWork, AsyncCallback callback, object parameters)
 		{
-			DataQueryDispatcherWorker queue = new DataQueryDispatcherWorker(doWork, callback, parameters);
+			DataQueryDispatcherWorker worker = new DataQueryDispatcherWorker(doWork, callback, parameters);
 
-			Thread workerThread = new Thread(new ThreadStart(queue.RunMethod));
+			Thread workerThread = new Thread(new ThreadStart(worker.RunMethod));
 
 			if (workerThread != null)
 			{

@@ -46,20 +46,20 @@ namespace Brirorex.Mobile.Framework
                 return rawValueIn;
             }
 
-            int startIndex2 = startIndex + startTag.Length;
+            int contentStartIndex = startIndex + startTag.Length;
 
-            string rawValue2 = rawValueIn.Substring(startIndex2);
+            string textAfterStartTag = rawValueIn.Substring(contentStartIndex);
 
-            int endIndex = rawValue2.LastIndexOf("]]>");
+            int endIndex = textAfterStartTag.LastIndexOf("]]>");
             if (endIndex < 0)
             {
                 // If there is no closing marker, everything after the opening marker is returned.
-                return rawValue2;
+                return textAfterStartTag;
             }
 
             int desiredLength = endIndex;
 
-            string rawValue3 = rawValue2.Substring(0, desiredLength);
+            string rawValue3 = textAfterStartTag.Substring(0, desiredLength);
 
             return rawValue3;
         }
