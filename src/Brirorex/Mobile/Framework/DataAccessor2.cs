@@ -778,10 +778,8 @@ namespace Brirorex.Mobile.Framework
 		{
 			try
 			{
-				string fName = filePathFull;
-
 				//Asset mgr on the current activity.
-				using (StreamReader sr = new StreamReader ( SettingsAccessor.CurrentActivity.Assets.Open (fName))) {
+				using (StreamReader sr = new StreamReader ( SettingsAccessor.CurrentActivity.Assets.Open (filePathFull))) {
 					return sr.ReadToEnd ();
 				}
 			} 
@@ -827,8 +825,6 @@ namespace Brirorex.Mobile.Framework
 
 			try
 			{
-				Guid randomGuid = Guid.NewGuid();
-
 				HttpWebRequest objRequest = (HttpWebRequest)HttpWebRequest.Create(remoteFilename); //HttpWebRequest
 
 				if (objRequest != null)

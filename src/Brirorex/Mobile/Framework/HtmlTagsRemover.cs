@@ -274,9 +274,7 @@ namespace Brirorex.Mobile.Framework
                 if (idxEndBracket < 0)
                 {
                     // the '<' is a literal sign: it and the text before and after it are all text
-                    string substringForIth = htmlText;
-                    string txtValue = HtmlDecode(substringForIth);
-                    result.Append(txtValue);
+                    result.Append(HtmlDecode(htmlText));
                     // ConvertHtmlToAsciiText does not read this return value.
                     return false;
                 }
@@ -297,9 +295,7 @@ namespace Brirorex.Mobile.Framework
                     // and ascii code for single-quote, "'", after an initial decoding of  %26%2339%3B.  Then
                     // a second decode of &#39; was needed to remove the '&' in &#39;.  According to 
                     // Ascii char-codes HtmlDecode is needed.
-                    string txtValue = HtmlDecode(preValue);
-
-    				result.Append(txtValue);
+                    result.Append(HtmlDecode(preValue));
                 }
 
                 // now change the htmlText down a sliver, the start of the text is now after the tag
@@ -364,8 +360,7 @@ namespace Brirorex.Mobile.Framework
     			#endregion
 
                 // process HTML Text
-                string htmlTextSub = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
-                htmlText = htmlTextSub;
+                htmlText = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
             }
         }
 
@@ -402,18 +397,16 @@ namespace Brirorex.Mobile.Framework
             InitHtmlEncodeCharMap();
 
             StringBuilder result = new StringBuilder();
-            char chrValue;
             // A null input throws here.
             foreach (char item in textValueIn)
             {
-                chrValue = item;
-                if (s_HtmlEncodeCharsTable.ContainsKey(chrValue))
+                if (s_HtmlEncodeCharsTable.ContainsKey(item))
                 {
-                    result.Append(s_HtmlEncodeCharsTable[chrValue]);
+                    result.Append(s_HtmlEncodeCharsTable[item]);
                 }
                 else
                 {
-                    result.Append(chrValue);
+                    result.Append(item);
                 }
             }
 

@@ -162,8 +162,7 @@ namespace Brirorex.Mobile.Framework
 				if (LoggingOn == false)
 					return;
 				
-				DateTime dt = DateTime.Now;
-				WriteLine(dt.ToShortDateString() + " - " + DateTime.Now.ToLongTimeString());
+				WriteLine(DateTime.Now.ToShortDateString() + " - " + DateTime.Now.ToLongTimeString());
 			}
 			catch (Exception)
 			{

@@ -134,8 +134,7 @@ namespace Brirorex.Mobile.Framework
                             return null;
                         }
 
-                        CacheRecord cachedData = new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
-                        return cachedData;
+                        return new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
                     }
 
                     return null;
@@ -178,8 +177,7 @@ namespace Brirorex.Mobile.Framework
                     {
                         object dataAsObject = GetObjectFromXml(fileData.Value, valueType_In);
 
-                        CacheRecord cachedData = new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
-                        return cachedData;
+                        return new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
                     }
 
                     return null;

@@ -80,8 +80,7 @@ namespace Brirorex.Mobile.Framework
         /// </summary>
         public bool IsDataExpired(string nameId)
         {
-            object data = this.GetValueIfNotExpired(nameId);
-            return (data == null);
+            return (this.GetValueIfNotExpired(nameId) == null);
         }
 
         /// <summary>

@@ -38,8 +38,7 @@ namespace Brirorex.Mobile.Framework
                     relativePath = relativePath.Substring(1);
                 }
 
-                string newUrl = baseUrl + relativePath;
-                return newUrl;
+                return baseUrl + relativePath;
             }
 
             catch (Exception )
@@ -68,8 +67,7 @@ namespace Brirorex.Mobile.Framework
             // Personal is the app's private files folder. The assembly name is added as a
             // subfolder.
             String commonAppData = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
-            string pname = GetProgramName();
-            return Path.Combine(commonAppData, pname);
+            return Path.Combine(commonAppData, GetProgramName());
         }
 
         public static int ConvertIntSafe(string valueStr)
@@ -190,9 +188,7 @@ namespace Brirorex.Mobile.Framework
 
                 // we want to trim off the page marker, so don't
                 // include the last slash
-                String parentUrl = fullUrl.Substring(0, indexOfLastSlash);
-
-                return parentUrl;
+                return fullUrl.Substring(0, indexOfLastSlash);
             }
             catch (Exception exc)
             {

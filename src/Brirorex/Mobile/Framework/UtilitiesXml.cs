@@ -57,11 +57,7 @@ namespace Brirorex.Mobile.Framework
                 return textAfterStartTag;
             }
 
-            int desiredLength = endIndex;
-
-            string rawValue3 = textAfterStartTag.Substring(0, desiredLength);
-
-            return rawValue3;
+            return textAfterStartTag.Substring(0, endIndex);
         }
     }
 }
