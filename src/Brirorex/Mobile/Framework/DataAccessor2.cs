@@ -101,7 +101,7 @@ namespace Brirorex.Mobile.Framework
         public static void StoreRssFeedExternal (RssFeedDefinition rssDef, List<RssItemRecord> rssItems)
         {
 			// Unlike the download path, this stores the list even when it is empty.
-			_cache.Add (rssDef.Key, rssItems, Settings.PersistantCacheDataLifeSpan);
+			_cache.Add (rssDef.Key, rssItems, Settings.PersistentCacheDataLifeSpan);
         }
 
         public static List<RssItemRecord> DownloadRssFeedGeneric2 (RssFeedDefinition rssDef)
@@ -124,7 +124,7 @@ namespace Brirorex.Mobile.Framework
 			if (records != null && records.Count > 0)
 			{
 				// cache result
-                _cache.Add(rssDef.Key, records, Settings.PersistantCacheDataLifeSpan);
+                _cache.Add(rssDef.Key, records, Settings.PersistentCacheDataLifeSpan);
 			}
 			return records;
 		}
@@ -161,7 +161,7 @@ namespace Brirorex.Mobile.Framework
 			if (records != null && records.Count > 0)
 			{
 				// cache result
-				_cache.Add(rssCacheKey, records, Settings.PersistantCacheDataLifeSpan);
+				_cache.Add(rssCacheKey, records, Settings.PersistentCacheDataLifeSpan);
 
                 return records;
 			}
@@ -184,7 +184,7 @@ namespace Brirorex.Mobile.Framework
 				string xmlContents = "";
 
 				if (usesInternalXmlFile) {
-					xmlContents = DowloadLocalXmlFile(rssFeedUrl);
+					xmlContents = DownloadLocalXmlFile(rssFeedUrl);
 				} else {
 					// Download rss in raw string form
 					xmlContents = DownloadWebTextFile(rssFeedUrl);
@@ -778,10 +778,8 @@ namespace Brirorex.Mobile.Framework
 		{
 			try
 			{
-				string fName = filePathFull;
-
 				//Asset mgr on the current activity.
-				using (StreamReader sr = new StreamReader ( SettingsAccessor.CurrentActivity.Assets.Open (fName))) {
+				using (StreamReader sr = new StreamReader ( SettingsAccessor.CurrentActivity.Assets.Open (filePathFull))) {
 					return sr.ReadToEnd ();
 				}
 			} 
@@ -793,7 +791,7 @@ namespace Brirorex.Mobile.Framework
 		}
 
 		// workhorse for downloading xml from offline file
-		public static string DowloadLocalXmlFile(string filePathFull)
+		public static string DownloadLocalXmlFile(string filePathFull)
 		{
 			if (File.Exists(filePathFull))
 			{
@@ -827,8 +825,6 @@ namespace Brirorex.Mobile.Framework
 
 			try
 			{
-				Guid randomGuid = Guid.NewGuid();
-
 				HttpWebRequest objRequest = (HttpWebRequest)HttpWebRequest.Create(remoteFilename); //HttpWebRequest
 
 				if (objRequest != null)
@@ -915,7 +911,7 @@ namespace Brirorex.Mobile.Framework
 			// next call tries again.
 			if (newRecord != null)
 			{
-                _cache.Add(keySpecificItemContent, newRecord, Settings.PersistantCacheDataLifeSpan);
+                _cache.Add(keySpecificItemContent, newRecord, Settings.PersistentCacheDataLifeSpan);
 				return newRecord;
 			}
 			return outputRecord;

@@ -39,7 +39,7 @@ namespace Brirorex.Mobile.Framework
         /// <summary>
         /// Starts at 1 on an opening ol and goes up by one for each li.
         /// </summary>
-        private static int _nextIndexInOrderredList = 0;
+        private static int _nextIndexInOrderedList = 0;
 
         /// <summary>
         /// Convert any text that contains Html-markup into text without any markup.
@@ -61,12 +61,12 @@ namespace Brirorex.Mobile.Framework
                 StringBuilder result = new StringBuilder();
                 
                 // turn carriage-returns and line-feeds into spaces
-                string htmlTextNoRSLFs = RemoveEndOfLines(htmlTextIn);
+                string htmlTextNoCRLFs = RemoveEndOfLines(htmlTextIn);
 
 				// Raw line breaks become spaces first, so every line break in the output comes
 				// only from tags. The blocks are then stripped before tag parsing, so their contents
 				// never reach the text.
-				string htmlTextNoSpaces = htmlTextNoRSLFs.Replace("&nbsp;", " ");
+				string htmlTextNoSpaces = htmlTextNoCRLFs.Replace("&nbsp;", " ");
 
 		        // remove XML blocks
                 string htmlTextNoXmls = RemoveBlocksForTag("xml", htmlTextNoSpaces);
@@ -108,22 +108,22 @@ namespace Brirorex.Mobile.Framework
 			
 				StringBuilder sbResult = new StringBuilder();
 			
-				int indexTagValue2 = 0;
+				int indexOfBeginTag = 0;
 				int indexOfSubstringToCopy = 0;
 				int lenOfSubstringToCopy = -1;
 				
-				indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, StringComparison.OrdinalIgnoreCase);
+				indexOfBeginTag = htmlTextIn.IndexOf(beginObjectTags, StringComparison.OrdinalIgnoreCase);
 
                 // if there are no objects in this text, return it as-is
-                if (indexTagValue2 < 0)
+                if (indexOfBeginTag < 0)
                     return htmlTextIn;
 
                 // there is at least one object in this text, go get it and remove it, loop as neccesary
-                while (indexTagValue2 >= 0)
+                while (indexOfBeginTag >= 0)
                 {
 					// find the beginning of the object
 					// and get the entire text up to but not including this object
-					lenOfSubstringToCopy = indexTagValue2 - indexOfSubstringToCopy;
+					lenOfSubstringToCopy = indexOfBeginTag - indexOfSubstringToCopy;
 					sbResult.Append(htmlTextIn.Substring(indexOfSubstringToCopy,lenOfSubstringToCopy));
 					
 
@@ -134,14 +134,14 @@ namespace Brirorex.Mobile.Framework
 				    if (indexEndOfTag < 0)
 				    {
 				        // An unclosed block is kept verbatim from its '<' onward.
-				        indexOfSubstringToCopy = indexTagValue2;
+				        indexOfSubstringToCopy = indexOfBeginTag;
 				        break;
 				    }
 					
 					// skip over this tag as we evaluate the rest of the text
 				    indexOfSubstringToCopy = indexEndOfTag + endObjectTags.Length;
 				
-					indexTagValue2 = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
+					indexOfBeginTag = htmlTextIn.IndexOf(beginObjectTags, indexOfSubstringToCopy, StringComparison.OrdinalIgnoreCase);
                 }
 			
 				// Appends the text after the last removed block.
@@ -274,9 +274,7 @@ namespace Brirorex.Mobile.Framework
                 if (idxEndBracket < 0)
                 {
                     // the '<' is a literal sign: it and the text before and after it are all text
-                    string substringForIth = htmlText;
-                    string txtValue = HtmlDecode(substringForIth);
-                    result.Append(txtValue);
+                    result.Append(HtmlDecode(htmlText));
                     // ConvertHtmlToAsciiText does not read this return value.
                     return false;
                 }
@@ -297,9 +295,7 @@ namespace Brirorex.Mobile.Framework
                     // and ascii code for single-quote, "'", after an initial decoding of  %26%2339%3B.  Then
                     // a second decode of &#39; was needed to remove the '&' in &#39;.  According to 
                     // Ascii char-codes HtmlDecode is needed.
-                    string txtValue = HtmlDecode(preValue);
-
-    				result.Append(txtValue);
+                    result.Append(HtmlDecode(preValue));
                 }
 
                 // now change the htmlText down a sliver, the start of the text is now after the tag
@@ -342,8 +338,8 @@ namespace Brirorex.Mobile.Framework
                         if (_inOrderedList)
                         {
                             // Ordered items read " 1. ", " 2. ", and so on.
-                            result.Append(" " + _nextIndexInOrderredList.ToString() + ". ");
-                            _nextIndexInOrderredList++;
+                            result.Append(" " + _nextIndexInOrderedList.ToString() + ". ");
+                            _nextIndexInOrderedList++;
                         }
                         else
                         {
@@ -353,19 +349,18 @@ namespace Brirorex.Mobile.Framework
                     if (keyUp == "OL")
                     {
                         _inOrderedList = true;
-                        _nextIndexInOrderredList = 1;
+                        _nextIndexInOrderedList = 1;
                     }
                     if (keyUp == "/OL")
                     {
                         _inOrderedList = false;
-                        _nextIndexInOrderredList = 0;
+                        _nextIndexInOrderedList = 0;
                     }
                 }
     			#endregion
 
                 // process HTML Text
-                string htmlTextSub = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
-                htmlText = htmlTextSub;
+                htmlText = htmlText.Substring(idxEndBracket + 1); // getting rid of the '>'
             }
         }
 
@@ -374,20 +369,20 @@ namespace Brirorex.Mobile.Framework
         // this is an area that needs improvement on this module
         // as there may be anchors, slanted text, etc that are
         // worth saving
-        private static Dictionary<char, string> s_HttpEncodeCharsTable;
+        private static Dictionary<char, string> s_HtmlEncodeCharsTable;
         /// <summary>
         /// Filled lazily on first use and only covers &amp; " &lt; &gt;. Apostrophes pass through
         /// unencoded.
         /// </summary>
-        private static void InitHttpEncodeCharMap()
+        private static void InitHtmlEncodeCharMap()
         {
-            if (s_HttpEncodeCharsTable == null)
+            if (s_HtmlEncodeCharsTable == null)
             {
-                s_HttpEncodeCharsTable = new Dictionary<char, string>();
-                s_HttpEncodeCharsTable['&'] = "&amp;";
-                s_HttpEncodeCharsTable['"'] = "&quot;";
-                s_HttpEncodeCharsTable['<'] = "&lt;";
-                s_HttpEncodeCharsTable['>'] = "&gt;";
+                s_HtmlEncodeCharsTable = new Dictionary<char, string>();
+                s_HtmlEncodeCharsTable['&'] = "&amp;";
+                s_HtmlEncodeCharsTable['"'] = "&quot;";
+                s_HtmlEncodeCharsTable['<'] = "&lt;";
+                s_HtmlEncodeCharsTable['>'] = "&gt;";
             }
         }
 
@@ -399,21 +394,19 @@ namespace Brirorex.Mobile.Framework
         /// <returns></returns>
         public static string HtmlEncode(string textValueIn)
         {
-            InitHttpEncodeCharMap();
+            InitHtmlEncodeCharMap();
 
             StringBuilder result = new StringBuilder();
-            char chrValue;
             // A null input throws here.
             foreach (char item in textValueIn)
             {
-                chrValue = item;
-                if (s_HttpEncodeCharsTable.ContainsKey(chrValue))
+                if (s_HtmlEncodeCharsTable.ContainsKey(item))
                 {
-                    result.Append(s_HttpEncodeCharsTable[chrValue]);
+                    result.Append(s_HtmlEncodeCharsTable[item]);
                 }
                 else
                 {
-                    result.Append(chrValue);
+                    result.Append(item);
                 }
             }
 

@@ -37,10 +37,10 @@ namespace Brirorex.Mobile.Framework
         }
 
         //---------------------------------------------------------------------------------------------------------------------
-        public void Add(string name, object data, int lifeMiliSeconds)
+        public void Add(string name, object data, int lifeMilliseconds)
         {
             // Milliseconds: 90000 gives a life of 1 minute 30 seconds.
-            Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMiliSeconds));
+            Add(name, data, new TimeSpan(0, 0, 0, 0, lifeMilliseconds));
         }
 
         //---------------------------------------------------------------------------------------------------------------------
@@ -69,7 +69,7 @@ namespace Brirorex.Mobile.Framework
         //---------------------------------------------------------------------------------------------------------------------
         public object GetValueIfNotExpired(string nameIn)
         {
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
                 return null;
 
             try
@@ -100,7 +100,7 @@ namespace Brirorex.Mobile.Framework
         public CacheRecord GetValueRaw(string nameIn)
         {
             // With caching off, every read misses even when files exist on disk.
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
                 return null;
 
             try
@@ -134,8 +134,7 @@ namespace Brirorex.Mobile.Framework
                             return null;
                         }
 
-                        CacheRecord cachedData = new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
-                        return cachedData;
+                        return new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
                     }
 
                     return null;
@@ -152,7 +151,7 @@ namespace Brirorex.Mobile.Framework
         //---------------------------------------------------------------------------------------------------------------------
         public CacheRecord GetValueRaw(string nameIn, Type valueType_In)
         {
-            if (!Settings.PersistantCacheEnabled)
+            if (!Settings.PersistentCacheEnabled)
                 return null;
 
             try
@@ -178,8 +177,7 @@ namespace Brirorex.Mobile.Framework
                     {
                         object dataAsObject = GetObjectFromXml(fileData.Value, valueType_In);
 
-                        CacheRecord cachedData = new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
-                        return cachedData;
+                        return new CacheRecord(fileData.Key, dataAsObject, fileData.Created, fileData.Life, fileData.NeverExpire);
                     }
 
                     return null;
