@@ -198,7 +198,7 @@ namespace BelmeVo
 			mydata = fws.getlist(UserID, NumOfSets, PageNum);
 			// CachePhotoSets writes this value into the index record, so a download must come
 			// before caching. Otherwise the stored total is 0 or comes from an earlier download.
-			numberOfPhotoSets = fws.totalPotoSets;
+			numberOfPhotoSets = fws.totalPhotoSets;
 			return mydata;
 		}
 

@@ -26,7 +26,7 @@ namespace BelmeVo
 		/// <summary>
 		/// Holds the total from the most recent getlist call.
 		/// </summary>
-		public int totalPotoSets
+		public int totalPhotoSets
 		{
 			get {
 				

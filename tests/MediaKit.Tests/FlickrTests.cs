@@ -157,7 +157,7 @@ namespace MediaKit.Tests
 		{
 			var fws = new FlickrWebService(AppConstants.FlickrAPIKey);
 			var sets = fws.getlist(AppConstants.MainesFlickrID, 2, 1);
-			Assert.Equal(3, fws.totalPotoSets);
+			Assert.Equal(3, fws.totalPhotoSets);
 			Assert.Equal(new[] { Set1, Set2 }, sets.Select(s => s.Id));
 			Assert.Equal("Cultural Exchange 2024", sets[1].title);
 			Assert.Equal("Students and artists in the cultural exchange program.", sets[1].description);
