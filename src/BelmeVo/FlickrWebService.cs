@@ -173,9 +173,9 @@ namespace BelmeVo
 			return records;
 		}
 
-		public string DownloadRemainingPhotos(List<PhotoSetData> items, int loaction){
+		public string DownloadRemainingPhotos(List<PhotoSetData> items, int location){
 			PersistentCache2 Storage = new PersistentCache2();
-			int CurPos = loaction;
+			int CurPos = location;
 
 			try{
 				string PrimaryUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=" + api_key + "&photo_id=" + items[CurPos].primary + "&format=json&nojsoncallback=1");
@@ -186,7 +186,7 @@ namespace BelmeVo
 				JsonObject primarySizes = PrimaryObject["sizes"] as JsonObject;
 				JsonArray primarySize = primarySizes["size"] as JsonArray;
 				string PrimImageUrl = "";
-				string positerImageUrl = "";
+				string largeImageUrl = "";
 
 				//Loop through and find the desired sizes
 				for (int x = 0; x < primarySize.Count; x++) {
@@ -196,11 +196,11 @@ namespace BelmeVo
 						PrimImageUrl = (string)sizes ["source"];
 					}
 					if((string)sizes ["label"] == "Medium"){
-						positerImageUrl = (string)sizes ["source"];
+						largeImageUrl = (string)sizes ["source"];
 					}
 				}
 				items [CurPos].primaryUrl = PrimImageUrl;
-				items [CurPos].primaryLargeUrl = positerImageUrl;
+				items [CurPos].primaryLargeUrl = largeImageUrl;
 				Logger.WriteLineDebugging ("Parsed PrimaryUrl of photoset " + items[CurPos].title);
 
 				//Saving new info
