@@ -24,22 +24,22 @@ namespace BelmeVo
 
         public GridViewInGallery(Context context) : base(context)
         {
-            InntializeGallery(context);
+            InitializeGallery(context);
         }
 
         public GridViewInGallery(Context context, IAttributeSet attrs)
             : base(context, attrs)
         {
-            InntializeGallery(context);
+            InitializeGallery(context);
         }
 
         public GridViewInGallery(Context context, IAttributeSet attrs, int defStyle)
             : base(context, attrs, defStyle)
         {
-            InntializeGallery(context);
+            InitializeGallery(context);
         }
 
-        void InntializeGallery(Context context)
+        void InitializeGallery(Context context)
         {
         }
     }

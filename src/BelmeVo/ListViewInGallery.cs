@@ -21,13 +21,13 @@ namespace BelmeVo
         /// </summary>
         public ListViewInGallery(IntPtr dnu) : base(dnu, Android.Runtime.JniHandleOwnership.TransferGlobalRef) { }
 
-        public ListViewInGallery(Context context) : base(context) { InntializeGallery(context); }
+        public ListViewInGallery(Context context) : base(context) { InitializeGallery(context); }
 
-        public ListViewInGallery(Context context, IAttributeSet attrs) : base(context, attrs) { InntializeGallery(context); }
+        public ListViewInGallery(Context context, IAttributeSet attrs) : base(context, attrs) { InitializeGallery(context); }
 
-        public ListViewInGallery(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { InntializeGallery(context); }
+        public ListViewInGallery(Context context, IAttributeSet attrs, int defStyle) : base(context, attrs) { InitializeGallery(context); }
 
-        private void InntializeGallery(Context context)
+        private void InitializeGallery(Context context)
         {
             if (_gallery != null)
             {

@@ -12,24 +12,24 @@ namespace BelmeVo
 
 		private Gallery _gallery;
 		/// <summary>
-		/// All constructors route through InntializeGallery, so touch handling is the same however
+		/// All constructors route through InitializeGallery, so touch handling is the same however
 		/// the view is created.
 		/// </summary>
 		public ScrollViewInGallery(Context context) : base(context)
 		{
-			InntializeGallery(context);
+			InitializeGallery(context);
 		}
 		public ScrollViewInGallery(Context context, IAttributeSet attrs)
 			: base(context, attrs)
 		{
-			InntializeGallery(context);
+			InitializeGallery(context);
 		}
 		public ScrollViewInGallery(Context context, IAttributeSet attrs, int defStyle)
 			: base(context, attrs)
 		{
-			InntializeGallery(context);
+			InitializeGallery(context);
 		}
-		private void InntializeGallery(Context context)
+		private void InitializeGallery(Context context)
 		{
 			if (_gallery != null)
 			{

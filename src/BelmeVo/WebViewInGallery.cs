@@ -15,20 +15,20 @@ namespace BelmeVo
 
 		public WebViewInGallery (Context context) : base (context) 
 		{
-			IntializeGallery(context);
+			InitializeGallery(context);
 		}
 		
 		public WebViewInGallery (Context context, IAttributeSet attrs) : base (context, attrs) 
 		{
-			IntializeGallery(context);
+			InitializeGallery(context);
 		}
 		
 		public WebViewInGallery (Context context, IAttributeSet attrs, int defStyle) : base (context, attrs) 
 		{
-			IntializeGallery(context);
+			InitializeGallery(context);
 		}
 		
-		private void IntializeGallery(Context context)
+		private void InitializeGallery(Context context)
 		{
 			if (_gallery != null)
 			{
