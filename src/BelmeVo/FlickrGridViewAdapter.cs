@@ -149,12 +149,12 @@ namespace BelmeVo
 						items[i].primaryLargeUrl = primaryMedium;
 						_cache.Add(AppConstants.MainesFlickrID + items[i].Id, items[i]);
 					}
-					string greg = DownloadedFilesCache.GetOrDownloadFile2(items[i].primaryUrl);
-					Bitmap purple = BitmapFactory.DecodeFile(greg);
+					string thumbFilePath = DownloadedFilesCache.GetOrDownloadFile2(items[i].primaryUrl);
+					Bitmap thumbnail = BitmapFactory.DecodeFile(thumbFilePath);
 					lock (primaryPics)
 					{
-						if (!primaryPics.ContainsValue(purple))
-							primaryPics.Add(items[i].Id, purple);
+						if (!primaryPics.ContainsValue(thumbnail))
+							primaryPics.Add(items[i].Id, thumbnail);
 					}
 					// j counts 0 to 6, so NotifyDataSetChanged runs on the UI thread once per
 					// seven images.

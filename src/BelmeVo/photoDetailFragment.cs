@@ -186,10 +186,10 @@ namespace BelmeVo
                     // quarter of the pixels.
                     options.InSampleSize = 2;
                     
-                    Bitmap mIcon11 = BitmapFactory.DecodeFile(fileLocation, options);
-                    if(mIcon11 != null)
+                    Bitmap bitmap = BitmapFactory.DecodeFile(fileLocation, options);
+                    if(bitmap != null)
                     {                        
-                        Brirorex.Mobile.Framework.SettingsAccessor.flickrPhotoDetailCache.Put(mthumbURL, mIcon11);
+                        Brirorex.Mobile.Framework.SettingsAccessor.flickrPhotoDetailCache.Put(mthumbURL, bitmap);
                     }
                 }
                     
