@@ -66,7 +66,7 @@ namespace BelmeVo
                     }
 
                     // _items is passed now but replaced later when articles arrive, so
-                    // PopuplateListView also assigns Items.
+                    // PopulateListView also assigns Items.
                     _listAdapter = new ImagesGridViewAdapter(this, Resource.Layout.gen_feed_article_list_item, _items);
                     listView.Adapter = _listAdapter;
                     listView.ItemClick += new EventHandler<Android.Widget.AdapterView.ItemClickEventArgs>(listView_ItemClick);
@@ -171,7 +171,7 @@ namespace BelmeVo
                     }
 
                     // Posted even when nothing loaded so the progress dialog is still dismissed.
-                    this.RunOnUiThread(this.PopuplateListView);
+                    this.RunOnUiThread(this.PopulateListView);
                 }
             }
             catch (Exception e)
@@ -180,7 +180,7 @@ namespace BelmeVo
             }
         }
 
-        private void PopuplateListView()
+        private void PopulateListView()
         {
             try
             {
@@ -383,7 +383,7 @@ namespace BelmeVo
                         _items = articlesIn;
                     }
 
-                    this.RunOnUiThread(this.PopuplateListView);
+                    this.RunOnUiThread(this.PopulateListView);
                 }
             }
             catch (Exception e)
@@ -392,7 +392,7 @@ namespace BelmeVo
             }
         }
 
-        private void PopuplateListView()
+        private void PopulateListView()
         {
             try
             {

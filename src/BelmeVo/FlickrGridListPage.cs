@@ -246,7 +246,7 @@ namespace BelmeVo
             try
             {
                 // A forced refresh or an empty cache goes to the server; the dialog is dismissed
-                // by PopuplateListView.
+                // by PopulateListView.
                 if (forceRefresh || !DataWrapper.HasDataInCache)
                 {
 
@@ -268,8 +268,8 @@ namespace BelmeVo
                     _articles = DataWrapper.GetDataFromCache();
                     Logger.WriteLineDebugging("FlickrGridListPage.LoadListView() - GetDataFromCache() complete.");
 
-                    PopuplateListView();
-                    Logger.WriteLineDebugging("FlickrGridListPage.LoadListView() - PopuplateListView() complete.");
+                    PopulateListView();
+                    Logger.WriteLineDebugging("FlickrGridListPage.LoadListView() - PopulateListView() complete.");
 
                 }
 
@@ -309,22 +309,22 @@ namespace BelmeVo
                 Logger.WriteLineDebugging(string.Format("FlickrGridListPage - LoadListView - Articles for feed were loaded successfully; count = {0} Title = '{1}'", _articles.Count.ToString(), _feedDef.Title));
               }
 
-              ((Activity)Context).RunOnUiThread(PopuplateListView);
+              ((Activity)Context).RunOnUiThread(PopulateListView);
             }
             catch (Exception exc)
             {
               Logger.LogException(exc);
               // Posted on a failure too, so the progress dialog is dismissed.
-              ((Activity)Context).RunOnUiThread(PopuplateListView);
+              ((Activity)Context).RunOnUiThread(PopulateListView);
             }
         }
 
 
-        void PopuplateListView()
+        void PopulateListView()
         {
            try
            {
-               Logger.WriteLineDebugging("FlickrGridListPage - PopuplateListView == " + _pageDef.Title);
+               Logger.WriteLineDebugging("FlickrGridListPage - PopulateListView == " + _pageDef.Title);
 
                Android.Widget.GridView listView = FindViewById<Android.Widget.GridView>(Resource.Id.GenFeedGrid_GridView);
                if (listView != null && _articles != null)
@@ -333,7 +333,7 @@ namespace BelmeVo
                    // replaced; the same count with different content shows the old items.
                    if (_listAdapter.Count != _articles.Count)
                    {
-                       Logger.WriteLineDebugging("FlickrGridListPage - PopuplateListView - Updating Required");
+                       Logger.WriteLineDebugging("FlickrGridListPage - PopulateListView - Updating Required");
                        foreach (RssItemRecord article in _articles)
                        {
                            _listAdapter.Add(article);
@@ -342,7 +342,7 @@ namespace BelmeVo
                    }
                    else
                    {
-                       Logger.WriteLineDebugging("FlickrGridListPage - PopuplateListView - Updating NOT Required");
+                       Logger.WriteLineDebugging("FlickrGridListPage - PopulateListView - Updating NOT Required");
                    }
                }
 
