@@ -122,7 +122,7 @@ namespace BelmeVo
             this.RunOnUiThread(() =>
             {
                 string message = this.GetString(BelmeVo.Resource.String.loading) + "...";
-                _progressDlg = ProgressDialog.Show((Context)this, "", message, true);
+                _progressDlg = ProgressDialog.Show(this, "", message, true);
             });
         }
 
@@ -338,7 +338,7 @@ namespace BelmeVo
             this.RunOnUiThread(() =>
             {
                 string message = this.GetString(BelmeVo.Resource.String.loading) + "...";
-                _progressDlg = ProgressDialog.Show((Context)this, "", message, true);
+                _progressDlg = ProgressDialog.Show(this, "", message, true);
             });
         }
 

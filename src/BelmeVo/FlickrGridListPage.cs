@@ -53,9 +53,7 @@ namespace BelmeVo
         {
             // The cache key is UserId joined to the set id with no separator; an expired entry is
             // still returned.
-            Object cachedData = _cache.GetValueEvenIfExpired(UserId + photoSetID);
-    		
-            return (PhotoSetData)cachedData;
+            return (PhotoSetData)_cache.GetValueEvenIfExpired(UserId + photoSetID);
         }
 
         PhotoSetData GetRecordsFromFlickr(PhotoSetData records, int NumOfPhotos)

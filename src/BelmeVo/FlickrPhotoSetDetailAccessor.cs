@@ -78,8 +78,7 @@ namespace BelmeVo
 		
 		private PhotoSetData DownloadPhotoSet(PhotoSetData record, int NumOfPhotos)
 		{
-			PhotoSetData photoSet = fws.getPhotos(record, NumOfPhotos, 1);
-			return photoSet;
+			return fws.getPhotos(record, NumOfPhotos, 1);
 		}
 
         /// <summary>
@@ -130,8 +129,7 @@ namespace BelmeVo
 		private PhotoSetData GetRecordsInCache(string PhotoSetID)
 		{
 			// Cache keys are the user ID followed by the set ID.
-			object photoSet = _cache.GetValueEvenIfExpired(userId + PhotoSetID);
-			return (PhotoSetData)photoSet;
+			return (PhotoSetData)_cache.GetValueEvenIfExpired(userId + PhotoSetID);
 		}
 	}
 }

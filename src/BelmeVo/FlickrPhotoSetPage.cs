@@ -196,8 +196,7 @@ namespace BelmeVo
 
             try
             {
-                PhotoSetData page = PhotoSetDetail.DownloadNextPage(record,AppConstants.NumOfPhotos, tempPageNumberCount);
-                record = page;
+                record = PhotoSetDetail.DownloadNextPage(record,AppConstants.NumOfPhotos, tempPageNumberCount);
                 NumberOfPhotosInCache = PhotoSetDetail.NumberOfPhotosInCache(photosetID);
                 Logger.WriteLineDebugging("Number of Photos in Cache: " + NumberOfPhotosInCache);
             }

@@ -72,8 +72,7 @@ namespace BelmeVo
 				
 				Logger.WriteLineDebugging("Getting viewpager");
 				vp = FindViewById<ViewPager>(Resource.Id.pager);
-				FlickrSetDetailAdapter aDapter = new FlickrSetDetailAdapter (this.SupportFragmentManager, records);
-				vp.Adapter = aDapter;
+				vp.Adapter = new FlickrSetDetailAdapter (this.SupportFragmentManager, records);
 				// The position comes from the intent extra and defaults to 0 when absent.
 				vp.SetCurrentItem (selectedPhotoList, false);
 				progress.Dismiss ();

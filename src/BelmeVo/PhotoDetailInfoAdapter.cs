@@ -35,8 +35,7 @@ namespace BelmeVo
 			Brirorex.Mobile.Framework.Logger.WriteLineDebugging ("Calling getItem: " + _item.photoTitles [p0]);
 			// GetItem indexes photoTitles by position, so Count must not exceed the number of
 			// titles.
-			photoDetailFragment frag = photoDetailFragment.newInstance (p0, _item);
-			return frag;
+			return photoDetailFragment.newInstance (p0, _item);
 		}
 
 		public override void DestroyItem (ViewGroup p0, int p1, Java.Lang.Object p2)

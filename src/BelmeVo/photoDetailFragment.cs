@@ -294,7 +294,7 @@ namespace BelmeVo
 		
 		private void imv_Click(object sender, EventArgs e)
 		{			
-			Intent i = new Intent((Android.Content.Context)(vg.Context), typeof(FlickrPhotoFullTouch));
+			Intent i = new Intent(vg.Context, typeof(FlickrPhotoFullTouch));
 					// The full-screen activity receives only the URL, under "PhotoUrl".
 					i.PutExtra("PhotoUrl", (string)_item.photoUrls[_position]);
 			    this.StartActivity(i);
