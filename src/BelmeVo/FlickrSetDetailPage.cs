@@ -174,11 +174,11 @@ namespace BelmeVo
                     {
                         var imageResult = (String)result;
                         Bitmap bitmap = (Bitmap)SettingsAccessor.flickrCache.Get(imageResult);
-                        ImageView d = (ImageView)imageViewReference.Target;
+                        ImageView imageView = (ImageView)imageViewReference.Target;
 
-                        if (bitmap != null && imageViewReference != null && d != null)
+                        if (bitmap != null && imageViewReference != null && imageView != null)
                         {
-                            d.SetImageBitmap(bitmap);
+                            imageView.SetImageBitmap(bitmap);
                         }
                     }
                     catch (System.Exception e)

@@ -233,11 +233,11 @@ namespace BelmeVo
 
 				JsonObject PhotoSizes = JsonValue.Parse(PhotoResponse) as JsonObject;
 				JsonObject sizes = PhotoSizes["sizes"] as JsonObject;
-				JsonArray sizei =  sizes["size"] as JsonArray;
+				JsonArray sizeArray =  sizes["size"] as JsonArray;
 
 				//Gets the medium size image for picture on fullscreen
-				for (int j=0; j < sizei.Count; j++) {
-					JsonObject size_details = sizei [j] as JsonObject;
+				for (int j=0; j < sizeArray.Count; j++) {
+					JsonObject size_details = sizeArray [j] as JsonObject;
 					if ((string)size_details ["label"] == "Medium") {
 						records.photoUrls.Add ((string)size_details ["source"]);
 						break;
@@ -305,11 +305,11 @@ namespace BelmeVo
 
 				JsonObject PhotoSizes = JsonValue.Parse (PhotoResponse) as JsonObject;
 				JsonObject sizes = PhotoSizes ["sizes"] as JsonObject;
-				JsonArray sizei = sizes ["size"] as JsonArray;
+				JsonArray sizeArray = sizes ["size"] as JsonArray;
 
 				//Gets the medium size image for picture on fullscreen
-				for (int j = 0; j < sizei.Count; j++) {
-					JsonObject size_details = sizei [j] as JsonObject;
+				for (int j = 0; j < sizeArray.Count; j++) {
+					JsonObject size_details = sizeArray [j] as JsonObject;
 					if ((string)size_details ["label"] == "Medium") {
 						record.insertPhotoUrl (position, record, (string)size_details ["source"]);
 						break;
