@@ -26,7 +26,7 @@ namespace BelmeVo
 		/// <summary>
 		/// Holds the total from the most recent getlist call.
 		/// </summary>
-		public int totalPotoSets
+		public int totalPhotoSets
 		{
 			get {
 				
@@ -173,9 +173,9 @@ namespace BelmeVo
 			return records;
 		}
 
-		public string DownloadRemainingPhotos(List<PhotoSetData> items, int loaction){
+		public string DownloadRemainingPhotos(List<PhotoSetData> items, int location){
 			PersistentCache2 Storage = new PersistentCache2();
-			int CurPos = loaction;
+			int CurPos = location;
 
 			try{
 				string PrimaryUrl = string.Format ("https://api.flickr.com/services/rest/?method=flickr.photos.getSizes&api_key=" + api_key + "&photo_id=" + items[CurPos].primary + "&format=json&nojsoncallback=1");
@@ -186,7 +186,7 @@ namespace BelmeVo
 				JsonObject primarySizes = PrimaryObject["sizes"] as JsonObject;
 				JsonArray primarySize = primarySizes["size"] as JsonArray;
 				string PrimImageUrl = "";
-				string positerImageUrl = "";
+				string largeImageUrl = "";
 
 				//Loop through and find the desired sizes
 				for (int x = 0; x < primarySize.Count; x++) {
@@ -196,11 +196,11 @@ namespace BelmeVo
 						PrimImageUrl = (string)sizes ["source"];
 					}
 					if((string)sizes ["label"] == "Medium"){
-						positerImageUrl = (string)sizes ["source"];
+						largeImageUrl = (string)sizes ["source"];
 					}
 				}
 				items [CurPos].primaryUrl = PrimImageUrl;
-				items [CurPos].primaryLargeUrl = positerImageUrl;
+				items [CurPos].primaryLargeUrl = largeImageUrl;
 				Logger.WriteLineDebugging ("Parsed PrimaryUrl of photoset " + items[CurPos].title);
 
 				//Saving new info
@@ -233,11 +233,11 @@ namespace BelmeVo
 
 				JsonObject PhotoSizes = JsonValue.Parse(PhotoResponse) as JsonObject;
 				JsonObject sizes = PhotoSizes["sizes"] as JsonObject;
-				JsonArray sizei =  sizes["size"] as JsonArray;
+				JsonArray sizeArray =  sizes["size"] as JsonArray;
 
 				//Gets the medium size image for picture on fullscreen
-				for (int j=0; j < sizei.Count; j++) {
-					JsonObject size_details = sizei [j] as JsonObject;
+				for (int j=0; j < sizeArray.Count; j++) {
+					JsonObject size_details = sizeArray [j] as JsonObject;
 					if ((string)size_details ["label"] == "Medium") {
 						records.photoUrls.Add ((string)size_details ["source"]);
 						break;
@@ -305,11 +305,11 @@ namespace BelmeVo
 
 				JsonObject PhotoSizes = JsonValue.Parse (PhotoResponse) as JsonObject;
 				JsonObject sizes = PhotoSizes ["sizes"] as JsonObject;
-				JsonArray sizei = sizes ["size"] as JsonArray;
+				JsonArray sizeArray = sizes ["size"] as JsonArray;
 
 				//Gets the medium size image for picture on fullscreen
-				for (int j = 0; j < sizei.Count; j++) {
-					JsonObject size_details = sizei [j] as JsonObject;
+				for (int j = 0; j < sizeArray.Count; j++) {
+					JsonObject size_details = sizeArray [j] as JsonObject;
 					if ((string)size_details ["label"] == "Medium") {
 						record.insertPhotoUrl (position, record, (string)size_details ["source"]);
 						break;
