@@ -69,7 +69,7 @@ namespace BelmeVo
 			if (savedInstanceState != null)
 			{
 				_lastSelection = (int)savedInstanceState.GetInt("itemSelected");
-				// This runs during launch before the posted PopuplatePagesGallery, so the restored
+				// This runs during launch before the posted PopulatePagesGallery, so the restored
 				// position is in place when the pager is filled.
 				savedInstanceState.Clear();
 			}
@@ -138,7 +138,7 @@ namespace BelmeVo
 				// Where we will show our list (and use the nifty list adapter)
 				ViewPager viewPager = FindViewById<ViewPager>(Resource.Id.pager);
 				// An empty adapter gives the pager something to show during the background load.
-				// PopuplatePagesGallery replaces it.
+				// PopulatePagesGallery replaces it.
 				vpAdapter = new ArticleDetailsPagerAdapter(SupportFragmentManager, _feedDef);
 
 				if (viewPager != null)
@@ -207,7 +207,7 @@ namespace BelmeVo
 				}
 
 				// Launch the UI presentation back on the UI thread (doesn't work if we do it on a worker thread)
-				RunOnUiThread(PopuplatePagesGallery);
+				RunOnUiThread(PopulatePagesGallery);
 			}
 			catch (Exception ex)
 			{
@@ -217,7 +217,7 @@ namespace BelmeVo
 				if (_progressDlg != null)
 				{
 					// The dialog is dismissed here only on an exception. On success
-					// PopuplatePagesGallery dismisses it.
+					// PopulatePagesGallery dismisses it.
 					_progressDlg.Dismiss();
 					_progressDlg = null;
 				}
@@ -225,7 +225,7 @@ namespace BelmeVo
 		}
 
 		// Here we take the loaded data and populate the ViewPager with it
-		private void PopuplatePagesGallery()
+		private void PopulatePagesGallery()
 		{
 			try
 			{

@@ -117,7 +117,7 @@ namespace BelmeVo
                 // after the previous ones.
                 if (forceRefresh)
                 {
-                    ClearListVeiw();
+                    ClearListView();
                 }
 
 
@@ -144,7 +144,7 @@ namespace BelmeVo
 					_categories = QuavoDex.SelectedEmbassyPages.CategoryNames; 
 
 					// cleanup the UI, we are done
-					PopuplateListVeiw();
+					PopulateListView();
 
 					// release the CPU time to the UI
 					_loadingListView = false;
@@ -187,16 +187,16 @@ namespace BelmeVo
 				}
 
                 // do on the main UI thread
-                this.RunOnUiThread(new Action(PopuplateListVeiw));  
+                this.RunOnUiThread(new Action(PopulateListView));  
 			}
 			catch (Exception ex)
 			{
 				Logger.LogException(ex);
-				this.RunOnUiThread(new Action(PopuplateListVeiw));
+				this.RunOnUiThread(new Action(PopulateListView));
 			}
 		}
 
-		private void PopuplateListVeiw()
+		private void PopulateListView()
 		{
 			try
 			{
@@ -275,7 +275,7 @@ namespace BelmeVo
             }
         }
 
-        private void ClearListVeiw()
+        private void ClearListView()
         {
             try
             {

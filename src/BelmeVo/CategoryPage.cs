@@ -59,7 +59,7 @@ namespace BelmeVo
                     Logger.WriteLine("ERROR - The ListView was not found in CategoryPage.PopuplateEmbassiesListVeiw()");
                     return;
                 }
-                // The list stays hidden behind the progress bar until PopuplateListVeiw makes it
+                // The list stays hidden behind the progress bar until PopulateListView makes it
                 // visible.
                 listView.Visibility = ViewStates.Gone;
                 listView.TextFilterEnabled = false;
@@ -100,7 +100,7 @@ namespace BelmeVo
                 {
                     _pages = FavoritePagesAccessor.GetPages();
 
-                    this.PopuplateListVeiw();
+                    this.PopulateListView();
                     return;
                 }
 
@@ -118,7 +118,7 @@ namespace BelmeVo
                     _pages = SelectedEmbassyPages.GetPagesInCategory(_categoryName);
                     listView.Visibility = ViewStates.Gone;
                     progress.Visibility = ViewStates.Visible;
-                    PopuplateListVeiw();
+                    PopulateListView();
                 }
             }
             catch (Exception ex)
@@ -149,12 +149,12 @@ namespace BelmeVo
                     _pages = pagesIn;
                 }
 
-                ((Activity)Context).RunOnUiThread(this.PopuplateListVeiw);
+                ((Activity)Context).RunOnUiThread(this.PopulateListView);
             }
             catch (Exception e)
             {
                 Logger.LogException(e);
-                ((Activity)Context).RunOnUiThread(this.PopuplateListVeiw);
+                ((Activity)Context).RunOnUiThread(this.PopulateListView);
             }
         }
 
@@ -162,7 +162,7 @@ namespace BelmeVo
         /// Appends every page to the adapter's base list too, but rows are counted from Items, so
         /// calling this twice with the same _pages adds no duplicate rows.
         /// </summary>
-        private void PopuplateListVeiw()
+        private void PopulateListView()
         {
             listView = FindViewById<ListView>(Resource.Id.feed_list);
             progress = FindViewById<ProgressBar>(Resource.Id.progress_bar);

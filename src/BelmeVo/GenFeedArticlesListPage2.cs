@@ -114,7 +114,7 @@ namespace BelmeVo
 
 					progress = FindViewById<ProgressBar>(Resource.Id.listProgress);
 
-					// The list stays hidden and the spinner shows until PopuplateListView has
+					// The list stays hidden and the spinner shows until PopulateListView has
 					// filled the adapter.
 					listView.Visibility = ViewStates.Gone;
 					progress.Visibility = ViewStates.Visible;
@@ -204,8 +204,8 @@ namespace BelmeVo
 						_articles = DataWrapper.GetDataFromCache();
 						Logger.WriteLineDebugging("GenFeedArticlesListPage2.LoadListView() - GetDataFromCache() complete.");
 					}
-					PopuplateListView();
-					Logger.WriteLineDebugging("GenFeedArticlesListPage2.LoadListView() - PopuplateListView() complete.");
+					PopulateListView();
+					Logger.WriteLineDebugging("GenFeedArticlesListPage2.LoadListView() - PopulateListView() complete.");
 				}
 			}
 			catch (Exception e)
@@ -246,7 +246,7 @@ namespace BelmeVo
 				if (_articles == null || _articles.Count == 0)
 				{
 					Logger.WriteLineDebugging("GenFeedArticlesListPage2 - LoadListView(obj) - Failed to download articles for feed = " + _feedDef.Title);
-					((Activity) Context).RunOnUiThread(PopuplateListViewFail);
+					((Activity) Context).RunOnUiThread(PopulateListViewFail);
 				}
 				else
 				{
@@ -255,21 +255,21 @@ namespace BelmeVo
 
 					Logger.WriteLineDebugging(String.Format("GenFeedArticlesListPage2 - LoadListView(obj) - Articles for feed were loaded successfully; count = {0} Title = '{1}'", _articles.Count.ToString(), _feedDef.Title));
 				}
-				((Activity) Context).RunOnUiThread(PopuplateListView);
+				((Activity) Context).RunOnUiThread(PopulateListView);
 			}
 			catch (Exception ex)
 			{
 				// On failure the spinner is hidden so the page does not spin forever.
 				Logger.LogException(ex);
-				((Activity) Context).RunOnUiThread(PopuplateListViewFail);
+				((Activity) Context).RunOnUiThread(PopulateListViewFail);
 			}
 		}
 
-		private void PopuplateListViewAsync()
+		private void PopulateListViewAsync()
 		{
 			try
 			{
-				Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopuplateListView == " + _pageDef.Title);
+				Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopulateListView == " + _pageDef.Title);
 
 				// The listView field is never assigned, so this block does not run as long as the
 				// field stays unset.
@@ -277,7 +277,7 @@ namespace BelmeVo
 				{
 					if (_listAdapter.Count != _articles.Count)
 					{
-						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopuplateListView - Updating Required");
+						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopulateListView - Updating Required");
 						foreach (RssItemRecord rssItem in _articles)
 						{
 							_listAdapter.Add(rssItem);
@@ -291,11 +291,11 @@ namespace BelmeVo
 						// PagesInCategoryGalleryActivity.
 						PagesInCategoryGalleryActivity rssfeedgallery = (PagesInCategoryGalleryActivity)Context ;//or other activity
 
-						rssfeedgallery.populatAsync();
+						rssfeedgallery.PopulateAsync();
 					}
 					else
 					{
-						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopuplateListView - Updating NOT Required");
+						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopulateListView - Updating NOT Required");
 					}
 				}
 
@@ -316,11 +316,11 @@ namespace BelmeVo
 		/// Fills the adapter only when its count differs from _articles. Items are appended without
 		/// clearing first, so this assumes the adapter starts empty.
 		/// </summary>
-		private void PopuplateListView()
+		private void PopulateListView()
 		{
 			try
 			{
-				Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopuplateListView == " + _pageDef.Title);
+				Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopulateListView == " + _pageDef.Title);
 
 				// Looked up again because the field of the same name is not set by Initialize.
 				ListView listView = FindViewById<ListView>(Resource.Id.listView1);
@@ -330,7 +330,7 @@ namespace BelmeVo
 				{
 					if (_listAdapter.Count != _articles.Count)
 					{
-						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopuplateListView - Updating Required");
+						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopulateListView - Updating Required");
 						foreach (RssItemRecord rssItem in _articles)
 						{
 							_listAdapter.Add(rssItem);
@@ -343,7 +343,7 @@ namespace BelmeVo
 					}
 					else
 					{
-						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopuplateListView - Updating NOT Required");
+						Logger.WriteLineDebugging("GenFeedArticlesListPage2 - PopulateListView - Updating NOT Required");
 					}
 				}
 
@@ -365,7 +365,7 @@ namespace BelmeVo
 			}
 		}
 
-		private void PopuplateListViewFail()
+		private void PopulateListViewFail()
 		{
 			progress.Visibility = ViewStates.Gone;
 		}

@@ -89,7 +89,7 @@ namespace BelmeVo
 				}
 				global::ViewPagerIndicator.PageIndicator mIndicator = FindViewById<global::ViewPagerIndicator.CirclePageIndicator> (Resource.Id.indicator);
 				mIndicator.SetViewPager (pager);
-				// Progress dialog stays up until PopuplatePagesGallery runs on the UI thread or
+				// Progress dialog stays up until PopulatePagesGallery runs on the UI thread or
 				// loading fails.
 				_progressDlg = ProgressDialog.Show (this, "", "Initializing...", true);
 				ThreadPool.QueueUserWorkItem (LoadPagesGallery);
@@ -142,7 +142,7 @@ namespace BelmeVo
 
 
 				// POPULATE PAGES ON UI THREAD
-				RunOnUiThread (PopuplatePagesGallery);
+				RunOnUiThread (PopulatePagesGallery);
 			}
 			catch (Exception ex)
 			{
@@ -156,7 +156,7 @@ namespace BelmeVo
 		}
 
 		// /////////////////////////////////////////////////////////////////////////
-		public void populatAsync ()
+		public void PopulateAsync ()
 		{
 			int pagerPostion;
 			ViewPager pager = FindViewById<ViewPager> (Resource.Id.viewpager);
@@ -171,7 +171,7 @@ namespace BelmeVo
 			pager.CurrentItem = pagerPostion;
 		}
 
-		public void PopuplatePagesGallery ()
+		public void PopulatePagesGallery ()
 		{
 			try
 			{

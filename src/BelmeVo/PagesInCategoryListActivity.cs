@@ -52,7 +52,7 @@ namespace BelmeVo
 
                 _listView.TextFilterEnabled = false;
 
-                // The adapter keeps this initial empty list; PopuplateListVeiw later adds items
+                // The adapter keeps this initial empty list; PopulateListView later adds items
                 // and swaps in the loaded list.
                 _listAdapter = new PagesInCategoryListViewAdapter(this, Resource.Layout.embassies_list_item, _pages);
                 _listView.Adapter = _listAdapter;
@@ -102,7 +102,7 @@ namespace BelmeVo
                     // Just get them directly from the cache
                     this._pages = SelectedEmbassyPages.GetPagesInCategory(this._categoryName);
 
-                    PopuplateListVeiw();
+                    PopulateListView();
                 }
             }
             catch (Exception ex)
@@ -139,7 +139,7 @@ namespace BelmeVo
                 }
 
                 // Always posted, even on failure, so the progress dialog is dismissed.
-                RunOnUiThread(PopuplateListVeiw);
+                RunOnUiThread(PopulateListView);
             }
             catch (Exception ex)
             {
@@ -147,7 +147,7 @@ namespace BelmeVo
             }
         }
         //----------------------------------------------------------------------------------
-        private void PopuplateListVeiw()
+        private void PopulateListView()
         {
             try
             {

@@ -177,7 +177,7 @@ namespace BelmeVo
 
 
 				// POPULATE PAGES ON UI THREAD
-				RunOnUiThread (PopuplatePagesGallery);
+				RunOnUiThread (PopulatePagesGallery);
 			}
 			catch (Exception ex)
 			{
@@ -192,7 +192,7 @@ namespace BelmeVo
 
 		// /////////////////////////////////////////////////////////////////////////
 
-		private void PopuplatePagesGallery ()
+		private void PopulatePagesGallery ()
 		{
 			try
 			{
