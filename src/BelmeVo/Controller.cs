@@ -16,24 +16,24 @@ namespace BelmeVo
         /// Sends the user to the first setup step still missing: embassy, then language, then the
         /// top-level page.
         /// </summary>
-        public static void ShowPageAfterSplashScreen(Activity curentActivity)
+        public static void ShowPageAfterSplashScreen(Activity currentActivity)
         {
             try
             {
                 // Stores the current activity on every entry, before any page change.
-                SettingsAccessor.CurrentActivity = curentActivity;
+                SettingsAccessor.CurrentActivity = currentActivity;
 
                 if (!HasSelectedEmbassy)
                 {
-                    ShowSelectEmbassyPage(curentActivity);
+                    ShowSelectEmbassyPage(currentActivity);
                 }
                 else if (!HasSelectedLanguage)
                 {
-                    ShowSelectLanguagePage(curentActivity);
+                    ShowSelectLanguagePage(currentActivity);
                 }
                 else
                 {
-                    ShowTopLevelPage(curentActivity);
+                    ShowTopLevelPage(currentActivity);
                 }
             }
             catch (Exception exc)
@@ -42,11 +42,11 @@ namespace BelmeVo
             }
         }
 
-        public static void OnSelectEmbassyFinished(Activity curentActivity, Result resultCode)
+        public static void OnSelectEmbassyFinished(Activity currentActivity, Result resultCode)
         {
             try
             {
-                SettingsAccessor.CurrentActivity = curentActivity;
+                SettingsAccessor.CurrentActivity = currentActivity;
                 if (resultCode != Result.Ok)
                 {
                     if (HasSelectedEmbassy)
@@ -54,7 +54,7 @@ namespace BelmeVo
                         Logger.WriteLineDebugging("Controller.OnActivityResult() - Request_SelectEmbassy Not OK - HasSelectedEmbassy");
 
                         // this happens when the user hits the back button.
-                        ShowTopLevelPage(curentActivity);
+                        ShowTopLevelPage(currentActivity);
 
                     }
                     else
@@ -62,7 +62,7 @@ namespace BelmeVo
                         Logger.WriteLineDebugging("Controller.OnActivityResult() - Request_SelectEmbassy - NOT OK - NOT HasSelectedEmbassy");
 
                         // this should not happen. Put them back where they started
-                        ShowSelectEmbassyPage(curentActivity);
+                        ShowSelectEmbassyPage(currentActivity);
                     }
                 }
                 else
@@ -73,11 +73,11 @@ namespace BelmeVo
                     if (AppSelections.SelectedEmbassy.IsEnglishOnly())
                     {
                         AppSelections.SelectedLanguageCode = "en-us";
-                        ShowTopLevelPage(curentActivity);
+                        ShowTopLevelPage(currentActivity);
                     }
                     else
                     {
-                        ShowSelectLanguagePage(curentActivity);
+                        ShowSelectLanguagePage(currentActivity);
                     }
                 }
             }
@@ -88,11 +88,11 @@ namespace BelmeVo
 
         }
 
-        public static void OnSelectLanguageFinished(Activity curentActivity, Result resultCode)
+        public static void OnSelectLanguageFinished(Activity currentActivity, Result resultCode)
         {
             try
             {
-                SettingsAccessor.CurrentActivity = curentActivity;
+                SettingsAccessor.CurrentActivity = currentActivity;
 
                 if (resultCode != Result.Ok)
                 {
@@ -101,7 +101,7 @@ namespace BelmeVo
                         Logger.WriteLineDebugging("Controller.OnActivityResult() - Request_SelectLanguage - NOT OK - HasSelectedLanguage");
 
                         // this happens when the user hits the back button.
-                        ShowTopLevelPage(curentActivity);
+                        ShowTopLevelPage(currentActivity);
 
                     }
                     else
@@ -109,13 +109,13 @@ namespace BelmeVo
                         Logger.WriteLineDebugging("Controller.OnActivityResult() - Request_SelectLanguage - NOT OK - NOT HasSelectedLanguage");
 
                         // this should not happen. Put them back where they started
-                        ShowSelectLanguagePage(curentActivity);
+                        ShowSelectLanguagePage(currentActivity);
                     }
                 }
                 else
                 {
                     Logger.WriteLineDebugging("Controller.OnActivityResult() - Request_SelectLanguage - OK");
-                    ShowTopLevelPage(curentActivity);
+                    ShowTopLevelPage(currentActivity);
                 }
             }
             catch (Exception exc)
@@ -131,26 +131,26 @@ namespace BelmeVo
         /// <summary>
         /// The "StartedByController" extra makes the setup screen hand its result back to Controller.
         /// </summary>
-        private static void ShowSelectEmbassyPage(Activity curentActivity)
+        private static void ShowSelectEmbassyPage(Activity currentActivity)
         {
-            Intent intent = new Intent(curentActivity, typeof(SelectEmbassyActivity));
+            Intent intent = new Intent(currentActivity, typeof(SelectEmbassyActivity));
             intent.PutExtra("StartedByController", true);
-            curentActivity.StartActivity(intent);
+            currentActivity.StartActivity(intent);
         }
-        private static void ShowSelectLanguagePage(Activity curentActivity)
+        private static void ShowSelectLanguagePage(Activity currentActivity)
         {
-            Intent intent = new Intent(curentActivity, typeof(SelectLanguageActivity));
+            Intent intent = new Intent(currentActivity, typeof(SelectLanguageActivity));
             intent.PutExtra("StartedByController", true);
-            curentActivity.StartActivity(intent);
+            currentActivity.StartActivity(intent);
         }
 
-        private static void ShowTopLevelPage(Activity curentActivity)
+        private static void ShowTopLevelPage(Activity currentActivity)
         {
             // This is the new top level landing activity
-            Intent intent = new Intent(curentActivity, typeof(TopLevelActivity));
+            Intent intent = new Intent(currentActivity, typeof(TopLevelActivity));
             // Tells TopLevelActivity that it was started after setup or after a change of embassy.
             intent.PutExtra("NewEmbassy", true);
-            curentActivity.StartActivity(intent);
+            currentActivity.StartActivity(intent);
         }
 
         #endregion
