@@ -24,7 +24,7 @@ namespace BelmeVo
             base.OnCreate(bundle);
 
             // We need to change the Get View For Row Delegate to have a custom view for the Facebook List.
-            _listAdapter.OnGetViewForRow = GetFieldForRow;
+            _listAdapter.OnGetViewForRow = GetViewForRow;
         }
         /*****************************************/
         protected override int GetRowLayoutId()
@@ -32,7 +32,7 @@ namespace BelmeVo
             return Resource.Layout.GenFeedArticleRow2;
         }
         /*****************************************/
-        public View GetFieldForRow(int position, View convertView, ViewGroup parent)
+        public View GetViewForRow(int position, View convertView, ViewGroup parent)
         {
             // This method is called from the list adapter's GetView.
             // It is optional, it allows this class / method to take over the

@@ -22,7 +22,7 @@ namespace BelmeVo
             : base(context, page)
         {
             // The base adapter calls this for every row instead of building rows itself.
-            _listAdapter.OnGetViewForRow = GetFieldForRow;
+            _listAdapter.OnGetViewForRow = GetViewForRow;
         }
 
         protected override int GetRowLayoutId()
@@ -30,7 +30,7 @@ namespace BelmeVo
             return Resource.Layout.list_cell_feed_article2;
         }
 
-        public View GetFieldForRow(int position, View convertView, ViewGroup parent)
+        public View GetViewForRow(int position, View convertView, ViewGroup parent)
         {
             View row = convertView;
             try

@@ -20,9 +20,9 @@ namespace BelmeVo
 		protected override void OnCreate(Bundle bundle)
 		{
 			base.OnCreate(bundle);
-			// Rows are built by GetFieldForRow instead of the adapter's default, so the fields it
+			// Rows are built by GetViewForRow instead of the adapter's default, so the fields it
 			// looks up must exist in ListRowTwitter.
-			_listAdapter.OnGetViewForRow = GetFieldForRow;
+			_listAdapter.OnGetViewForRow = GetViewForRow;
 		}
 
 		protected override int GetRowLayoutId()
@@ -34,7 +34,7 @@ namespace BelmeVo
 		/// Fills one row with title, date and a thumbnail. Any exception is logged and the row is
 		/// returned as filled so far.
 		/// </summary>
-		public View GetFieldForRow(int position, View convertView, ViewGroup parent)
+		public View GetViewForRow(int position, View convertView, ViewGroup parent)
 		{
 			View view = convertView; // re-use an existing view, if one is available
 			try

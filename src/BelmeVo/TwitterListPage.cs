@@ -16,7 +16,7 @@ namespace BelmeVo
     {
         public TwitterListPage (Context context, EmbassyPageRecord page) : base(context, page)
         {
-            _listAdapter.OnGetViewForRow = GetFieldForRow;
+            _listAdapter.OnGetViewForRow = GetViewForRow;
         }
 
 
@@ -26,7 +26,7 @@ namespace BelmeVo
         }
 
 
-        public View GetFieldForRow (int position, View convertView, ViewGroup parent)
+        public View GetViewForRow (int position, View convertView, ViewGroup parent)
         {
             View  view = convertView;
             try

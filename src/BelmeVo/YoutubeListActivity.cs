@@ -19,7 +19,7 @@ namespace BelmeVo
 		{
 		    base.OnCreate(bundle);
 
-		    _listAdapter.OnGetViewForRow = GetFieldForRow;
+		    _listAdapter.OnGetViewForRow = GetViewForRow;
 		}
 
 		protected override int GetRowLayoutId()
@@ -31,7 +31,7 @@ namespace BelmeVo
         /// Row view factory used by the list adapter; reuses convertView when given, otherwise
         /// inflates the row layout.
         /// </summary>
-        public View GetFieldForRow(int position, View convertView, ViewGroup parent)
+        public View GetViewForRow(int position, View convertView, ViewGroup parent)
 		{
 			View view = convertView;
 			try

@@ -20,7 +20,7 @@ namespace BelmeVo
 		{
 			// Runs after the base constructor. Initialize swallows its errors, so _listAdapter is
 			// null here if the layout had no list view.
-			_listAdapter.OnGetViewForRow = GetFieldForRow;
+			_listAdapter.OnGetViewForRow = GetViewForRow;
 		}
 
 		protected override int GetRowLayoutId()
@@ -28,7 +28,7 @@ namespace BelmeVo
 			return Resource.Layout.youtubeCell;
 		}
 
-		public View GetFieldForRow(int position, View convertView, ViewGroup parent)
+		public View GetViewForRow(int position, View convertView, ViewGroup parent)
 		{
 			View view = convertView;
 			try
