@@ -68,7 +68,7 @@ namespace BelmeVo
 			base.OnRestoreInstanceState(savedInstanceState);
 			if (savedInstanceState != null)
 			{
-				_lastSelection = (int)savedInstanceState.GetInt("itemSelected");
+				_lastSelection = savedInstanceState.GetInt("itemSelected");
 				// This runs during launch before the posted PopulatePagesGallery, so the restored
 				// position is in place when the pager is filled.
 				savedInstanceState.Clear();
@@ -181,7 +181,7 @@ namespace BelmeVo
 			base.OnSaveInstanceState(outState);
 			ViewPager vpPager = FindViewById<ViewPager>(Resource.Id.pager);
 			// Saves the pager position so that a recreated activity reopens the same article.
-			outState.PutInt("itemSelected", (int)vpPager.CurrentItem);
+			outState.PutInt("itemSelected", vpPager.CurrentItem);
 		}
 
 		/// <summary>

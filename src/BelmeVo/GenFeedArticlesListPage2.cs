@@ -389,7 +389,7 @@ namespace BelmeVo
 			try{
 				// Indexes _articles rather than the adapter, so this relies on both being in the
 				// same order. An out-of-range position is caught and logged.
-				object obj = _articles[args.Position] as object;
+				object obj = _articles[args.Position];
 				if (obj != null)
 				{
 					RssItemRecord itemRecord = (RssItemRecord)obj;

@@ -163,7 +163,7 @@ namespace BelmeVo
             switch (requestCode)
             {
 			    case Request_SelectEmbassy:
-				    if ((int)resultCode == (int)Result.Ok)
+				    if (resultCode == Result.Ok)
 				    {
 					    Logger.WriteLineDebugging("SettingsPageActivity.OnActivityResult() - Request_SelectEmbassy - OK");
 				    }
@@ -176,7 +176,7 @@ namespace BelmeVo
 				    break;
 			
 			    case Request_SelectLanguage:
-				    if ((int)resultCode == (int)Result.Ok)
+				    if (resultCode == Result.Ok)
 				    {
 					    Logger.WriteLineDebugging("SettingsPageActivity.OnActivityResult() - Request_SelectLanguage - OK");
                         // After a language change, the cached embassy pages are reset. The
