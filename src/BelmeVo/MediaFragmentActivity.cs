@@ -119,35 +119,33 @@ namespace BelmeVo
 
 			switch (item.ItemId)
 			{
-				// Case labels 1 to 7 match the *_ITEM_ID constants; renumbering those constants
-				// needs these labels changed too.
-				case 1:// Home
+				case HOME_ITEM_ID:
 					Intent i = new Intent (this, typeof (TopLevelActivity));
 					i.PutExtra ("GoHome", true);
 					this.StartActivityClearTop (i);
 					break;
 
-				case 2:// Settings
+				case SETTINGS_ITEM_ID:
 					this.StartActivityForResult (new Intent (this, typeof (SettingsPageActivity)), 0);
 					break;
 
-				case 3:// Pages
+				case PAGES_ITEM_ID:
 					this.ShowDialog (PAGES_MENU_DIALOG);
 					break;
 
-				case 4:// About
+				case ABOUT_ITEM_ID:
 					this.StartActivityClearTop (new Intent (this, typeof (AboutPageActivity)));
 					break;
 
-				case 5:// Share
+				case SHARE_ITEM_ID:
 					this.ShareThisPage ();
 					break;
 
-				case 6:// Open the item.Link in the default browser	
+				case OPEN_ITEM_ID:// Open the item.Link in the default browser	
 					this.OpenTheRssItemLink ();
 					break;
 
-				case 7:
+				case FAVORITES_ITEM_ID:
 					// Matches by type name, so any class whose name contains TopLevelActivity
 					// takes this branch and is cast.
 					if (this.GetType ().ToString ().Contains ("TopLevelActivity"))
