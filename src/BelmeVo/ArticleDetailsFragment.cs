@@ -63,8 +63,7 @@ namespace BelmeVo
                     Logger.WriteLineDebugging("ArticleDetailsPagesGalleryAddapter.GetView() : Creating a new version of the page. == " + item.Title);
 
 
-                    View feedTile = new GenFeedArticleDetailsPage(Activity, item, _feedDef, _position, _count);
-                    return feedTile;
+                    return new GenFeedArticleDetailsPage(Activity, item, _feedDef, _position, _count);
                 }
             } 
             catch (Exception ex) {        

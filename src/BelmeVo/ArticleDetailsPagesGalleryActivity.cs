@@ -320,8 +320,7 @@ namespace BelmeVo
 			{
 				if (!string.IsNullOrEmpty(rssItem.TitleFiltered))
 				{
-					string articleTitle = rssItem.TitleFiltered;
-					textForSend.AppendLine(articleTitle);
+					textForSend.AppendLine(rssItem.TitleFiltered);
 				}
 
 				// Add pub-date

@@ -70,8 +70,7 @@ namespace BelmeVo
         /************************************/
         protected virtual string GetHtml()
         {
-            string rez = GetArticleBodyHtml(_rssItem, _feedDef);
-            return rez;
+            return GetArticleBodyHtml(_rssItem, _feedDef);
         }
 
         /************************************/

@@ -63,14 +63,11 @@ namespace BelmeVo
 			
 			if (text.Equals("Welcome"))
 			{
-				var welcome = new WelcomePage(this.Activity);
-                
-				return welcome;
+				return new WelcomePage(this.Activity);
 			}
 			else
 			{
-				var page = new CategoryPage(this.Activity, text );
-				return page;
+				return new CategoryPage(this.Activity, text );
 			}
 		}
 	}
