@@ -45,8 +45,8 @@ namespace BelmeVo
 				if (flagImage != null)
 				{
 					string imagePath = DownloadedFilesCache.GetOrDownloadFile2(QuavoDex.AppSelections.SelectedEmbassy.FlagWithSealUrl);
-					Bitmap mecaImage = BitmapFactory.DecodeFile(imagePath);
-					flagImage.SetImageBitmap(mecaImage);
+					Bitmap flagBitmap = BitmapFactory.DecodeFile(imagePath);
+					flagImage.SetImageBitmap(flagBitmap);
 				}
 			}
 			catch (Exception ex)

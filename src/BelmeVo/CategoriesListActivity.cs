@@ -249,11 +249,11 @@ namespace BelmeVo
 					Logger.WriteLine("CategoriesListActivity.listView_ItemClick() - (string)selectedObj/CategoryName = " + (string)selectedObj);
 
 					// view the pages of the selected category
-					Intent commentsListIntent = new Intent(this, typeof(PagesInCategoryListActivity));				
+					Intent pagesListIntent = new Intent(this, typeof(PagesInCategoryListActivity));				
 					string categoryName = (string)selectedObj;
-                    commentsListIntent.PutExtra("Category", categoryName);
+                    pagesListIntent.PutExtra("Category", categoryName);
 					
-					this.StartActivity(commentsListIntent);
+					this.StartActivity(pagesListIntent);
 				}
 			}
 			catch (Exception ex)

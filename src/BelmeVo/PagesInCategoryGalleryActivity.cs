@@ -158,17 +158,17 @@ namespace BelmeVo
 		// /////////////////////////////////////////////////////////////////////////
 		public void PopulateAsync ()
 		{
-			int pagerPostion;
+			int pagerPosition;
 			ViewPager pager = FindViewById<ViewPager> (Resource.Id.viewpager);
-			pagerPostion = pager.CurrentItem;
-			PagesInCategoryPagerAdapter _dbpagerAdapter = new PagesInCategoryPagerAdapter (SupportFragmentManager);
+			pagerPosition = pager.CurrentItem;
+			PagesInCategoryPagerAdapter pagerAdapter = new PagesInCategoryPagerAdapter (SupportFragmentManager);
 			foreach (EmbassyPageRecord page in _pages)
 			{
-				_dbpagerAdapter.addItem (page);
+				pagerAdapter.addItem (page);
 			}
-			pager.Adapter = _dbpagerAdapter;
+			pager.Adapter = pagerAdapter;
 			vpAdapter.NotifyDataSetChanged ();
-			pager.CurrentItem = pagerPostion;
+			pager.CurrentItem = pagerPosition;
 		}
 
 		public void PopulatePagesGallery ()
@@ -207,10 +207,10 @@ namespace BelmeVo
 			}
 		}
 
-		public void ScrollPageIntoView (int postion)
+		public void ScrollPageIntoView (int position)
 		{
 			ViewPager pager = FindViewById<ViewPager> (Resource.Id.viewpager);
-			pager.SetCurrentItem (postion, false);
+			pager.SetCurrentItem (position, false);
 		}
 	}
 }

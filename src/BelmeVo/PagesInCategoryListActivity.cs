@@ -43,20 +43,20 @@ namespace BelmeVo
             {
                 SetupHeaderFields();                    
 
-                ListView _listView = FindViewById<ListView>(Resource.Id.pagesInCategoryListView);
-                if (_listView == null)
+                ListView listView = FindViewById<ListView>(Resource.Id.pagesInCategoryListView);
+                if (listView == null)
                 {
                     Logger.WriteLine("ERROR - The ListView was not found in SelectEmbassyActivity.PopuplateEmbassiesListVeiw()");
                     return;
                 }
 
-                _listView.TextFilterEnabled = false;
+                listView.TextFilterEnabled = false;
 
                 // The adapter keeps this initial empty list; PopulateListView later adds items
                 // and swaps in the loaded list.
                 _listAdapter = new PagesInCategoryListViewAdapter(this, Resource.Layout.embassies_list_item, _pages);
-                _listView.Adapter = _listAdapter;
-                _listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(listView_ItemClick);       
+                listView.Adapter = _listAdapter;
+                listView.ItemClick += new EventHandler<AdapterView.ItemClickEventArgs>(listView_ItemClick);       
 
                 // false uses cached pages when there are any and only goes to the background
                 // loader otherwise.
@@ -157,9 +157,9 @@ namespace BelmeVo
                 {
                     // Adds to the adapter and then also replaces its Items list; calling this more
                     // than once adds the pages again.
-                    foreach (EmbassyPageRecord recordEng in _pages)
+                    foreach (EmbassyPageRecord record in _pages)
                     {
-                        _listAdapter.Add(recordEng);
+                        _listAdapter.Add(record);
                     }
 
                     _listAdapter.Items = _pages;

@@ -54,12 +54,12 @@ namespace BelmeVo
 				SetupHeaderFields();
 				
 				// Start - Wire up button events...
-					Button btn = FindViewById<Button>(Resource.Id.btn_select_country);
+					Button btnCountry = FindViewById<Button>(Resource.Id.btn_select_country);
 					// A missing button is logged and skipped so the remaining buttons still get
 					// wired.
-					if (btn != null)
+					if (btnCountry != null)
 					{					
-						btn.Click += HandleBtnSelectCountryClick;					
+						btnCountry.Click += HandleBtnSelectCountryClick;					
 					}
 					else
 					{
@@ -67,10 +67,10 @@ namespace BelmeVo
 					}
 				
 
-					Button btn2 = FindViewById<Button>(Resource.Id.btn_select_language);
-					if (btn2 != null)
+					Button btnLanguage = FindViewById<Button>(Resource.Id.btn_select_language);
+					if (btnLanguage != null)
 					{
-						btn2.Click += HandleBtnSelectLanguageClick;
+						btnLanguage.Click += HandleBtnSelectLanguageClick;
 					}
 					else
 					{

@@ -73,9 +73,9 @@ namespace BelmeVo
 
                             if( ! string.IsNullOrEmpty(url))
                             {
-                                string fileURL = DownloadedFilesCache.GetOrDownloadFile2(url);
+                                string filePath = DownloadedFilesCache.GetOrDownloadFile2(url);
                                 
-                                Bitmap bitmap = BitmapFactory.DecodeFile(fileURL);
+                                Bitmap bitmap = BitmapFactory.DecodeFile(filePath);
                                 
                                 ivImage.SetImageBitmap(bitmap);
                             }

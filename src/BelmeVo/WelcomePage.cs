@@ -46,11 +46,11 @@ namespace BelmeVo
 
 				Logger.WriteLineDebugging("WelcomePage.Initialize()");
 
-				var button = FindViewById<Button>(Resource.Id.buttonVelrivanJoinLink);
-				var button2 = FindViewById<Button>(Resource.Id.buttonVelrivanDonateLink);
+				var joinButton = FindViewById<Button>(Resource.Id.buttonVelrivanJoinLink);
+				var donateButton = FindViewById<Button>(Resource.Id.buttonVelrivanDonateLink);
 
-				button.Click += button_Click;
-				button2.Click += button_Click_Donate;
+				joinButton.Click += joinButton_Click;
+				donateButton.Click += donateButton_Click;
 
 				// Usage is recorded only if inflation and button wiring above succeed; any
 				// exception skips it and is only logged.
@@ -66,13 +66,13 @@ namespace BelmeVo
 	    /// <summary>
 	    /// Opens the sign-up page in whatever app handles the view intent, usually the browser.
 	    /// </summary>
-	    void button_Click(object sender, EventArgs e)
+	    void joinButton_Click(object sender, EventArgs e)
 		{
 			var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("http://membership.example/members_online/members/membership_landing.asp"));
 
 			Context.StartActivity(intent); 
 		}
-		void button_Click_Donate(object sender, EventArgs e)
+		void donateButton_Click(object sender, EventArgs e)
 		{
 			var intent = new Intent(Intent.ActionView, Android.Net.Uri.Parse("http://membership.example/members_online/members/donations.asp?ac=SYSAFEN"));
 

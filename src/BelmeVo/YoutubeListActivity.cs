@@ -64,19 +64,19 @@ namespace BelmeVo
 					{                        
 						// Thumbnail is fetched through the file cache and decoded on a worker. Rows
 						// are recycled, so it is shown only if the row still wants it.
-						var auxRecordImageUrl = itemRecord.MediaRecord.GetDefaultThumbnail();
+						var auxThumbnail = itemRecord.MediaRecord.GetDefaultThumbnail();
 						// Rows without a default thumbnail drop whatever image a reused view
 						// already showed.
-						if (auxRecordImageUrl != null)
+						if (auxThumbnail != null)
 						{
-							auxUrlImageView.Tag = auxRecordImageUrl.Url;
+							auxUrlImageView.Tag = auxThumbnail.Url;
 							ThreadPool.QueueUserWorkItem(state =>
 							{
-								var auxAppFilename = DownloadedFilesCache.GetOrDownloadFile2(auxRecordImageUrl.Url);
+								var auxAppFilename = DownloadedFilesCache.GetOrDownloadFile2(auxThumbnail.Url);
 								var auxBitmap = BitmapFactory.DecodeFile(auxAppFilename);
 								RunOnUiThread(() =>
 								{
-									if ((string)auxUrlImageView.Tag == auxRecordImageUrl.Url)
+									if ((string)auxUrlImageView.Tag == auxThumbnail.Url)
 										auxUrlImageView.SetImageBitmap(auxBitmap);
 								});
 							});
