@@ -147,7 +147,7 @@ namespace BelmeVo
                     { 
                         if ( ! string.IsNullOrEmpty(_rssItem.PubDate) )
                         {
-                            sb.AppendFormat(",", new object[0]);
+                            sb.AppendFormat(",");
                         }
                         
                         sb.AppendFormat(" by <span>{0}</span>", Brirorex.Mobile.Framework.HtmlTagsRemover.HtmlEncode(_rssItem.Author));
