@@ -89,7 +89,7 @@ namespace BelmeVo
 				}
 				global::ViewPagerIndicator.PageIndicator mIndicator = FindViewById<global::ViewPagerIndicator.CirclePageIndicator> (Resource.Id.indicator);
 				mIndicator.SetViewPager (pager);
-				// Progress dialog stays up until PopuplatePagesGallery runs on the UI thread or
+				// Progress dialog stays up until PopulatePagesGallery runs on the UI thread or
 				// loading fails.
 				_progressDlg = ProgressDialog.Show (this, "", "Initializing...", true);
 				ThreadPool.QueueUserWorkItem (LoadPagesGallery);
@@ -142,7 +142,7 @@ namespace BelmeVo
 
 
 				// POPULATE PAGES ON UI THREAD
-				RunOnUiThread (PopuplatePagesGallery);
+				RunOnUiThread (PopulatePagesGallery);
 			}
 			catch (Exception ex)
 			{
@@ -156,22 +156,22 @@ namespace BelmeVo
 		}
 
 		// /////////////////////////////////////////////////////////////////////////
-		public void populatAsync ()
+		public void PopulateAsync ()
 		{
-			int pagerPostion;
+			int pagerPosition;
 			ViewPager pager = FindViewById<ViewPager> (Resource.Id.viewpager);
-			pagerPostion = pager.CurrentItem;
-			PagesInCategoryPagerAdapter _dbpagerAdapter = new PagesInCategoryPagerAdapter (SupportFragmentManager);
+			pagerPosition = pager.CurrentItem;
+			PagesInCategoryPagerAdapter pagerAdapter = new PagesInCategoryPagerAdapter (SupportFragmentManager);
 			foreach (EmbassyPageRecord page in _pages)
 			{
-				_dbpagerAdapter.addItem (page);
+				pagerAdapter.addItem (page);
 			}
-			pager.Adapter = _dbpagerAdapter;
+			pager.Adapter = pagerAdapter;
 			vpAdapter.NotifyDataSetChanged ();
-			pager.CurrentItem = pagerPostion;
+			pager.CurrentItem = pagerPosition;
 		}
 
-		public void PopuplatePagesGallery ()
+		public void PopulatePagesGallery ()
 		{
 			try
 			{
@@ -207,10 +207,10 @@ namespace BelmeVo
 			}
 		}
 
-		public void ScrollPageIntoView (int postion)
+		public void ScrollPageIntoView (int position)
 		{
 			ViewPager pager = FindViewById<ViewPager> (Resource.Id.viewpager);
-			pager.SetCurrentItem (postion, false);
+			pager.SetCurrentItem (position, false);
 		}
 	}
 }
