@@ -81,8 +81,8 @@ namespace BelmeVo
                     };
 
                     _listViewController = new RssFeedArticlesListViewController(_feedDef);
-                    _listViewController.HideProgessDialogEvent = new RssFeedArticlesListViewController.HideProgessDialogDelegate(Handle_HideProgressDialogEvent);
-                    _listViewController.ShowProgessDialogEvent = new RssFeedArticlesListViewController.ShowProgessDialogDelegate(Handle_ShowProgessDialogEvent);
+                    _listViewController.HideProgressDialogEvent = new RssFeedArticlesListViewController.HideProgressDialogDelegate(Handle_HideProgressDialogEvent);
+                    _listViewController.ShowProgressDialogEvent = new RssFeedArticlesListViewController.ShowProgressDialogDelegate(Handle_ShowProgressDialogEvent);
 
                     // The controller calls LoadListView when data is ready, possibly off the UI
                     // thread, hence RunOnUiThread there.
@@ -117,7 +117,7 @@ namespace BelmeVo
         /// Dialog calls are marshalled to the UI thread because the controller may raise these
         /// events from a worker.
         /// </summary>
-        void Handle_ShowProgessDialogEvent()
+        void Handle_ShowProgressDialogEvent()
         {
             this.RunOnUiThread(() =>
             {
@@ -303,8 +303,8 @@ namespace BelmeVo
                     };
 
                     _listViewController = new RssFeedArticlesListViewController(_feedDef);
-                    _listViewController.HideProgessDialogEvent = new RssFeedArticlesListViewController.HideProgessDialogDelegate(Handle_HideProgressDialogEvent);
-                    _listViewController.ShowProgessDialogEvent = new RssFeedArticlesListViewController.ShowProgessDialogDelegate(Handle_ShowProgessDialogEvent);
+                    _listViewController.HideProgressDialogEvent = new RssFeedArticlesListViewController.HideProgressDialogDelegate(Handle_HideProgressDialogEvent);
+                    _listViewController.ShowProgressDialogEvent = new RssFeedArticlesListViewController.ShowProgressDialogDelegate(Handle_ShowProgressDialogEvent);
 
                     _listViewController.PopulateTableInView = new RssFeedArticlesListViewController.NoParamsFunction(this.LoadListView);
                     _listViewController.MinutesBetweenFeedDownloads = Settings.MinutesBetweenFeedDownloads;
@@ -333,7 +333,7 @@ namespace BelmeVo
             return "Feed";
         }
 
-        void Handle_ShowProgessDialogEvent()
+        void Handle_ShowProgressDialogEvent()
         {
             this.RunOnUiThread(() =>
             {

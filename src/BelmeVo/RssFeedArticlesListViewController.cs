@@ -13,12 +13,12 @@ namespace BelmeVo
     /// </summary>
     public class RssFeedArticlesListViewController : RssFeedArticlesListViewController2
     {
-        public delegate void HideProgessDialogDelegate();
-        public delegate void ShowProgessDialogDelegate();
+        public delegate void HideProgressDialogDelegate();
+        public delegate void ShowProgressDialogDelegate();
         public delegate void NoParamsFunction();
 
-        public HideProgessDialogDelegate HideProgessDialogEvent;
-        public ShowProgessDialogDelegate ShowProgessDialogEvent;
+        public HideProgressDialogDelegate HideProgressDialogEvent;
+        public ShowProgressDialogDelegate ShowProgressDialogEvent;
         public NoParamsFunction PopulateTableInView;
 
         private List<RssItemRecord> _articles;
@@ -46,7 +46,7 @@ namespace BelmeVo
             }
             else
             {
-                ShowProgessDialogEvent();
+                ShowProgressDialogEvent();
                 ThreadPool.QueueUserWorkItem(RetrieveRecordsWorker);
             }
         }
@@ -65,7 +65,7 @@ namespace BelmeVo
             {
                 Logger.LogException(e);
             }
-            HideProgessDialogEvent();
+            HideProgressDialogEvent();
             PopulateTableInView();
         }
     }
