@@ -33,17 +33,17 @@ namespace BelmeVo
         /// Copies only the scalar fields from the argument, not from this. The photo lists,
         /// primaryLargeUrl, ShareUrl and LoadMore are left unset on the result.
         /// </summary>
-        public PhotoSetData Copy(PhotoSetData copy)
+        public PhotoSetData Copy(PhotoSetData source)
         {
             PhotoSetData newCopy = new PhotoSetData();
-            newCopy.stat = copy.stat;
-            newCopy.Id = copy.Id;
-            newCopy.primary = copy.primary;
-            newCopy.secret = copy.secret;
-            newCopy.title = copy.title;
-            newCopy.description = copy.description;
-            newCopy.primaryUrl = copy.primaryUrl;            
-            newCopy.totalNumberOfPhotos = copy.totalNumberOfPhotos;
+            newCopy.stat = source.stat;
+            newCopy.Id = source.Id;
+            newCopy.primary = source.primary;
+            newCopy.secret = source.secret;
+            newCopy.title = source.title;
+            newCopy.description = source.description;
+            newCopy.primaryUrl = source.primaryUrl;            
+            newCopy.totalNumberOfPhotos = source.totalNumberOfPhotos;
             return newCopy;
         }
         /// <summary>
